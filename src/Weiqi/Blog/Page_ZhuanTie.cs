@@ -1,0 +1,36 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Interop;
+using Weiqi.Board;
+using Weiqi.Info;
+using IHtmlParser;
+using netclient;
+using Weiqi.Board.Editor;
+using Weiqi.Room.Page;
+
+namespace Weiqi.Blog
+{
+    /// <summary>
+    /// Page_ZhuanTie.xaml 的交互逻辑
+    /// </summary>
+    public partial class Page_ZhuanTie : Page, MyLang.LangStrSpec
+    {
+
+        /// <summary>
+        /// The language strings are stored only, for later use on this page.
+        /// </summary>
+        MyLang.LangStr lang;
+        /// <summary>
+        /// The page holds only the blog menu declared in its XAML.
+        /// </summary>
+        public Page_ZhuanTie()
+        {
+            InitializeComponent();
+        }
+
+        public void LangStrSet(MyLang.LangStr lang)
+        {
+            this.lang = lang;
+        }
+    }
+}

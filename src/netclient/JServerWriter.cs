@@ -1,0 +1,117 @@
+using System;
+using System.IO;
+using Weiqi.Info;
+
+namespace netclient
+{
+    /// <summary>
+    /// Wraps a BinaryWriter and counts every byte a Write call produces. With JustCounter set,
+    /// nothing is written but Counter still grows, so a message's size can be measured first.
+    /// </summary>
+    public class JServerWriter
+    {
+        private BinaryWriter wr;
+
+        private bool aw = false;
+        public bool JustCounter
+        {
+            get { return aw; }
+            set { this.aw = value; }
+        }
+
+        private long ax = 0;
+        public long Counter
+        {
+            get { return ax; }
+            set { this.ax = value; }
+        }
+
+        public JServerWriter(BinaryWriter wr)
+        {
+            this.Counter = 0;
+            this.JustCounter = false;
+            this.wr = wr;
+        }
+
+        public void Write(byte s)
+        {
+            // The count comes before the JustCounter check so that counting mode still adds up
+            // sizes.
+            this.Counter += 1;
+            if (this.JustCounter) return;
+            wr.Write(s);
+        }
+        public void Write(sbyte s)
+        {
+            this.Counter += 1;
+            if (this.JustCounter) return;
+            wr.Write(s);
+        }
+
+        public void Write(bool b)
+        {
+            this.Counter += 1;
+            if (this.JustCounter) return;
+            // The booleans are inverted on the wire: true is 0 and false is 1. ReadBoolean maps 0
+            // back to true.
+            if (b) wr.Write((sbyte)0);
+            else wr.Write((sbyte)1);
+        }
+
+        public void Write(short s)
+        {
+            this.Counter += 2;
+            if (this.JustCounter) return;
+            wr.Write(FromCsharpToJava.toShort(s));
+        }
+
+        public void Write(int i)
+        {
+            this.Counter += 4;
+            if (this.JustCounter) return;
+            wr.Write(FromCsharpToJava.toInt(i));
+        }
+
+        public void Write(long v)
+        {
+            this.Counter += 8;
+            if (this.JustCounter) return;
+            wr.Write(FromCsharpToJava.toLong(v));
+        }
+
+        public void Write(String s)
+        {
+            // Counter grows by what stringLength reports, so that must equal what writeString
+            // emits.
+            this.Counter += FromCsharpToJava.stringLength(s);
+            if (this.JustCounter) return;
+            FromCsharpToJava.writeString(wr, s);
+        }
+
+        public void WriteTime(long v)
+        {
+            this.Counter += 8;
+            if (this.JustCounter) return;
+            wr.Write(v);
+        }
+
+        public void Write(DateTime t)
+        {
+            // 7 bytes: a 2-byte year plus five 1-byte fields.
+            this.Counter += 7;
+            if (this.JustCounter) return;
+            this.Write((short)t.Year);
+            // The month is sent zero-based, so March goes out as 2. ReadDateTime adds the 1 back.
+            this.Write((sbyte)(t.Month - 1));
+            this.Write((sbyte)t.Day);
+            this.Write((sbyte)t.Hour);
+            this.Write((sbyte)t.Minute);
+            this.Write((sbyte)t.Second);
+        }
+
+        public void close()
+        {
+            wr.Close();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using Weiqi.Board;
+using Weiqi.Info;
+
+namespace netclient
+{
+    /// <summary>
+    /// Serializable, so it can travel in requests even with no fields.
+    /// </summary>
+    [Serializable]
+    public class WeiqiBoardUserSelect
+    {
+    }
+}
