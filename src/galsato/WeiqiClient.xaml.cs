@@ -10,7 +10,6 @@ using Weiqi.Info;
 using Weiqi.Dialog;
 using Weiqi.Room;
 using netclient;
-using MyDrawing;
 using MyLang;
 
 namespace galsato {
@@ -40,7 +39,8 @@ namespace galsato {
             update.quit = new QuitApplication(quitOperation);
             update.Hide();
 
-            netClient = new TwoLinkNetResponse("203.0.113.10", 7002, "203.0.113.10", 7002, update, this.NetWorkStatusReport);
+            string server = Properties.Settings.Default.ServerAddress;
+            netClient = new TwoLinkNetResponse(server, 7002, server, 7002, update, this.NetWorkStatusReport);
 
             netCommand = new NetCommand(netClient.put);
 

@@ -1,5 +1,3 @@
-using MyTools;
-
 namespace netclient
 {
   public class ClientRequest
@@ -156,41 +154,10 @@ namespace netclient
 			  Weiqi.Info.GameRecordLists.Write(jwriter,r.qipuPage);
 			  break;
 			}
-		  case ClientRequestType.competition_none:
-		  case ClientRequestType.qipu_request_answer:
-		  case ClientRequestType.qipu_request:
-		  case ClientRequestType.board_witness:
-		  case ClientRequestType.clear_invite:
-		  case ClientRequestType.person_simple_message:
-		  case ClientRequestType.client_online:
-		  case ClientRequestType.aihall_list_request:
-		  case ClientRequestType.colorball_grade_order:
-			break;
 		  case ClientRequestType.common_bbs_request:
 			{
 			  break;
 			}
-		  case ClientRequestType.qipu_club_access:
-		  case ClientRequestType.qipu_club_access_other:
-		  case ClientRequestType.player_level_no_login:
-		  case ClientRequestType.qipu_bbs_access:
-		  case ClientRequestType.qipu_bbs_access_other:
-		  case ClientRequestType.board_witness10:
-		  case ClientRequestType.board_witness20:
-		  case ClientRequestType.bbs_flag_message:
-		  case ClientRequestType.random_messages:
-		  case ClientRequestType.config_general:
-		  case ClientRequestType.config_login:
-		  case ClientRequestType.config_3d:
-		  case ClientRequestType.config_2d:
-		  case ClientRequestType.locale_string:
-		  case ClientRequestType.login_vip:
-		  case ClientRequestType.checkversion:
-		  case ClientRequestType.alert_vip:
-		  case ClientRequestType.when_confirm_person_message:
-		  case ClientRequestType.cb_piao_piao:
-		  case ClientRequestType.wq_wu_pan_mode:
-			break;
 		  }
 	  }
 	

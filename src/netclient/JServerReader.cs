@@ -2,7 +2,6 @@ using System;
 using MiscUtil.Conversion;
 using MiscUtil.IO;
 using Weiqi.Info;
-using playchess_classdata;
 
 namespace netclient
 {

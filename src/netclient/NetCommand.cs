@@ -530,7 +530,7 @@ namespace netclient
       ClientRequest cr = new ClientRequest();
       cr.type = ClientRequestType.message;
       cr.shareName = name;
-      cr.shareMessage = message;
+      cr.shareMessage = msg;
       cr.shareRoomNumber = roomNumber;
       cr.autoClose = autoClose;
       send(cr);

@@ -197,16 +197,17 @@ namespace netclient
                 while (true)
                 {
                     ServerResponse l = autoClose.get();
-                    // A close reply shuts the short-lived link instead of being forwarded to the
-                    // caller.
+                    // A null reply is skipped; a close reply shuts the short-lived link instead of
+                    // being forwarded to the caller.
+                    if (l == null)
+                        continue;
                     if (l.type == ServerResponseType.close)
                     {
                         autoClose.DisConnect();
                     }
                     else
                     {
-                        if (l != null)
-                            put(l);
+                        put(l);
                     }
                 }
             }

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Windows.Threading;
 
 namespace netclient {
-public delegate void QuitApplication();
 
 /// <summary>
 /// Interaction logic for UpdateProcess2.xaml

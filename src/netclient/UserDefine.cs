@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Windows;
-using MyTool;
 using System.Runtime.Serialization.Formatters.Soap;
 
 namespace netclient
@@ -15,7 +14,7 @@ namespace netclient
             ColorBallLocalDefault = new ColorBallUserSelect();
             WeiqiBoardDefault = new WeiqiBoardUserSelect();
             WeiqiRuleDefault = new WeiqiBoardUserSelect();
-            Lang = MyTool.MyLang.Language.chinese_simple;
+            Lang = MyLang.Language.chinese_simple;
         }
         /// <summary>
         /// 使用windows soap 协议保存对象数据

@@ -132,7 +132,7 @@ namespace Weiqi.Info
         public void SetColor() {
             // With "guess", Black and White are left as they were. The two rule checks are
             // independent.
-            if ((rule.type == GameType.WeiqiLevel)
+            if ((rule.type == GameType.WeiqiUpDownLevel)
                 && (rule.weiqiLevel.basicSet.color != BasicSetWeiqiLevel.guess))
             {
                 if (rule.weiqiLevel.basicSet.color == BasicSetWeiqiLevel.black)

@@ -294,12 +294,12 @@ namespace Weiqi.Room.Clock
                         if (!IsBlackBeginReadSecond)
                         {
                             IsBlackBeginReadSecond = true;
-                            reportReadSeconds.AddLast(ReadSecondReportType.black_read_second_begin);
+                            reportReadSeconds.AddLast(ReadSecondReportType.black_begin_read_second);
                         }
                         if (this.current.black.ReadSec == 0
                             && (this.current.black.ReadSecCount + 1) == this.init.black.ReadSecCount)
                         {
-                            reportReadSeconds.AddLast(ReadSecondReportType.black_read_second_end);
+                            reportReadSeconds.AddLast(ReadSecondReportType.black_last_read_second);
                         }
                         if (this.current.black.ReadSec < this.init.black.ReadSec)
                         {
@@ -336,11 +336,11 @@ namespace Weiqi.Room.Clock
                         if (!IsWhiteBeginReadSecond)
                         {//开始
                             IsWhiteBeginReadSecond = true;
-                            reportReadSeconds.AddLast(ReadSecondReportType.white_read_second_begin);
+                            reportReadSeconds.AddLast(ReadSecondReportType.white_begin_read_second);
                         }
                         if (this.current.white.ReadSec == 0 && (this.current.white.ReadSecCount + 1) == this.init.white.ReadSecCount)
                         {
-                            reportReadSeconds.AddLast(ReadSecondReportType.white_read_second_end);
+                            reportReadSeconds.AddLast(ReadSecondReportType.white_last_read_second);
                         }
                         if (this.current.white.ReadSec < this.init.white.ReadSec)
                         {
