@@ -1,0 +1,257 @@
+using System;
+using System.Linq;
+using GameServer;
+using netclient;
+using Weiqi.Board;
+using Weiqi.Info;
+using Xunit;
+using GameType = Weiqi.Info.GameType;
+
+namespace galsato.Tests
+{
+    /// <summary>
+    /// Each network job through the program's TwoLinkNetResponse and NetCommand, against the
+    /// stand-in server on a free loopback port.
+    /// </summary>
+    public class NetworkJobTests : IDisposable
+    {
+        readonly StandInServer server = new StandInServer();
+
+        public NetworkJobTests()
+        {
+            server.Start(0);
+        }
+
+        public void Dispose()
+        {
+            server.Stop();
+        }
+
+        TestClient Client()
+        {
+            return new TestClient(server.Port);
+        }
+
+        [Fact]
+        public void RegisterThenLogIn()
+        {
+            using (TestClient c = Client())
+            {
+                c.Register("alice", "secret");
+                c.Command.AddUser(BoolFlag.no, "alice", "other", "", "", "", 1);
+                Assert.Equal("alice", c.Expect(ServerResponseType.log_new_user_failure).info.Info.uc.name);
+
+                c.Command.Login(BoolFlag.no, "alice", "wrong");
+                Assert.Equal("alice", c.Expect(ServerResponseType.login_passwd_wrong).info.Info.uc.name);
+                c.Command.Login(BoolFlag.no, "nobody", "secret");
+                Assert.Equal("nobody", c.Expect(ServerResponseType.login_user_not_exist).info.Info.uc.name);
+
+                UserInfoHead me = c.Login("alice", "secret");
+                Assert.Equal("2d", me.LevelStr);
+                c.Expect(ServerResponseType.room_list);
+            }
+        }
+
+        [Fact]
+        public void LogOut()
+        {
+            using (TestClient a = Client())
+            using (TestClient b = Client())
+            {
+                a.Register("alice", "secret");
+                b.Register("bob", "secret");
+                a.Login("alice", "secret");
+                b.Login("bob", "secret");
+                Assert.Equal("bob", a.Expect(ServerResponseType.one_user_login).oneUserLogin.Name);
+
+                b.Command.Logout(BoolFlag.no);
+                Assert.Equal("bob", b.Expect(ServerResponseType.logout_succeed).shareName);
+                Assert.Equal("bob", a.Expect(ServerResponseType.one_user_logout).shareName);
+            }
+        }
+
+        [Fact]
+        public void ChangePassword()
+        {
+            using (TestClient c = Client())
+            {
+                c.Register("alice", "secret");
+                c.Command.ChangePasswd(BoolFlag.no, "alice", "wrong", "new1");
+                c.Expect(ServerResponseType.new_passwd_failure_user_old_passwd_wrong);
+                c.Command.ChangePasswd(BoolFlag.no, "nobody", "secret", "new1");
+                c.Expect(ServerResponseType.new_passwd_failure_user_not_exist);
+                c.Command.ChangePasswd(BoolFlag.no, "alice", "secret", "new1");
+                c.Expect(ServerResponseType.new_passwd_succeed);
+
+                c.Command.Login(BoolFlag.no, "alice", "secret");
+                c.Expect(ServerResponseType.login_passwd_wrong);
+                c.Login("alice", "new1");
+            }
+        }
+
+        [Fact]
+        public void SendReceiveAndDeleteMail()
+        {
+            using (TestClient a = Client())
+            using (TestClient b = Client())
+            {
+                a.Register("alice", "secret");
+                b.Register("bob", "secret");
+                a.Login("alice", "secret");
+                b.Login("bob", "secret");
+
+                a.Command.SendMail(new Mail() { Title = "hello", Body = "a game?", Sender = "alice", Recv = "nobody" });
+                a.Expect(ServerResponseType.send_mail_fail_dest_user_no_exist);
+                a.Command.SendMail(new Mail() { Title = "hello", Body = "a game?", Sender = "alice", Recv = "bob" });
+                a.Expect(ServerResponseType.send_mail_succeed);
+
+                b.Command.RecvMail();
+                Mail got = b.Expect(ServerResponseType.recv_mail).mails.InBox.Single();
+                Assert.Equal("alice", got.Sender);
+                Assert.Equal("a game?", got.Body);
+                a.Command.RecvMail();
+                Assert.Equal("hello", a.Expect(ServerResponseType.recv_mail).mails.OutBox.Single().Title);
+
+                b.Command.DelMail(got.Number, true);
+                b.Command.RecvMail();
+                Assert.Empty(b.Expect(ServerResponseType.recv_mail).mails.InBox);
+            }
+        }
+
+        [Fact]
+        public void SearchUsersOnTheShortLinkTwice()
+        {
+            using (TestClient a = Client())
+            {
+                a.Register("alice", "secret");
+                a.Command.UserDetail("alice", BoolFlag.yes);
+                UserAllInfo found = a.Expect(ServerResponseType.search_user_detail_result).info;
+                Assert.Equal("alice", found.Info.uc.name);
+                Assert.Equal("", found.Info.uc.password);
+                // The short link closes after each reply; a request put before it has closed
+                // would go down with it, as a user's second search comes later.
+                System.Threading.Thread.Sleep(1000);
+
+                a.Command.UserDetail("nobody", BoolFlag.yes);
+                Assert.Equal("nobody", a.Expect(ServerResponseType.search_user_no_find).shareName);
+            }
+        }
+
+        static CreateRoomInfo GoRoom()
+        {
+            return new CreateRoomInfo() { PlayGameType = PlayGameType.weiqi, BoardSize = 19, TimeLimit = TimeLimit.normal };
+        }
+
+        [Fact]
+        public void CreateAndEnterRoom()
+        {
+            using (TestClient a = Client())
+            using (TestClient b = Client())
+            {
+                a.Register("alice", "secret");
+                b.Register("bob", "secret");
+                a.Login("alice", "secret");
+                b.Login("bob", "secret");
+
+                a.Command.CreateAndEnterRoom("a game", GoRoom(), "");
+                RoomInfoHead made = b.Expect(ServerResponseType.one_room_created).shareRoomInfoHead;
+                Assert.Equal("alice", made.Creator);
+                Assert.Equal("a game", made.Title);
+                RoomInfo room = a.Expect(ServerResponseType.room_data).shareRoomInfo;
+                Assert.Equal(made.RoomNumber, room.Head.RoomNumber);
+                Assert.Equal("alice", room.Members.Single().Name);
+                Assert.Equal("alice", b.Expect(ServerResponseType.enter_room).shareName);
+                Assert.Equal("alice", a.Expect(ServerResponseType.enter_room).shareName);
+
+                b.Command.EnterRoom(made.RoomNumber);
+                ServerResponse entered = b.Expect(ServerResponseType.room_data);
+                Assert.True(entered.openRule);
+                Assert.Equal(2, entered.shareRoomInfo.Members.Count);
+                ServerResponse seen = a.Expect(ServerResponseType.enter_room);
+                Assert.Equal("bob", seen.shareName);
+                Assert.Equal(2, seen.shareRoomMemberCounter);
+
+                b.Command.QuitRoom(made.RoomNumber);
+                Assert.Equal("bob", a.Expect(ServerResponseType.out_room).shareName);
+            }
+        }
+
+        [Fact]
+        public void AStonePlayedReachesTheOtherPlayer()
+        {
+            using (TestClient a = Client())
+            using (TestClient b = Client())
+            {
+                a.Register("alice", "secret");
+                b.Register("bob", "secret");
+                UserInfoHead alice = a.Login("alice", "secret");
+                UserInfoHead bob = b.Login("bob", "secret");
+                a.Command.CreateAndEnterRoom("a game", GoRoom(), "");
+                int number = a.Expect(ServerResponseType.room_data).shareRoomInfo.Head.RoomNumber;
+                b.Command.EnterRoom(number);
+                b.Expect(ServerResponseType.room_data);
+
+                GameRule rule = new GameRule() { type = GameType.WeiqiFriend, roomNumber = number, sourceUser = alice, destUser = bob };
+                rule.weiqiFriend.basicSet.color = BasicSetWeiqiFriend.black;
+                rule.weiqiFriend.basicSet.board = 2;
+                a.Command.Challenge(rule);
+                GameClientRequest asked = b.Expect(ServerResponseType.game_server_response).gameResponse.request;
+                Assert.Equal(GameClientRequestType.send_rule, asked.type);
+                b.Command.Agree(asked.rule);
+                GameRecord begun = a.Expect(ServerResponseType.game_server_response).gameResponse.record;
+                Assert.Equal("alice", begun.Black.Name);
+                Assert.Equal("bob", b.Expect(ServerResponseType.game_server_response).gameResponse.record.White.Name);
+
+                Stone stone = new Stone(StoneColor.Black, new BoardPosition(3, 15));
+                a.Command.GameOperation(BoolFlag.no, new GameOperation() { type = GameOperationType.qizi, qiziStone = stone, qiziRoomNumber = number });
+                GameOperation played = b.Expect(ServerResponseType.game_server_response).gameResponse.operation;
+                Assert.Equal(GameOperationType.qizi, played.type);
+                Assert.Equal("alice", played.sender);
+                Assert.True(played.qiziStone.Position.equals(stone.Position));
+                Assert.Equal(number, played.qiziRoomNumber);
+            }
+        }
+
+        [Fact]
+        public void AChatMessageReachesTheRoom()
+        {
+            using (TestClient a = Client())
+            using (TestClient b = Client())
+            {
+                a.Register("alice", "secret");
+                b.Register("bob", "secret");
+                a.Login("alice", "secret");
+                b.Login("bob", "secret");
+                a.Command.CreateAndEnterRoom("a game", GoRoom(), "");
+                int number = a.Expect(ServerResponseType.room_data).shareRoomInfo.Head.RoomNumber;
+                b.Command.EnterRoom(number);
+                b.Expect(ServerResponseType.room_data);
+
+                a.Command.Message(BoolFlag.no, "good luck", number, "");
+                ServerResponse said = b.Expect(ServerResponseType.message);
+                Assert.Equal("alice", said.shareName);
+                Assert.Equal("good luck", said.shareMessage);
+                Assert.Equal(number, said.shareRoomNumber);
+            }
+        }
+
+        [Fact]
+        public void AColorBallGradeUploadedThenDownloaded()
+        {
+            using (TestClient a = Client())
+            {
+                a.Register("alice", "secret");
+                a.Login("alice", "secret");
+                a.Command.ColorBallUpLoadGrade(BoolFlag.no, "alice", "wrong", 120, ColorBall.ColorBallMode.hard);
+                a.Expect(ServerResponseType.color_ball_upload_grade_failure);
+                a.Command.ColorBallUpLoadGrade(BoolFlag.no, "alice", "secret", 120, ColorBall.ColorBallMode.hard);
+                a.Expect(ServerResponseType.color_ball_upload_grade_succeed);
+
+                a.Command.ColorBalDownloadGrade(BoolFlag.no, "alice", "secret");
+                ColorBall.Grade2 g = a.Expect(ServerResponseType.color_ball_download_grade_succeed).colorBallAllGrade.Single();
+                Assert.Equal(120, g.g.grade);
+                Assert.Equal(ColorBall.ColorBallMode.hard, g.type);
+            }
+        }
+    }
+}
