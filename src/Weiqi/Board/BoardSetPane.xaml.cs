@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using WindowsApp1;
 using MyLang;
 
 namespace Weiqi.Board

@@ -129,9 +129,8 @@ namespace Weiqi.Board
             int rangNumber = this.RangZi.Count;
 
             bool b = IsQuiet;
-            // Sound is switched on for the replay, so each replayed move plays its sound; the
-            // caller's setting is put back afterwards.
-            IsQuiet = false;
+            // The replay stays silent; the caller's setting is put back afterwards.
+            IsQuiet = true;
             eachStepStones = new LinkedList<Stone>();
             this.displayStones = new LinkedList<Stone>();
             dqp = new DisplayBoard(define);
@@ -337,7 +336,6 @@ namespace Weiqi.Board
                 // The stone is placed before group liberties are counted, so the groups it touches
                 // lose the liberty at this point.
                 dqp[s.Position.X, s.Position.Y] = s.clone();
-                forbidPositionWeiqi = new BoardPosition(-1, -1);
                 int blackKillWhite = 0, whiteKillBlack = 0;
 
                 LinkedList<LinkedList<BoardPosition>> blash;
@@ -470,16 +468,13 @@ namespace Weiqi.Board
                     }
                 }
 
-                // Ko arises only when the new stone has no neighbour of its own colour and it
-                // captured exactly one stone; that point is then forbidden for the next move.
-                if (isAlone(s, dqp) == true && bpp != null)
-                {
-                    forbidPositionWeiqi = bpp;
-                }
-
-
                 if (canSet)
                 {
+                    // A move that stands lifts the old ko ban; a refused suicide leaves it. Ko
+                    // arises only when the new stone has no neighbour of its own colour and it
+                    // captured exactly one stone; that point is then forbidden for the next move.
+                    forbidPositionWeiqi = (isAlone(s, dqp) == true && bpp != null) ? bpp : new BoardPosition(-1, -1);
+
                     eachStepStones.AddLast(s);
                     eachStepStonesRestore.Clear();
                     foreach (Stone ss in eachStepStones)

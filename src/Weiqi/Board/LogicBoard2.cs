@@ -94,13 +94,13 @@ namespace Weiqi.Board
 		}}
 		
 		public BoardGuiMode1 Mode1 {get {return boardMode1;} set{
-			// The branch depends on the old mode, not the new value: leaving test returns to the
-			// live board, any other change copies the live board into a fresh test board.
-			if(boardMode1 == BoardGuiMode1.test)
+			// Normal returns to the live board; entering test copies the live board into a fresh
+			// test board.
+			if(value != BoardGuiMode1.test)
 			{
 				currentBoard = normalBoard;
 			}
-			else
+			else if(boardMode1 != BoardGuiMode1.test)
 			{
 				testBoard = normalBoard.Clone();
 				currentBoard = testBoard;

@@ -1,11 +1,9 @@
 using Weiqi.Info;
-using MyUC;
 using MyLang;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Collections.Generic;
-using Weiqi.Book;
 using Weiqi.Board.Analysis;
 
 namespace Weiqi.Board {

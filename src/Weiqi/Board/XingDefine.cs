@@ -131,19 +131,20 @@ namespace Weiqi.Board
 		}
 
 		/// <summary>
-		/// The standard nine star points of a 19x19 board.
+		/// The standard nine star points of a 19x19 board, in the order of XingDefine(19, 19) that
+		/// the handicap tables black2 ... black9 count on.
 		/// </summary>
 		public static XingDefine NORMAL
 			= new XingDefine(
 				new BoardPosition(3, 3),
-				new BoardPosition(3, 9),
+				new BoardPosition(15, 15),
 				new BoardPosition(3, 15),
+				new BoardPosition(15, 3),
 				new BoardPosition(9, 3),
 				new BoardPosition(9, 9),
+				new BoardPosition(3, 9),
 				new BoardPosition(9, 15),
-				new BoardPosition(15, 3),
-				new BoardPosition(15, 9),
-				new BoardPosition(15, 15)
+				new BoardPosition(15, 9)
 				);
 		public static XingDefine NONE
 			= new XingDefine(new BoardPosition[0]);

@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using System.Security.Cryptography;
 using MyLang;
-using System.Runtime.Serialization.Formatters.Soap;
 
 namespace Weiqi.Board.Analysis
 {
