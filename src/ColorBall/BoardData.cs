@@ -69,8 +69,7 @@ namespace ColorBall
             this.delFlag = data.delFlag;
             this.createFlag = data.createFlag;
             data.selected = new BoardPosition(this.transformX(this.selected.x, destX), this.transformY(this.selected.y, destY));
-            // dest is rebuilt from selected, so after a shift dest equals selected.
-            data.dest = new BoardPosition(this.transformX(this.selected.x, destX), this.transformY(this.selected.y, destY));
+            data.dest = new BoardPosition(this.transformX(this.dest.x, destX), this.transformY(this.dest.y, destY));
             this.selected = data.selected;
             this.dest = data.dest;
             if (this.path != null)

@@ -7,6 +7,7 @@ using System.Windows.Media.Animation;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.ComponentModel;
+using Weiqi.Hall;
 
 namespace ColorBall {
     public partial class ColorBallHistoryGradesGui : UserControl {

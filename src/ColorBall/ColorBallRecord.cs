@@ -295,7 +295,7 @@ namespace ColorBall
                 num = reader.ReadInt();
                 for (int i = 0; i < num; i++)
                     record.steps.AddLast(ColorBallStep.Read(reader));
-                record.recordPoint = num;
+                record.recordPoint = num - 1;
             }
             catch (Exception e)
             {
@@ -322,7 +322,7 @@ namespace ColorBall
                 num = br.ReadInt32();
                 for (int i = 0; i < num; i++)
                     record.steps.AddLast(ColorBallStep.read(br));
-                record.recordPoint = num;
+                record.recordPoint = num - 1;
             }
             catch (Exception e)
             {

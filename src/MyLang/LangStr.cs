@@ -78,7 +78,7 @@ namespace MyLang
         public string ComputeRequest_Agree { get { return T("同意", "Agree"); } }
         public string ComputeRequest_Message { get { return T("对方请求数子，是否同意？", "Your opponent asks to count. Agree?"); } }
         public string ComputeRequest_Refuse { get { return T("拒绝", "Refuse"); } }
-        public string ComputeRequest_Title { get { return T("数子请求", "Counting request"); } }
+        public string ComputeRequest_Title { get { return T("请求数子", "Ask to count"); } }
         public string CreateRoom_Board { get { return T("棋盘", "Board"); } }
         public string CreateRoom_Canel { get { return T("取消", "Cancel"); } }
         public string CreateRoom_No_Public { get { return T("不公开", "Private"); } }
@@ -131,7 +131,7 @@ namespace MyLang
         public string GameType1 { get { return T("友谊赛", "Friendly game"); } }
         public string GameType2 { get { return T("五子棋", "Gomoku"); } }
         public string GameType3 { get { return T("六子棋", "Connect6"); } }
-        public string GiveUp_Message { get { return T("认输", "Resigned"); } }
+        public string GiveUp_Message { get { return T("认输", "Resign"); } }
         public string GoGameResultType0 { get { return T("未定", "Undecided"); } }
         public string GoGameResultType1 { get { return T("黑胜", "Black wins"); } }
         public string GoGameResultType2 { get { return T("白胜", "White wins"); } }
@@ -220,7 +220,7 @@ namespace MyLang
         public string PeaceAgree { get { return T("同意和棋", "Draw accepted"); } }
         public string PeaceRefuse { get { return T("拒绝和棋", "Draw refused"); } }
         public string PeaceRequest_Message { get { return T("请求和棋，是否同意？", "offers a draw. Accept?"); } }
-        public string PeaceRequest_Title { get { return T("和棋请求", "Draw offer"); } }
+        public string PeaceRequest_Title { get { return T("求和", "Offer a draw"); } }
         public string PersonMessageReport_Email { get { return T("邮箱", "Email"); } }
         public string PersonMessageReport_Introduce { get { return T("自我介绍", "Introduction"); } }
         public string PersonMessageReport_SignIn { get { return T("签名", "Signature"); } }
@@ -278,7 +278,7 @@ namespace MyLang
         public string RoomUserListTitle { get { return T("房间用户", "Users in the room"); } }
         public string RuleSet_Board { get { return T("棋盘", "Board"); } }
         public string RuleSet_Can_Regret { get { return T("允许悔棋", "Take-backs allowed"); } }
-        public string RuleSet_Cannot_Analyse { get { return T("允许形势分析", "Analysis allowed"); } }
+        public string RuleSet_Cannot_Analyse { get { return T("禁止形势分析", "No analysis"); } }
         public string RuleSet_Color { get { return T("执子", "Colour"); } }
         public string RuleSet_Color_Black { get { return T("执黑", "Black"); } }
         public string RuleSet_Color_Black_1 { get { return T("执黑 让先", "Black, no komi"); } }

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Collections.ObjectModel;
+using Weiqi.Hall;
 
 namespace ColorBall.Room
 {

@@ -249,6 +249,8 @@ namespace ColorBall.Room
                     boardCore.transform(step.move.source, step.move.dest);
                     _board.myRenderData = boardCore.createColorBallRenderData();
                     boardCore.del();
+                    // The shift moves the next balls too; the hint shows the moved ones.
+                    _hint.setData(record.rule, boardCore.futureBalls);
                     _board.InvalidateVisual();
                     _hint.InvalidateVisual();
                 }

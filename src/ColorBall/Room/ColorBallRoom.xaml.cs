@@ -213,7 +213,7 @@ namespace ColorBall.Room
             set
             {
                 isPlayer = value;
-                _board.IsAcceptMouseInput = true;
+                _board.IsAcceptMouseInput = value;
                 // Only the player may change the mode; watchers see the buttons disabled.
                 IsModeCanSelected = value;
             }
@@ -429,6 +429,8 @@ namespace ColorBall.Room
                     boardCore.transform(step.move.source, step.move.dest);
                     _board.myRenderData = boardCore.createColorBallRenderData();
                     boardCore.del();
+                    // The shift moves the next balls too; the hint shows the moved ones.
+                    _hint.setData(record.rule, boardCore.futureBalls);
                     _board.InvalidateVisual();
                     _hint.InvalidateVisual();
                 }
@@ -672,6 +674,8 @@ namespace ColorBall.Room
                     boardCore.transform(step.move.source, step.move.dest);
                     _board.myRenderData = boardCore.createColorBallRenderData();
                     boardCore.del();
+                    // The shift moves the next balls too; the hint shows the moved ones.
+                    _hint.setData(record.rule, boardCore.futureBalls);
                     _board.InvalidateVisual();
                     _hint.InvalidateVisual();
                     break;

@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Data;
 using Weiqi.Info;
 using Weiqi.Dialog;
-using Weiqi.Net;
 
 namespace ColorBall.Room
 {

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using netclient;
 using MyLang;
-using basic;
 
 namespace Weiqi.Admin
 {

@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using MyLang;
 using System.Net.Sockets;
-using WindowsApp1;
-using Networks;
 
 namespace Weiqi.Bbs
 {

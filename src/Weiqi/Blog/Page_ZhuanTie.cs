@@ -3,10 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using Weiqi.Board;
 using Weiqi.Info;
-using IHtmlParser;
 using netclient;
-using Weiqi.Board.Editor;
-using Weiqi.Room.Page;
 
 namespace Weiqi.Blog
 {

@@ -85,6 +85,9 @@ namespace Weiqi.Blog
                 top.Key.Children.AddLast(cNode);
                 pending.Push(new KeyValuePair<QiPuNode, int>(cNode, childCount));
             }
+            // The Rule setter copies the root's rule down to every node read below it.
+            if (root.Rule != null)
+                root.Rule = root.Rule;
             return root;
         }
         private static QiPuNode ReadNode(JServerReader r, out int childCount)
@@ -156,8 +159,7 @@ namespace Weiqi.Blog
             set
             {
                 // Copies the rule down through every current descendant, but children added later
-                // do not get it. In Read a node's Rule is set before its children are attached, so
-                // nothing is copied there.
+                // do not get it; Read hands the root's rule down once the whole tree is read.
                 rule = value;
                 foreach (QiPuNode n in Children)
                 {
@@ -275,12 +277,17 @@ namespace Weiqi.Blog
 
     }
 
+    /// <summary>
+    /// no_value is 0, the default for an unset node type.
+    /// </summary>
+    public enum QiPuNodeType : sbyte
+    {
+        no_value = 0,
+        game_rule = 1,
+        game_operation = 2,
+        explain = 3,
+        explain_stone = 4
+    }
 
-
-
-
-
-
-
-
+    public delegate void SelectQiPu(GameRecord gr);
 }

@@ -351,8 +351,15 @@ namespace Weiqi.Blog {
 			}
 			set {
 				// Fires only on a false-to-true change, before _isSelected is updated, with the
-				// record rebuilt from SelectedPath.
+				// record rebuilt from SelectedPath. The node selected before is set back, and the
+				// branch opened down to this node.
 				if ( value && !_isSelected ) {
+					QiPuNodeViewModel root = this;
+					while ( root.Parent != null )
+						root = root.Parent;
+					root.Unselect();
+					if ( Parent != null )
+						Parent.IsExpanded = true;
 					LinkedList<QiPuNodeViewModel> nodes = SelectedPath();
 					Weiqi.Info.GameRecord content = ToGameRecord(nodes);
                     if ( callBack != null )
@@ -365,6 +372,11 @@ namespace Weiqi.Blog {
 					OnPropertyChanged( "Header" );
 				}
 			}
+		}
+		private void Unselect() {
+			IsSelected = false;
+			foreach ( QiPuNodeViewModel child in Children )
+				child.Unselect();
 		}
 		/// <summary>
 		/// Replays the path in order. Moves and explain stones become operations, and a rule node

@@ -130,12 +130,12 @@ namespace Weiqi.Blog
 			QiPuNodeViewModel node = (QiPuNodeViewModel)this._tree.SelectedItem;
 			if(node == null) node = DataViewModel;
 			if(node == null) return null;
-			// The edited data is written back however the dialog was closed.
+			// The edited data is written back only when the dialog was closed with OK.
 			QiPuNodeEditorDialog diag = new QiPuNodeEditorDialog();
 			diag.Data = node.Data;
 			diag.LangStrSet(lang);
 			diag.ShowDialog();
-			node.Data = diag.Data;
+			if(diag.Ok) node.Data = diag.Data;
 			return node;
 		}
 		

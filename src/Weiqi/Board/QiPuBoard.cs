@@ -175,9 +175,8 @@ namespace Weiqi.Board {
         }
 
         /// <summary>
-        /// Only placed stones change the board. Every other operation type is accepted and ignored,
-        /// so replaying a record with regrets, resignations or result steps gives the same position
-        /// as its placed stones alone.
+        /// Placed stones change the board and an agreed regret takes two back. Every other operation
+        /// type is accepted and ignored.
         /// </summary>
         public void Set(GameOperation op) {
             switch (op.type) {
@@ -188,6 +187,8 @@ namespace Weiqi.Board {
                 case GameOperationType.regret:
                     break;
                 case GameOperationType.regret_agree:
+                    // An agreed regret takes back two moves, as GameRecord.Steps counts it.
+                    this._board.deleteStone(2);
                     break;
                 case GameOperationType.regret_refuse:
                     break;

@@ -87,7 +87,7 @@ namespace Weiqi.Dialog
                 // IsChecked.Value requires the checkbox to hold true or false. A null state throws
                 // here.
                 result.weiqiLevel.otherSet.canAnalyse = !_level_game._cannot_analyse.IsChecked.Value;
-                result.weiqiLevel.otherSet.canRegret = _level_game._cannot_analyse.IsChecked.Value;
+                result.weiqiLevel.otherSet.canRegret = _level_game._can_regret.IsChecked.Value;
                 result.weiqiLevel.basicSet = _level_game._set_rule.RuleData;
 
                 //自由赛
@@ -100,7 +100,7 @@ namespace Weiqi.Dialog
                 result.weiqiFriend.timeSet.second = (sbyte)_friend_game._set_time._read_second_time.SelectedIndex;
                 result.weiqiFriend.timeSet.secondCount = (sbyte)_friend_game._set_time._read_second_count.SelectedIndex;
                 result.weiqiFriend.otherSet.canAnalyse = !_friend_game._cannot_analyse.IsChecked.Value;
-                result.weiqiFriend.otherSet.canRegret = _friend_game._cannot_analyse.IsChecked.Value;
+                result.weiqiFriend.otherSet.canRegret = _friend_game._can_regret.IsChecked.Value;
                 result.weiqiFriend.basicSet = _friend_game._set_rule.RuleData;
 
                 return result;
@@ -118,7 +118,7 @@ namespace Weiqi.Dialog
                 _level_game._set_time._read_second_time.SelectedIndex = value.weiqiLevel.timeSet.second;
                 _level_game._set_time._read_second_count.SelectedIndex = value.weiqiLevel.timeSet.secondCount;
                 _level_game._cannot_analyse.IsChecked = !value.weiqiLevel.otherSet.canAnalyse;
-                _level_game._cannot_analyse.IsChecked = value.weiqiLevel.otherSet.canRegret;
+                _level_game._can_regret.IsChecked = value.weiqiLevel.otherSet.canRegret;
                 _level_game._set_rule.RuleData = value.weiqiLevel.basicSet;
 
                 //自由赛
@@ -128,7 +128,7 @@ namespace Weiqi.Dialog
                 _friend_game._set_time._read_second_time.SelectedIndex = value.weiqiFriend.timeSet.second;
                 _friend_game._set_time._read_second_count.SelectedIndex = value.weiqiFriend.timeSet.secondCount;
                 _friend_game._cannot_analyse.IsChecked = !value.weiqiFriend.otherSet.canAnalyse;
-                _friend_game._cannot_analyse.IsChecked = value.weiqiFriend.otherSet.canRegret;
+                _friend_game._can_regret.IsChecked = value.weiqiFriend.otherSet.canRegret;
                 _friend_game._set_rule.RuleData = value.weiqiFriend.basicSet;
             }
         }

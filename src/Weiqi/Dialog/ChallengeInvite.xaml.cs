@@ -24,7 +24,7 @@ namespace Weiqi.Dialog
         LangStr lang;
 
         /// <summary>
-        /// The timer is not stopped when the window hides, so ticks keep coming.
+        /// The timer stops once the dialog is answered, times out or is closed.
         /// </summary>
         public ChallengeInvite()
         {
@@ -62,6 +62,7 @@ namespace Weiqi.Dialog
         private void agree(object sender, RoutedEventArgs e)
         {
             _okFlag = true;
+            clock.Stop();
 
             // Hide keeps the window object so the caller can read Ok.
             Hide();
@@ -70,8 +71,15 @@ namespace Weiqi.Dialog
         private void refuse(object sender, RoutedEventArgs e)
         {
             _okFlag = false;
+            clock.Stop();
 
             Hide();
+        }
+
+        protected override void OnClosed(EventArgs e)
+        {
+            clock.Stop();
+            base.OnClosed(e);
         }
 
         public  bool Ok
@@ -90,6 +98,7 @@ namespace Weiqi.Dialog
                                                                                       if (_bar_count >= 100)
                                                                                       {
                                                                                           _okFlag = false;
+                                                                                          clock.Stop();
 
                                                                                           Hide();
                                                                                       }

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using Weiqi.Info;
-using Weiqi.Chat;
 using netclient;
 using MyLang;
 using galsato;

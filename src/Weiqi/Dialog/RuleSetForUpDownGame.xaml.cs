@@ -147,21 +147,29 @@ namespace Weiqi.Dialog {
 			}
 		}
 		/// <summary>
-		/// Both values are list positions: rule is 0 for China and 1 for Japan in XAML order; color
-		/// is the index in the current colour list, so it is always 0 when the gap is not zero.
+		/// rule is the list position: 0 for China and 1 for Japan in XAML order. color is
+		/// BasicSetWeiqiLevel's value: with no gap the list (guess, black, white) gives 2, 1, 0; a
+		/// positive gap takes white and a negative one black.
 		/// </summary>
 		public BasicSetWeiqiLevel RuleData {
 			get {
+				sbyte color;
+				if ( distance > 0 )
+					color = BasicSetWeiqiLevel.white;
+				else if ( distance < 0 )
+					color = BasicSetWeiqiLevel.black;
+				else
+					color = ( sbyte ) ( BasicSetWeiqiLevel.guess - color_select.SelectedIndex );
 				return new BasicSetWeiqiLevel {
 					rule = (sbyte)rule_select.SelectedIndex,
-					color = ( sbyte ) color_select.SelectedIndex
+					color = color
 				};
 			}
 			// Setting the color is only meaningful after Level_Distance has built the matching
 			// list.
 			set {
 				rule_select.SelectedIndex = (int)value.rule;
-				color_select.SelectedIndex = ( int ) value.color;
+				color_select.SelectedIndex = distance == 0 ? BasicSetWeiqiLevel.guess - value.color : 0;
 			}
 		}
 	}

@@ -8,8 +8,9 @@ namespace Weiqi.Dialog
     {
         /// <summary>
         /// Writes every label and list entry of the time control from the given language table. The
-        /// preset handlers pick entries by index, so the item order and counts in the XAML (16
-        /// main-time entries, 5 overtime-second entries, 4 period-count entries) must stay in step
+        /// preset handlers pick entries by index, so the item order and counts in the XAML (15
+        /// main-time entries, one per TimeSet.FreeTimeChoice, 5 overtime-second entries, 4
+        /// period-count entries) must stay in step
         /// with the strings written here. Only the Content text changes; selections and indices are
         /// left as they are, so calling this again to switch language keeps the current choice.
         /// </summary>
@@ -29,7 +30,6 @@ namespace Weiqi.Dialog
             TimeLimit_FreeTime_5.Content = lang.TimeLimit_FreeTime_5;
             TimeLimit_FreeTime_6.Content = lang.TimeLimit_FreeTime_6;
             TimeLimit_FreeTime_7.Content = lang.TimeLimit_FreeTime_7;
-            TimeLimit_FreeTime_8.Content = lang.TimeLimit_FreeTime_7;
             TimeLimit_FreeTime_9.Content = lang.TimeLimit_FreeTime_9;
             TimeLimit_FreeTime_10.Content = lang.TimeLimit_FreeTime_10;
             TimeLimit_FreeTime_11.Content = lang.TimeLimit_FreeTime_11;

@@ -98,16 +98,21 @@ namespace Weiqi.Dialog
         }
 
         /// <summary>
+        /// The board list (19, 13, 9) stands at these places of BasicSetWeiqiFriend.boardChoice.
+        /// </summary>
+        static readonly sbyte[] boardChoiceIndex = { 2, 5, 7 };
+
+        /// <summary>
         /// Carries raw list indexes, not values, so reordering any list's items changes what stored
-        /// data means. In the color list, index 10 is the middle entry, with black entries below it
-        /// and white entries above.
+        /// data means; only the board goes through boardChoiceIndex. In the color list, index 10 is
+        /// the middle entry, with black entries below it and white entries above.
         /// </summary>
         public BasicSetWeiqiFriend RuleData
         {
             get
             {
                 BasicSetWeiqiFriend rule = new BasicSetWeiqiFriend();
-                rule.board = (sbyte)_board_select.SelectedIndex;
+                rule.board = boardChoiceIndex[_board_select.SelectedIndex];
                 rule.color = (sbyte)_color_select.SelectedIndex;
                 rule.ziOrMu = (sbyte)_tie_zi_select.SelectedIndex;
                 rule.tie1 = (sbyte)_zi_select_1.SelectedIndex;
@@ -116,7 +121,7 @@ namespace Weiqi.Dialog
             }
             set
             {
-                _board_select.SelectedIndex = value.board;
+                _board_select.SelectedIndex = System.Array.IndexOf(boardChoiceIndex, value.board);
                 _color_select.SelectedIndex = value.color;
                 // Must come before tie1 and tie2, because a changed unit fires ZiOrMu, which
                 // overwrites both.

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Netsoft.Network;
 using MyLang;
 
 namespace Weiqi.Hall

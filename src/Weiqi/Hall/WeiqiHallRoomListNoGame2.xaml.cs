@@ -6,7 +6,6 @@ using System.Windows.Data;
 using System.Xml.XPath;
 using System.Collections.ObjectModel;
 using Weiqi.Info;
-using Weiqi.Chat;
 using galsato;
 using MyLang;
 

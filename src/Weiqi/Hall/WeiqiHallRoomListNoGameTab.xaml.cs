@@ -5,13 +5,8 @@ using Weiqi.Info;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.Effects;
 using System.Windows.Threading;
-using MyPicture;
 using netclient;
-using MyClass;
 using Microsoft.Win32;
-using SgfLibrary;
-using Weiqi.File;
-using MetroLog;
 using MyLang;
 
 namespace Weiqi.Hall

@@ -4,7 +4,6 @@ using netclient;
 using Weiqi.Dialog;
 using Weiqi.Info;
 using System.Windows;
-using RS;
 using System.Windows.Controls;
 
 namespace Weiqi.Hall

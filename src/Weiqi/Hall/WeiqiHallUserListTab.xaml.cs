@@ -37,9 +37,11 @@ namespace Weiqi.Hall {
 		}
 		/// <summary>
 		/// Hands each tab list's CoreData to the context, so entries the context adds to these
-		/// collections appear in the matching tab.
+		/// collections appear in the matching tab, and the context to each list for its menu.
 		/// </summary>
 		public void bindLists( WeiqiNetContext context ) {
+			foreach ( WeiqiHallUserList2 list in new[] { _all, _same, _up, _down, _friend, _dislike, _worship, _concern } )
+				list.Context = context;
 			context.UserAllLevel = _all.CoreData;
 			context.UserSameLevel = _same.CoreData;
 			context.UserUpLevel = _up.CoreData;

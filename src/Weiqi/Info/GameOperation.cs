@@ -266,6 +266,10 @@ namespace Weiqi.Info
             switch (r.type)
             {
                 case GameOperationType.select_color:
+                    // The room, then the players chosen for black and white.
+                    r.qiziRoomNumber = reader.ReadShort();
+                    r.beSelectedBlack = UserInfoHead.Read(reader);
+                    r.beSelectedWhite = UserInfoHead.Read(reader);
                     break;
 
                 case GameOperationType.qizi:
@@ -336,6 +340,12 @@ namespace Weiqi.Info
             writer.Write(r.sender);
             switch (r.type)
             {
+                case GameOperationType.select_color:
+                    writer.Write((short)r.qiziRoomNumber);
+                    UserInfoHead.Write(writer, r.beSelectedBlack);
+                    UserInfoHead.Write(writer, r.beSelectedWhite);
+                    break;
+
                 case GameOperationType.qizi:
                     Stone.Write(writer, r.qiziStone);
                     ClockSnap.Write(writer, r.qiziClockSnap);

@@ -273,14 +273,14 @@ namespace Weiqi.Info
         }
 
         /// <summary>
-        /// Duplicates are found with Person.Equals. The call returns false and leaves the list
-        /// unchanged if the person is already present.
+        /// Duplicates are found by name, as callers pass a new Person each time. The call returns
+        /// false and leaves the list unchanged if the person is already present.
         /// </summary>
         bool Add(LinkedList<Person> buf, Person name)
         {
             foreach (Person p in buf)
             {
-                if (p.Equals(name))
+                if (p.Name == name.Name)
                     return false;
             }
             buf.AddFirst(name);
@@ -294,7 +294,7 @@ namespace Weiqi.Info
         {
             foreach (Person p in buf)
             {
-                if (p.Equals(name))
+                if (p.Name == name.Name)
                 {
                     buf.Remove(p);
                     return true;

@@ -36,39 +36,47 @@ namespace Weiqi.Room {
    return this.infoData;
   }
   /// <summary>
-  /// GameType is set first so the matching child is made visible before each child loads the data.
+  /// GameType is set first so the matching child is made visible; only that child loads the data.
   /// </summary>
   public void SetInfoData(RoomInfo data) {
    this.infoData = data;
    this.GameType = data.Head.createGameType;
 
-   _chinese_chess.SetInfoData(data);
-   _colorball.SetInfoData(data);
-
-   _weiqi.InfoData = data;
+   switch(gameType) {
+   case PlayGameType.chinese_chess:
+    _chinese_chess.SetInfoData(data);
+    break;
+   case PlayGameType.colorball:
+    _colorball.SetInfoData(data);
+    break;
+   case PlayGameType.weiqi:
+    _weiqi.InfoData = data;
+    break;
+   }
   }
   public void LangStrSet(LangStr lang) {
    _weiqi.LangStrSet(lang);
    _colorball.LangStrSet(lang);
    _chinese_chess.LangStrSet(lang);
   }
+  /// <summary>
+  /// Members come and go, and the room is left, in the child that holds the room.
+  /// </summary>
   public void EnterRoom(UserInfoHead user) {
-   _weiqi.EnterRoom(user);
-   _colorball.EnterRoom(user);
-   _chinese_chess.EnterRoom(user);
+   if(gameType == PlayGameType.weiqi) _weiqi.EnterRoom(user);
+   if(gameType == PlayGameType.colorball) _colorball.EnterRoom(user);
+   if(gameType == PlayGameType.chinese_chess) _chinese_chess.EnterRoom(user);
   }
 
   public void OutRoom(string user) {
-   _weiqi.OutRoom(user);
-   _colorball.OutRoom(user);
-   _chinese_chess.OutRoom(user);
+   if(gameType == PlayGameType.weiqi) _weiqi.OutRoom(user);
+   if(gameType == PlayGameType.colorball) _colorball.OutRoom(user);
+   if(gameType == PlayGameType.chinese_chess) _chinese_chess.OutRoom(user);
   }
 
-  /// <summary>
-  /// Only the Weiqi room is told about the quit.
-  /// </summary>
   public void QuitRoom() {
-   _weiqi.QuitRoom();
+   if(gameType == PlayGameType.weiqi) _weiqi.QuitRoom();
+   if(gameType == PlayGameType.colorball) _colorball.QuitRoom();
   }
 
   #region NetGameInterface

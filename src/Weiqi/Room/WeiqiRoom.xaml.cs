@@ -49,7 +49,7 @@ namespace Weiqi.Room
             get { return _bbs_tab; }
         }
 
-        public WeiqiRoomButtonPane ButtonPane
+        public WuziRoomButtonPane ButtonPane
         {
             get { return _button_pane; }
         }
@@ -167,7 +167,7 @@ namespace Weiqi.Room
 
                 //game
                 Set(infoData.Game);
-                if (infoData.Head.Status == RoomStatus.InGame)
+                if (infoData.Head.Status == Info.RoomStatus.InGame)
                 {
                     this._clock.Continue();
                 }
@@ -499,6 +499,8 @@ namespace Weiqi.Room
                 case GameOperationType.peace_agree:
                     break;
                 case GameOperationType.regret_agree:
+                    // An agreed regret takes back two moves, as GameRecord.Steps counts it.
+                    _board._board.deleteStone(2);
                     break;
                 case GameOperationType.time_out:
                     break;
@@ -627,11 +629,11 @@ namespace Weiqi.Room
         {
             switch (Rule.type)
             {
-                case GameType.WeiqiUpDownLevel:
+                case Info.GameType.WeiqiUpDownLevel:
                     ClockSet(Rule.weiqiLevel.timeSet);
                     BoardSet( 19);
                     break;
-                case GameType.WeiqiFriend:
+                case Info.GameType.WeiqiFriend:
                     ClockSet(Rule.weiqiFriend.timeSet);
                     BoardSet( Rule.weiqiFriend.basicSet.getBoardSize());
                     break;

@@ -6,7 +6,6 @@ using System.Windows.Documents;
 using Weiqi;
 using MyLang;
 using Weiqi.Info;
-using Weiqi.http;
 using Weiqi.Hall;
 using System.Collections.ObjectModel;
 

@@ -232,7 +232,7 @@ namespace Weiqi.Room
             if (sel == null || owner.NetContext == null) return;
             owner.NetContext.Info.Info.goField.Relations.DelFriend(sel.Person);
             owner.NCommand.DelFriend(netclient.BoolFlag.no, sel.Name);
-            owner.NetContext.RemoveUserInfoHeadMeat(sel.Name);
+            owner.NetContext.Remove(owner.NetContext.UserFriend, sel.Name);
         }
         private void PopupMenuDelDislike(object sender, RoutedEventArgs e)
         {
@@ -240,7 +240,7 @@ namespace Weiqi.Room
             if (sel == null || owner.NetContext == null) return;
             owner.NetContext.Info.Info.goField.Relations.DelDislike(sel.Person);
             owner.NCommand.DelDislike(netclient.BoolFlag.no, sel.Name);
-            owner.NetContext.RemoveUserInfoHeadMeat(sel.Name);
+            owner.NetContext.Remove(owner.NetContext.UserDislike, sel.Name);
         }
         private void PopupMenuDelConcern(object sender, RoutedEventArgs e)
         {
@@ -248,7 +248,7 @@ namespace Weiqi.Room
             if (sel == null || owner.NetContext == null) return;
             owner.NetContext.Info.Info.goField.Relations.DelConcern(sel.Person);
             owner.NCommand.DelConcern(netclient.BoolFlag.no, sel.Name);
-            owner.NetContext.RemoveUserInfoHeadMeat(sel.Name);
+            owner.NetContext.Remove(owner.NetContext.UserConcern, sel.Name);
         }
         private void PopupMenuDelWorship(object sender, RoutedEventArgs e)
         {
@@ -256,7 +256,7 @@ namespace Weiqi.Room
             if (sel == null || owner.NetContext == null) return;
             owner.NetContext.Info.Info.goField.Relations.DelWorship(sel.Person);
             owner.NCommand.DelWorship(netclient.BoolFlag.no, sel.Name);
-            owner.NetContext.RemoveUserInfoHeadMeat(sel.Name);
+            owner.NetContext.Remove(owner.NetContext.UserWorship, sel.Name);
         }
 
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.Serialization.Formatters.Soap;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -10,7 +9,6 @@ using MyLang;
 using Weiqi.Info;
 using Weiqi.Board;
 using Weiqi.Room.Clock;
-using Weiqi.Graphic;
 
 namespace Weiqi.Room {
   public partial class WuziRoom : UserControl, LangStrSpec, NetGameInterface {
@@ -346,13 +344,13 @@ namespace Weiqi.Room {
    /// </summary>
    public void Set(GameRule Rule) {
     switch(Rule.type) {
-    case GameType.WeiqiUpDownLevel:
+    case Info.GameType.WeiqiUpDownLevel:
      //时间设置
      ClockSet(Rule.weiqiLevel.timeSet);
      //棋盘设置
      BoardSet(19);
      break;
-    case GameType.WeiqiFriend:
+    case Info.GameType.WeiqiFriend:
      //时间设置
      ClockSet(Rule.weiqiFriend.timeSet);
      //棋盘设置
@@ -477,7 +475,7 @@ namespace Weiqi.Room {
     }
     this.Set(infoData.Game);
     // 新加入人员，如果游戏没有开始则暂停时钟
-    if(infoData.Head.Status == RoomStatus.InGame) {
+    if(infoData.Head.Status == Info.RoomStatus.InGame) {
      _clock.Continue();
     }
     else {

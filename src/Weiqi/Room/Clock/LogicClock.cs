@@ -231,6 +231,10 @@ namespace Weiqi.Room.Clock
                         this.current.whiteBreakLine = false;
                         this.current.timeFlag = value;
                     }
+                    else if (value == ClockFlag.all_close)
+                    {
+                        this.current.timeFlag = value;
+                    }
                 }
             }
         }

@@ -11,9 +11,9 @@ namespace Weiqi.Dialog {
     using System.Windows.Media.TextFormatting;
     
     
-    public partial class CreateRoomWuZi : System.Windows.Controls.UserControl {
+    public partial class CreateRoomWeiqi : System.Windows.Controls.UserControl {
         
-        public CreateRoomWuZi() {
+        public CreateRoomWeiqi() {
             this.InitializeComponent();
         }
 
@@ -21,11 +21,11 @@ namespace Weiqi.Dialog {
             get {
                 bool? b = _runner_level_1.IsChecked;
                 if (b == true) {
-                    return Weiqi.Info.Opponent.same;
+                    return Weiqi.Info.Opponent.up;
                 }
                 b = _runner_level_2.IsChecked;
                 if (b == true) {
-                    return Weiqi.Info.Opponent.same;
+                    return Weiqi.Info.Opponent.down;
                 }
                 b = _runner_level_3.IsChecked;
                 if (b == true) {
@@ -33,7 +33,7 @@ namespace Weiqi.Dialog {
                 }
                 b = _runner_level_4.IsChecked;
                 if (b == true) {
-                    return Weiqi.Info.Opponent.same;
+                    return Weiqi.Info.Opponent.all;
                 }
                 return Weiqi.Info.Opponent.same;
             }
