@@ -114,6 +114,7 @@ namespace galsato.Tests
         }
 
         [Theory]
+        [InlineData(GameOperationType.select_color)]
         [InlineData(GameOperationType.qizi)]
         [InlineData(GameOperationType.regret_agree)]
         [InlineData(GameOperationType.compute_game_result)]
@@ -128,7 +129,7 @@ namespace galsato.Tests
             snap.white.ReadSecCount = 3;
             GameOperation op = new GameOperation()
             {
-                type = type, sender = "alice", qiziRoomNumber = 9,
+                type = type, sender = "alice", qiziRoomNumber = 9, beSelectedBlack = User("bob", 1), beSelectedWhite = User("alice", 4),
                 qiziStone = new Stone(StoneColor.White, new BoardPosition(4, 16)) { Number = 31 }, qiziClockSnap = snap,
                 result = new GoGameResult() { value = 650, resultType = GoGameResultType.WhiteWin, winMode = GoGameWinMode.Compute },
                 computeResultSelected = new BoardPosition(2, 3),
@@ -139,6 +140,11 @@ namespace galsato.Tests
             Assert.Equal("alice", back.sender);
             switch (type)
             {
+                case GameOperationType.select_color:
+                    Assert.Equal(9, back.qiziRoomNumber);
+                    Assert.Equal("bob", back.beSelectedBlack.Name);
+                    Assert.Equal("alice", back.beSelectedWhite.Name);
+                    break;
                 case GameOperationType.qizi:
                     Assert.True(back.qiziStone.Position.equals(new BoardPosition(4, 16)));
                     Assert.Equal(31, back.qiziStone.Number);
