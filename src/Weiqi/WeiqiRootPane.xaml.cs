@@ -78,18 +78,10 @@ namespace Weiqi
             }
             else if (roomNumber == -1)
             {
+                // A system message goes to every open room, then to the lobby display.
                 foreach (Room.GameRoom g in gameRooms)
                 {
-                    Room.GameRoom gr = g;
-                    // This compares room numbers with -1, so it only matches a room whose own
-                    // number is -1. The message is always appended to the lobby display after the
-                    // loop.
-                    if (gr.GetInfoData().Head.RoomNumber == roomNumber)
-                    {
-                        gr.SystemMessage(message);
-
-                    }
-
+                    g.SystemMessage(message);
                 }
                 weiqiHall._bbs._bbs._display.AppendText(" : " + message + "\r");
                 weiqiHall._bbs._bbs._display.ScrollToEnd();

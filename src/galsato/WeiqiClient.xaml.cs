@@ -409,7 +409,8 @@ namespace galsato {
                             qiziRoomNumber = op.qiziRoomNumber
                         };
                         netCommand.GameOperation(BoolFlag.no, reOp);
-                        gameRoom._weiqi.GameMessage(reOp);
+                        // Set takes the two moves back here too, as on the other boards.
+                        gameRoom._weiqi.Set(reOp);
                     } else {
                         GameOperation reOp = new GameOperation() {
                             type = GameOperationType.regret_refuse,

@@ -1,8 +1,10 @@
-namespace Icmp.Gui;
+namespace Icmp.Gui
+{
 public partial class IcmpGuiControl: System.Windows.Controls.UserControl
 {
     public IcmpGuiControl()
     {
         InitializeComponent();
     }
+}
 }
