@@ -16,6 +16,8 @@ namespace galsato.Tests
     public class NetworkJobTests : IDisposable
     {
         readonly StandInServer server = new StandInServer();
+        TestClient a, b;
+        UserInfoHead alice, bob;
 
         public NetworkJobTests()
         {
@@ -24,12 +26,40 @@ namespace galsato.Tests
 
         public void Dispose()
         {
+            if (a != null) a.Dispose();
+            if (b != null) b.Dispose();
             server.Stop();
         }
 
         TestClient Client()
         {
             return new TestClient(server.Port);
+        }
+
+        /// <summary>
+        /// alice on a, bob on b, both registered and logged in.
+        /// </summary>
+        void TwoUsers()
+        {
+            a = Client();
+            b = Client();
+            a.Register("alice", "secret");
+            b.Register("bob", "secret");
+            alice = a.Login("alice", "secret");
+            bob = b.Login("bob", "secret");
+        }
+
+        /// <summary>
+        /// alice creates a Go room and bob enters it.
+        /// </summary>
+        int TwoInARoom()
+        {
+            TwoUsers();
+            a.Command.CreateAndEnterRoom("a game", GoRoom(), "");
+            int number = a.Expect(ServerResponseType.room_data).shareRoomInfo.Head.RoomNumber;
+            b.Command.EnterRoom(number);
+            b.Expect(ServerResponseType.room_data);
+            return number;
         }
 
         [Fact]
@@ -55,19 +85,12 @@ namespace galsato.Tests
         [Fact]
         public void LogOut()
         {
-            using (TestClient a = Client())
-            using (TestClient b = Client())
-            {
-                a.Register("alice", "secret");
-                b.Register("bob", "secret");
-                a.Login("alice", "secret");
-                b.Login("bob", "secret");
-                Assert.Equal("bob", a.Expect(ServerResponseType.one_user_login).oneUserLogin.Name);
+            TwoUsers();
+            Assert.Equal("bob", a.Expect(ServerResponseType.one_user_login).oneUserLogin.Name);
 
-                b.Command.Logout(BoolFlag.no);
-                Assert.Equal("bob", b.Expect(ServerResponseType.logout_succeed).shareName);
-                Assert.Equal("bob", a.Expect(ServerResponseType.one_user_logout).shareName);
-            }
+            b.Command.Logout(BoolFlag.no);
+            Assert.Equal("bob", b.Expect(ServerResponseType.logout_succeed).shareName);
+            Assert.Equal("bob", a.Expect(ServerResponseType.one_user_logout).shareName);
         }
 
         [Fact]
@@ -92,48 +115,40 @@ namespace galsato.Tests
         [Fact]
         public void SendReceiveAndDeleteMail()
         {
-            using (TestClient a = Client())
-            using (TestClient b = Client())
-            {
-                a.Register("alice", "secret");
-                b.Register("bob", "secret");
-                a.Login("alice", "secret");
-                b.Login("bob", "secret");
+            TwoUsers();
+            a.Command.SendMail(new Mail() { Title = "hello", Body = "a game?", Sender = "alice", Recv = "nobody" });
+            a.Expect(ServerResponseType.send_mail_fail_dest_user_no_exist);
+            a.Command.SendMail(new Mail() { Title = "hello", Body = "a game?", Sender = "alice", Recv = "bob" });
+            a.Expect(ServerResponseType.send_mail_succeed);
 
-                a.Command.SendMail(new Mail() { Title = "hello", Body = "a game?", Sender = "alice", Recv = "nobody" });
-                a.Expect(ServerResponseType.send_mail_fail_dest_user_no_exist);
-                a.Command.SendMail(new Mail() { Title = "hello", Body = "a game?", Sender = "alice", Recv = "bob" });
-                a.Expect(ServerResponseType.send_mail_succeed);
+            b.Command.RecvMail();
+            Mail got = b.Expect(ServerResponseType.recv_mail).mails.InBox.Single();
+            Assert.Equal("alice", got.Sender);
+            Assert.Equal("a game?", got.Body);
+            a.Command.RecvMail();
+            Assert.Equal("hello", a.Expect(ServerResponseType.recv_mail).mails.OutBox.Single().Title);
 
-                b.Command.RecvMail();
-                Mail got = b.Expect(ServerResponseType.recv_mail).mails.InBox.Single();
-                Assert.Equal("alice", got.Sender);
-                Assert.Equal("a game?", got.Body);
-                a.Command.RecvMail();
-                Assert.Equal("hello", a.Expect(ServerResponseType.recv_mail).mails.OutBox.Single().Title);
-
-                b.Command.DelMail(got.Number, true);
-                b.Command.RecvMail();
-                Assert.Empty(b.Expect(ServerResponseType.recv_mail).mails.InBox);
-            }
+            b.Command.DelMail(got.Number, true);
+            b.Command.RecvMail();
+            Assert.Empty(b.Expect(ServerResponseType.recv_mail).mails.InBox);
         }
 
         [Fact]
         public void SearchUsersOnTheShortLinkTwice()
         {
-            using (TestClient a = Client())
+            using (TestClient c = Client())
             {
-                a.Register("alice", "secret");
-                a.Command.UserDetail("alice", BoolFlag.yes);
-                UserAllInfo found = a.Expect(ServerResponseType.search_user_detail_result).info;
+                c.Register("alice", "secret");
+                c.Command.UserDetail("alice", BoolFlag.yes);
+                UserAllInfo found = c.Expect(ServerResponseType.search_user_detail_result).info;
                 Assert.Equal("alice", found.Info.uc.name);
                 Assert.Equal("", found.Info.uc.password);
                 // The short link closes after each reply; a request put before it has closed
                 // would go down with it, as a user's second search comes later.
                 System.Threading.Thread.Sleep(1000);
 
-                a.Command.UserDetail("nobody", BoolFlag.yes);
-                Assert.Equal("nobody", a.Expect(ServerResponseType.search_user_no_find).shareName);
+                c.Command.UserDetail("nobody", BoolFlag.yes);
+                Assert.Equal("nobody", c.Expect(ServerResponseType.search_user_no_find).shareName);
             }
         }
 
@@ -145,110 +160,78 @@ namespace galsato.Tests
         [Fact]
         public void CreateAndEnterRoom()
         {
-            using (TestClient a = Client())
-            using (TestClient b = Client())
-            {
-                a.Register("alice", "secret");
-                b.Register("bob", "secret");
-                a.Login("alice", "secret");
-                b.Login("bob", "secret");
+            TwoUsers();
+            a.Command.CreateAndEnterRoom("a game", GoRoom(), "");
+            RoomInfoHead made = b.Expect(ServerResponseType.one_room_created).shareRoomInfoHead;
+            Assert.Equal("alice", made.Creator);
+            Assert.Equal("a game", made.Title);
+            RoomInfo room = a.Expect(ServerResponseType.room_data).shareRoomInfo;
+            Assert.Equal(made.RoomNumber, room.Head.RoomNumber);
+            Assert.Equal("alice", room.Members.Single().Name);
+            Assert.Equal("alice", b.Expect(ServerResponseType.enter_room).shareName);
+            Assert.Equal("alice", a.Expect(ServerResponseType.enter_room).shareName);
 
-                a.Command.CreateAndEnterRoom("a game", GoRoom(), "");
-                RoomInfoHead made = b.Expect(ServerResponseType.one_room_created).shareRoomInfoHead;
-                Assert.Equal("alice", made.Creator);
-                Assert.Equal("a game", made.Title);
-                RoomInfo room = a.Expect(ServerResponseType.room_data).shareRoomInfo;
-                Assert.Equal(made.RoomNumber, room.Head.RoomNumber);
-                Assert.Equal("alice", room.Members.Single().Name);
-                Assert.Equal("alice", b.Expect(ServerResponseType.enter_room).shareName);
-                Assert.Equal("alice", a.Expect(ServerResponseType.enter_room).shareName);
+            b.Command.EnterRoom(made.RoomNumber);
+            ServerResponse entered = b.Expect(ServerResponseType.room_data);
+            Assert.True(entered.openRule);
+            Assert.Equal(2, entered.shareRoomInfo.Members.Count);
+            ServerResponse seen = a.Expect(ServerResponseType.enter_room);
+            Assert.Equal("bob", seen.shareName);
+            Assert.Equal(2, seen.shareRoomMemberCounter);
 
-                b.Command.EnterRoom(made.RoomNumber);
-                ServerResponse entered = b.Expect(ServerResponseType.room_data);
-                Assert.True(entered.openRule);
-                Assert.Equal(2, entered.shareRoomInfo.Members.Count);
-                ServerResponse seen = a.Expect(ServerResponseType.enter_room);
-                Assert.Equal("bob", seen.shareName);
-                Assert.Equal(2, seen.shareRoomMemberCounter);
-
-                b.Command.QuitRoom(made.RoomNumber);
-                Assert.Equal("bob", a.Expect(ServerResponseType.out_room).shareName);
-            }
+            b.Command.QuitRoom(made.RoomNumber);
+            Assert.Equal("bob", a.Expect(ServerResponseType.out_room).shareName);
         }
 
         [Fact]
         public void AStonePlayedReachesTheOtherPlayer()
         {
-            using (TestClient a = Client())
-            using (TestClient b = Client())
-            {
-                a.Register("alice", "secret");
-                b.Register("bob", "secret");
-                UserInfoHead alice = a.Login("alice", "secret");
-                UserInfoHead bob = b.Login("bob", "secret");
-                a.Command.CreateAndEnterRoom("a game", GoRoom(), "");
-                int number = a.Expect(ServerResponseType.room_data).shareRoomInfo.Head.RoomNumber;
-                b.Command.EnterRoom(number);
-                b.Expect(ServerResponseType.room_data);
+            int number = TwoInARoom();
+            GameRule rule = new GameRule() { type = GameType.WeiqiFriend, roomNumber = number, sourceUser = alice, destUser = bob };
+            rule.weiqiFriend.basicSet.color = BasicSetWeiqiFriend.black;
+            rule.weiqiFriend.basicSet.board = 2;
+            a.Command.Challenge(rule);
+            GameClientRequest asked = b.Expect(ServerResponseType.game_server_response).gameResponse.request;
+            Assert.Equal(GameClientRequestType.send_rule, asked.type);
+            b.Command.Agree(asked.rule);
+            GameRecord begun = a.Expect(ServerResponseType.game_server_response).gameResponse.record;
+            Assert.Equal("alice", begun.Black.Name);
+            Assert.Equal("bob", b.Expect(ServerResponseType.game_server_response).gameResponse.record.White.Name);
 
-                GameRule rule = new GameRule() { type = GameType.WeiqiFriend, roomNumber = number, sourceUser = alice, destUser = bob };
-                rule.weiqiFriend.basicSet.color = BasicSetWeiqiFriend.black;
-                rule.weiqiFriend.basicSet.board = 2;
-                a.Command.Challenge(rule);
-                GameClientRequest asked = b.Expect(ServerResponseType.game_server_response).gameResponse.request;
-                Assert.Equal(GameClientRequestType.send_rule, asked.type);
-                b.Command.Agree(asked.rule);
-                GameRecord begun = a.Expect(ServerResponseType.game_server_response).gameResponse.record;
-                Assert.Equal("alice", begun.Black.Name);
-                Assert.Equal("bob", b.Expect(ServerResponseType.game_server_response).gameResponse.record.White.Name);
-
-                Stone stone = new Stone(StoneColor.Black, new BoardPosition(3, 15));
-                a.Command.GameOperation(BoolFlag.no, new GameOperation() { type = GameOperationType.qizi, qiziStone = stone, qiziRoomNumber = number });
-                GameOperation played = b.Expect(ServerResponseType.game_server_response).gameResponse.operation;
-                Assert.Equal(GameOperationType.qizi, played.type);
-                Assert.Equal("alice", played.sender);
-                Assert.True(played.qiziStone.Position.equals(stone.Position));
-                Assert.Equal(number, played.qiziRoomNumber);
-            }
+            Stone stone = new Stone(StoneColor.Black, new BoardPosition(3, 15));
+            a.Command.GameOperation(BoolFlag.no, new GameOperation() { type = GameOperationType.qizi, qiziStone = stone, qiziRoomNumber = number });
+            GameOperation played = b.Expect(ServerResponseType.game_server_response).gameResponse.operation;
+            Assert.Equal(GameOperationType.qizi, played.type);
+            Assert.Equal("alice", played.sender);
+            Assert.True(played.qiziStone.Position.equals(stone.Position));
+            Assert.Equal(number, played.qiziRoomNumber);
         }
 
         [Fact]
         public void AChatMessageReachesTheRoom()
         {
-            using (TestClient a = Client())
-            using (TestClient b = Client())
-            {
-                a.Register("alice", "secret");
-                b.Register("bob", "secret");
-                a.Login("alice", "secret");
-                b.Login("bob", "secret");
-                a.Command.CreateAndEnterRoom("a game", GoRoom(), "");
-                int number = a.Expect(ServerResponseType.room_data).shareRoomInfo.Head.RoomNumber;
-                b.Command.EnterRoom(number);
-                b.Expect(ServerResponseType.room_data);
-
-                a.Command.Message(BoolFlag.no, "good luck", number, "");
-                ServerResponse said = b.Expect(ServerResponseType.message);
-                Assert.Equal("alice", said.shareName);
-                Assert.Equal("good luck", said.shareMessage);
-                Assert.Equal(number, said.shareRoomNumber);
-            }
+            int number = TwoInARoom();
+            a.Command.Message(BoolFlag.no, "good luck", number, "");
+            ServerResponse said = b.Expect(ServerResponseType.message);
+            Assert.Equal("alice", said.shareName);
+            Assert.Equal("good luck", said.shareMessage);
+            Assert.Equal(number, said.shareRoomNumber);
         }
 
         [Fact]
         public void AColorBallGradeUploadedThenDownloaded()
         {
-            using (TestClient a = Client())
+            using (TestClient c = Client())
             {
-                a.Register("alice", "secret");
-                a.Login("alice", "secret");
-                a.Command.ColorBallUpLoadGrade(BoolFlag.no, "alice", "wrong", 120, ColorBall.ColorBallMode.hard);
-                a.Expect(ServerResponseType.color_ball_upload_grade_failure);
-                a.Command.ColorBallUpLoadGrade(BoolFlag.no, "alice", "secret", 120, ColorBall.ColorBallMode.hard);
-                a.Expect(ServerResponseType.color_ball_upload_grade_succeed);
+                c.Register("alice", "secret");
+                c.Login("alice", "secret");
+                c.Command.ColorBallUpLoadGrade(BoolFlag.no, "alice", "wrong", 120, ColorBall.ColorBallMode.hard);
+                c.Expect(ServerResponseType.color_ball_upload_grade_failure);
+                c.Command.ColorBallUpLoadGrade(BoolFlag.no, "alice", "secret", 120, ColorBall.ColorBallMode.hard);
+                c.Expect(ServerResponseType.color_ball_upload_grade_succeed);
 
-                a.Command.ColorBalDownloadGrade(BoolFlag.no, "alice", "secret");
-                ColorBall.Grade2 g = a.Expect(ServerResponseType.color_ball_download_grade_succeed).colorBallAllGrade.Single();
+                c.Command.ColorBalDownloadGrade(BoolFlag.no, "alice", "secret");
+                ColorBall.Grade2 g = c.Expect(ServerResponseType.color_ball_download_grade_succeed).colorBallAllGrade.Single();
                 Assert.Equal(120, g.g.grade);
                 Assert.Equal(ColorBall.ColorBallMode.hard, g.type);
             }
