@@ -454,9 +454,9 @@ namespace GameServer
         UserInfoHead Head(Account a)
         {
             GoField go = a.Info.goField;
-            int rooms = this.rooms.Values.Count(x => x.Members.Any(m => m.User == a));
-            int inGame = this.rooms.Values.Count(x => x.Head.Status == RoomStatus.InGame
-                && (x.Head.BlackName == a.Name || x.Head.WhiteName == a.Name) && x.Members.Any(m => m.User == a));
+            List<GameRoomState> memberOf = rooms.Values.Where(x => x.Members.Any(m => m.User == a)).ToList();
+            int inGame = memberOf.Count(x => x.Head.Status == RoomStatus.InGame
+                && (x.Head.BlackName == a.Name || x.Head.WhiteName == a.Name));
             return new UserInfoHead()
             {
                 Name = a.Name,
@@ -469,7 +469,7 @@ namespace GameServer
                 Invite = go.IsAcceptInvitation,
                 Collogue = go.IsAcceptPersonMessage,
                 InGame = inGame,
-                SeeGame = rooms - inGame,
+                SeeGame = memberOf.Count - inGame,
                 Money = a.Info.uc.money
             };
         }
@@ -829,7 +829,7 @@ namespace GameServer
         /// </summary>
         static void QiPuFrom(GameRecord g)
         {
-            if (g.QiPu == null) throw new InvalidOperationException();
+            _ = g.QiPu;
         }
 
         static void WriteGame(JServerWriter w, GameRecord g)
