@@ -1,6 +1,6 @@
 // Stand-in for the Java game server that galsato talks to, which cannot be had here. It keeps in
 // memory, while it runs, what the clients send, and answers as the client's own reading code
-// expects (see ../shared/protocol.md). Start it before the program: GameServer.exe [port]
+// expects. Start it before the program: GameServer.exe [port]
 using System;
 using System.Threading;
 

@@ -233,9 +233,8 @@ namespace GameServer
                 case ClientRequestType.message:
                     Message(s, r.ReadString(), r.ReadString(), r.ReadInt());
                     break;
-                case ClientRequestType.create_room:
                 case ClientRequestType.create_and_enter_room:
-                    CreateRoom(s, type == ClientRequestType.create_and_enter_room);
+                    CreateAndEnterRoom(s);
                     break;
                 case ClientRequestType.enter_room:
                     EnterRoom(s, r.ReadInt());
@@ -243,13 +242,6 @@ namespace GameServer
                 case ClientRequestType.quit_room:
                     QuitRoom(s, r.ReadInt());
                     break;
-                case ClientRequestType.del_room:
-                    {
-                        GameRoomState room = FindRoom(r.ReadInt());
-                        if (room != null && s.User != null && room.Head.Creator == s.User.Name)
-                            foreach (Session m in room.Members.ToList()) QuitRoom(m, room.Head.RoomNumber);
-                        break;
-                    }
                 case ClientRequestType.game_request:
                     GameRequest(s, GameClientRequest.Read(r));
                     break;
@@ -292,19 +284,10 @@ namespace GameServer
                 case ClientRequestType.qipu_get_index:
                     QipuPage(s, r.ReadString(), r.ReadInt());
                     break;
-                case ClientRequestType.qipu_read_item:
-                    r.ReadString();
-                    r.ReadInt();
-                    break;
                 case ClientRequestType.qipu_up_load:
                     QipuUpload(s, r.ReadString(), GameRecordLists.Read(r));
                     break;
-                case ClientRequestType.client_version:
-                    r.ReadInt();
-                    break;
                 case ClientRequestType.noop:
-                case ClientRequestType.none:
-                case ClientRequestType.common_bbs_request:
                     break;
                 default:
                     throw new InvalidOperationException("unknown request " + type);
@@ -554,7 +537,7 @@ namespace GameServer
             return g;
         }
 
-        void CreateRoom(Session s, bool enter)
+        void CreateAndEnterRoom(Session s)
         {
             JServerReader r = s.Reader;
             string info = r.ReadString(), title = r.ReadString(), passwd = r.ReadString();
@@ -579,7 +562,7 @@ namespace GameServer
             rooms[room.Head.RoomNumber] = room;
             foreach (Session o in online)
                 o.Send(ServerResponseType.one_room_created, w => RecordWriters.WriteRoomHead(w, room.Head));
-            if (enter) EnterRoom(s, room.Head.RoomNumber);
+            EnterRoom(s, room.Head.RoomNumber);
         }
 
         void EnterRoom(Session s, int number)

@@ -3,8 +3,7 @@ using netclient;
 namespace Weiqi.Info
 {
     /// <summary>
-    /// The Go data of one login session. The server sends none of its own yet, so Read consumes
-    /// nothing.
+    /// The Go data of one login session. It holds no field, and Read consumes nothing.
     /// </summary>
     public class GoTmpField
     {
