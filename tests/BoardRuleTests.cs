@@ -44,6 +44,11 @@ namespace galsato.Tests
             Assert.Equal(2, killed.Count);
             Assert.Equal(StoneColor.Empty, At(5, 5));
             Assert.Equal(StoneColor.Empty, At(5, 6));
+
+            // An agreed regret takes back two moves, and the captures follow the board.
+            Assert.Equal(3, logic.Board.BeKilledStoneCount(StoneColor.White));
+            logic.Board.deleteStone(2);
+            Assert.Equal(1, logic.Board.BeKilledStoneCount(StoneColor.White));
         }
 
         [Fact]
@@ -205,6 +210,14 @@ namespace galsato.Tests
             Assert.Equal(3600, r.blackValue);
             Assert.Equal(5250, r.whiteValue);
             Assert.False(r.shuMu);
+
+            // a friend game where white gives 2 stones: black gets them
+            GameRule friend = new GameRule() { type = GameType.WeiqiFriend };
+            friend.weiqiFriend.basicSet.ziOrMu = BasicSetWeiqiFriend.White_Tie_Zi;
+            friend.weiqiFriend.basicSet.tie1 = 2;
+            r = board.getGoGameResult(friend, 2, 1);
+            Assert.Equal(3800, r.blackValue);
+            Assert.Equal(4500, r.whiteValue);
 
             board.GetBlock(new BoardPosition(1, 1));
             r = board.getGoGameResult(LevelGame(BasicSetWeiqiLevel.China), 2, 1);

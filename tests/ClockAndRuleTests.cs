@@ -64,6 +64,13 @@ namespace galsato.Tests
             int count = reports.Count;
             Thread.Sleep(100);
             Assert.Equal(count, reports.Count);
+
+            // Main time -1 is unlimited: the clock never leaves it.
+            Init(-1, 2, 1);
+            lock (reports) reports.Clear();
+            clock.TimeFlag = ClockFlag.open_black;
+            Thread.Sleep(300);
+            lock (reports) Assert.DoesNotContain(reports, r => r != ReadSecondReportType.none);
         }
 
         [Fact]

@@ -365,6 +365,10 @@ namespace Weiqi
         }
         private void RemoveGameRoom()
         {
+            // The rooms go with their tabs, and the Go rooms' clocks stop.
+            foreach (Room.GameRoom g in gameRooms)
+                if (g.GameType == Info.PlayGameType.weiqi) g._weiqi.Clock.Stop();
+            gameRooms.Clear();
             while (true)
             {
                 bool remflag = false;

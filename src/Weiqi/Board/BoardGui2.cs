@@ -383,6 +383,10 @@ namespace Weiqi.Board
             Stones = logic.Board.DisplayStones;
             return ret;
         }
+        public int BeKilledStoneCount(StoneColor color)
+        {
+            return logic.Board.BeKilledStoneCount(color);
+        }
         public int restoreStone(int count)
         {
             int ret = logic.Board.restoreStone(count);

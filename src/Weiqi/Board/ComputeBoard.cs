@@ -45,8 +45,8 @@ namespace Weiqi.Board
 
         /// <summary>
         /// Both sides' counts in hundredths of a point: territory with prisoners and dead stones
-        /// when the rule counts territory (IsShuMu), else live stones with territory; white gets
-        /// the rule's compensation.
+        /// when the rule counts territory (IsShuMu), else live stones with territory; the rule's
+        /// compensation goes to white, or to black in a friend game where white gives it.
         /// </summary>
         public GoGameResult getGoGameResult(GameRule rule, int blackDead, int whiteDead)
         {
@@ -63,10 +63,14 @@ namespace Weiqi.Board
                 black = blackArea + Dqp.GetBlackLiveStoneCounter();
                 white = whiteArea + Dqp.GetWhiteLiveStoneCounter();
             }
+            int give = Math.Abs(rule.BlackGiveWhite);
+            sbyte ziOrMu = rule.weiqiFriend.basicSet.ziOrMu;
+            bool whiteGives = rule.type == GameType.WeiqiFriend
+                && (ziOrMu == BasicSetWeiqiFriend.White_Tie_Zi || ziOrMu == BasicSetWeiqiFriend.White_Tie_Mu);
             GoGameResult result = new GoGameResult()
             {
-                blackValue = black * 100,
-                whiteValue = white * 100 + Math.Abs(rule.BlackGiveWhite),
+                blackValue = black * 100 + (whiteGives ? give : 0),
+                whiteValue = white * 100 + (whiteGives ? 0 : give),
                 winMode = GoGameWinMode.Compute,
                 shuMu = rule.IsShuMu()
             };

@@ -697,6 +697,18 @@ namespace Weiqi.Board
         {
             get { return eachStepStones.Count; }
         }
+        /// <summary>
+        /// The stones of a colour taken so far: its moves less its numbered stones on the board.
+        /// </summary>
+        public int BeKilledStoneCount(StoneColor color)
+        {
+            int count = 0;
+            foreach (Stone s in eachStepStones)
+                if (s.Color == color && s.Flag != StoneFlag.Noop) count++;
+            foreach (Stone s in displayStones)
+                if (s.Color == color && s.Number > 0) count--;
+            return count;
+        }
         public StoneColor LastStoneColor
         {
             get

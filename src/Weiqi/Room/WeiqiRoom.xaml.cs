@@ -165,6 +165,10 @@ namespace Weiqi.Room
                     this._user_list.CoreData.Add(head);
                 }
 
+                // The header's board size comes first; the rule's size, set while the game is
+                // replayed, then stands.
+                this.Board.SetBoardSize(infoData.Head.createRoomBoardSize);
+
                 //game
                 Set(infoData.Game);
                 if (infoData.Head.Status == Info.RoomStatus.InGame)
@@ -176,10 +180,6 @@ namespace Weiqi.Room
                     this._clock.OpenNone();
                     this._clock.Pause();
                 }
-
-                // The board size from the room header is applied last and overrides the size that
-                // replaying the rule set.
-                this.Board.SetBoardSize(infoData.Head.createRoomBoardSize);
 
             }
         }
@@ -261,6 +261,8 @@ namespace Weiqi.Room
             this.IsQuiet = true;
 
             Board.Clear();
+            // A new game starts out of the last game's counting.
+            Board.Mode3 = BoardGuiMode3.normal;
 
             //游戏数据
             this.infoData.Game = gr;
@@ -499,8 +501,13 @@ namespace Weiqi.Room
                 case GameOperationType.peace_agree:
                     break;
                 case GameOperationType.regret_agree:
-                    // An agreed regret takes back two moves, as GameRecord.Steps counts it.
+                    // An agreed regret takes back two moves, as GameRecord.Steps counts it, and
+                    // the captures follow the board.
                     _board._board.deleteStone(2);
+                    InfoData.Game.BeKilledBlackStoneCount = _board._board.BeKilledStoneCount(StoneColor.Black);
+                    InfoData.Game.BeKilledWhiteStoneCount = _board._board.BeKilledStoneCount(StoneColor.White);
+                    _clock._white_eat_data.Content = InfoData.Game.BeKilledBlackStoneCount + "";
+                    _clock._black_eat_data.Content = InfoData.Game.BeKilledWhiteStoneCount + "";
                     break;
                 case GameOperationType.time_out:
                     break;

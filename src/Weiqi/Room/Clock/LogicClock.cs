@@ -289,7 +289,11 @@ namespace Weiqi.Room.Clock
                 }
                 else if (this.current.timeFlag == ClockFlag.open_black)
                 {
-                    if (this.current.black.FreeTimeSec < this.init.black.FreeTimeSec)
+                    if (this.init.black.FreeTimeSec < 0)
+                    {
+                        //主时间无限制
+                    }
+                    else if (this.current.black.FreeTimeSec < this.init.black.FreeTimeSec)
                     {
                         this.current.black.FreeTimeSec++;
                     }
@@ -331,7 +335,11 @@ namespace Weiqi.Room.Clock
                 }
                 else if (this.current.timeFlag == ClockFlag.open_white)
                 {
-                    if (this.current.white.FreeTimeSec < this.init.white.FreeTimeSec)
+                    if (this.init.white.FreeTimeSec < 0)
+                    {
+                        //主时间无限制
+                    }
+                    else if (this.current.white.FreeTimeSec < this.init.white.FreeTimeSec)
                     {
                         this.current.white.FreeTimeSec++;
                     }
