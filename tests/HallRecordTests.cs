@@ -26,7 +26,7 @@ namespace galsato.Tests
         }
 
         [Fact]
-        public void ARoomHeadUpdatesInPlaceWithItsTexts()
+        public void RoomAndUserHeadsUpdateInPlaceWithTheirTexts()
         {
             RoomInfoHead shown = new RoomInfoHead() { RoomNumber = 4, Passwd = "", Status = RoomStatus.Idle, Lang = new MyLang.LangStr() };
             Assert.Equal("", shown.PasswdStr);
@@ -42,9 +42,18 @@ namespace galsato.Tests
             Assert.Equal("bob 1d", shown.White);
             Assert.Equal(2, shown.MemberCounter);
             Assert.Contains("StatusStr", changed.Split(' '));
+            Assert.Contains("CreatorLevelStr", changed.Split(' '));
             shown.Lang = new MyLang.LangStr() { Lang = MyLang.Language.english };
             Assert.Equal("Playing", shown.StatusStr);
             Assert.Equal("Go", shown.GameTypeStr);
+
+            // A user's head after a graded game: the Level columns show LevelStr.
+            UserInfoHead user = new UserInfoHead() { Name = "bob", Level = new GoLevel(0) };
+            changed = null;
+            user.PropertyChanged += (o, e) => changed += e.PropertyName + " ";
+            user.Update(new UserInfoHead() { Name = "bob", Level = new GoLevel(1) });
+            Assert.Equal(new GoLevel(1).ToString(), user.LevelStr);
+            Assert.Contains("LevelStr", changed.Split(' '));
         }
     }
 }

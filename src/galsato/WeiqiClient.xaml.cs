@@ -328,18 +328,7 @@ namespace galsato {
         private void AnswerInBoxMail(object sender, RoutedEventArgs e) {
             Mail mail = (Mail)recvMailGui._inBox.InBoxView.SelectedItem;
             if (mail == null) return;
-            if (netContext == null || netContext.Info == null || netContext.Info.Info == null) return;
-            SendMail sendMailGui = new SendMail();
-            sendMailGui.Owner = this;
-            sendMailGui.LangStrSet(lang);
-            sendMailGui._Title_Data.Text = "Re: " + mail.Title;
-            sendMailGui._SendTo_Data.Text = mail.Sender;
-            sendMailGui.ShowDialog();
-            if (sendMailGui.Ok) {
-                Mail m = sendMailGui.Mail;
-                m.Sender = netContext.Info.Info.uc.name;
-                netCommand.SendMail(m);
-            }
+            SendMailTo(mail.Sender, "Re: " + mail.Title);
         }
         private void DelInBoxMail(object sender, RoutedEventArgs e) {
             Mail mail = (Mail)recvMailGui._inBox.InBoxView.SelectedItem;
@@ -356,16 +345,32 @@ namespace galsato {
             recvMailGui._outBox.CoreData.Remove(mail);
         }
         private void MenuNetSendMail(object sender, RoutedEventArgs e) {
+            SendMailTo("", "");
+        }
+        /// <summary>
+        /// The mail dialog addressed to name under title, as the user lists' short mail opens it
+        /// too; a sent mail carries this user as its sender.
+        /// </summary>
+        public void SendMailTo(string name, string title) {
             if (netContext == null || netContext.Info == null || netContext.Info.Info == null) return;
             Weiqi.Dialog.SendMail dial = new Weiqi.Dialog.SendMail();
             dial.Owner = this;
             dial.LangStrSet(lang);
+            dial._Title_Data.Text = title;
+            dial._SendTo_Data.Text = name;
             dial.ShowDialog();
             if (dial.Ok) {
                 Mail m = dial.Mail;
                 m.Sender = netContext.Info.Info.uc.name;
                 netCommand.SendMail(m);
             }
+        }
+        /// <summary>
+        /// The private chat with name, opened here and on the other's side.
+        /// </summary>
+        public void ChatWith(string name) {
+            _mainGui.Message("", -4, name);
+            netCommand.Message(BoolFlag.no, "", -4, name);
         }
         private void MenuCreateRoom(object sender, RoutedEventArgs e) {
             CreateRoom2 dial = new CreateRoom2();

@@ -251,24 +251,12 @@ namespace ColorBall.Room
         }
 
         /// <summary>
-        /// This starts a new game with the current rule, called when the board is full. Unlike
-        /// NewGame, nothing is sent to the room.
+        /// This starts a new game with the current rule, called when the board is full, and sends
+        /// it to the room as NewGame does.
         /// </summary>
         private void newGameProcess()
         {
-            ColorBallRule rule = record.rule;
-            record = new ColorBallRecord(rule);
-            boardCore = new BoardData(record.rule);
-            record.initBalls = boardCore.initBall();
-            record.initFutureBalls = boardCore.futureBalls;
-            boardCore = record.getBoardData();
-            _board.setRule(record.rule);
-            _board.myRenderData = boardCore.createInitModeColorBallRenderData();
-            boardCore.del();
-            _hint.setData(record.rule, boardCore.futureBalls);
-            _currentGrade.updateInfo(boardCore.emptyRatio(), boardCore.totalDelete, boardCore.grade);
-            _board.InvalidateVisual();
-            _hint.InvalidateVisual();
+            StartGame(record.rule);
         }
 
         private void gameOverProcess()
@@ -551,8 +539,15 @@ namespace ColorBall.Room
                     rule = ColorBallRule.Rule6;
                     break;
             }
-            // The whole record, including its starting balls and future balls, is sent as
-            // game_record, so watchers replace their game instead of adding steps to the old one.
+            StartGame(rule);
+        }
+
+        /// <summary>
+        /// The whole record, including its starting balls and future balls, is sent as
+        /// game_record, so watchers replace their game instead of adding steps to the old one.
+        /// </summary>
+        private void StartGame(ColorBallRule rule)
+        {
             record = new ColorBallRecord(rule);
             boardCore = new BoardData(record.rule);
             record.initBalls = boardCore.initBall();

@@ -206,6 +206,9 @@ namespace ColorBall.Room
         /// </summary>
         private void PopupMenuShortMail(object sender, RoutedEventArgs e)
         {
+            UserInfoHead head = (UserInfoHead)UserListView.SelectedItem;
+            if (head == null) return;
+            ((galsato.WeiqiClient)owner.GetNetContext().Root).SendMailTo(head.Name, "");
         }
 
         private void PopupMenuChallenge(object sender, RoutedEventArgs e)
@@ -238,6 +241,9 @@ namespace ColorBall.Room
         /// </summary>
         private void PopupMenuChat(object sender, RoutedEventArgs e)
         {
+            UserInfoHead head = (UserInfoHead)UserListView.SelectedItem;
+            if (head == null) return;
+            ((galsato.WeiqiClient)owner.GetNetContext().Root).ChatWith(head.Name);
         }
 
         private void PopupMenuDetail(object sender, RoutedEventArgs e)

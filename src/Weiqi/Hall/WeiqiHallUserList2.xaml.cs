@@ -242,8 +242,9 @@ namespace Weiqi.Hall
             UserInfoHead user = (UserInfoHead)UserListView.SelectedItem;
             if (user == null || context == null)
             {
-             
+                return;
             }//if()
+            ((WeiqiClient)context.Root).SendMailTo(user.Name, "");
         }//PopupMenuShortMail()
 
 
@@ -255,10 +256,7 @@ namespace Weiqi.Hall
                 return;
             }//if()
             WeiqiClient root = (WeiqiClient)context.Root;
-            // for my self
-            root._mainGui.Message("", -4 , user.Name);
-            // for other client
-            netCommand.Message(BoolFlag.no,"" , -4 , user.Name);
+            root.ChatWith(user.Name);
         }//PopupMenuChat()
 
         private void PopupMenuDetail(object sender, RoutedEventArgs e)

@@ -247,6 +247,7 @@ namespace Weiqi.Info
             set {
                 creatorLevel = value;
                 PropertyChangedHandler("CreatorLevel");
+                PropertyChangedHandler("CreatorLevelStr");
             }
 		}
 

@@ -79,13 +79,13 @@ namespace Weiqi.Info
         }
 
         /// <summary>
-        /// Number and Group are not copied, so this keeps its identity. Level goes through the
-        /// field and raises no change notice. Lang is skipped when u.Lang is null.
+        /// Number and Group are not copied, so this keeps its identity. Lang is skipped when
+        /// u.Lang is null.
         /// </summary>
         public void Update(UserInfoHead u)
         {
             this.Name = u.Name;
-            this.level = u.level;
+            this.Level = u.level;
             this.Win = u.Win;
             this.Fail = u.Fail;
             this.Break = u.Break;
@@ -112,7 +112,6 @@ namespace Weiqi.Info
         }
         public string LevelStr
         {
-            // Nothing raises a notice for LevelStr when Level changes.
             get { return level.ToString(); }
         }
         public GoLevel Level
@@ -125,6 +124,7 @@ namespace Weiqi.Info
             {
                 level = value;
                 PropertyChangedHandler("Level");
+                PropertyChangedHandler("LevelStr");
             }
         }
         public int Win

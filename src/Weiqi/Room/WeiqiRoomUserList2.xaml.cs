@@ -75,6 +75,7 @@ namespace Weiqi.Room
                 }
 
                 _contextMenu.Items.Add(MenuChallenge);
+                _contextMenu.Items.Add(MenuShortMail);
                 _contextMenu.Items.Add(MenuChat);
 
                 // For each relation list only one of add or remove is offered, based on whether
@@ -136,7 +137,9 @@ namespace Weiqi.Room
         //--User-List-Right-Button-Pop-Up
         private void PopupMenuShortMail(object sender, RoutedEventArgs e)
         {
-
+            UserInfoHead sel = (UserInfoHead)this.UserListView.SelectedItem;
+            if (sel == null) return;
+            ((galsato.WeiqiClient)owner.NetContext.Root).SendMailTo(sel.Name, "");
         }
         public void PopupMenuChallenge(object sender, RoutedEventArgs e)
         {
@@ -179,6 +182,9 @@ namespace Weiqi.Room
         }
         private void PopupMenuChat(object sender, RoutedEventArgs e)
         {
+            UserInfoHead sel = (UserInfoHead)this.UserListView.SelectedItem;
+            if (sel == null) return;
+            ((galsato.WeiqiClient)owner.NetContext.Root).ChatWith(sel.Name);
         }
         private void PopupMenuDetail(object sender, RoutedEventArgs e)
         {
