@@ -165,10 +165,6 @@ namespace Weiqi.Room
                     this._user_list.CoreData.Add(head);
                 }
 
-                // The header's board size comes first; the rule's size, set while the game is
-                // replayed, then stands.
-                this.Board.SetBoardSize(infoData.Head.createRoomBoardSize);
-
                 //game
                 Set(infoData.Game);
                 if (infoData.Head.Status == Info.RoomStatus.InGame)
@@ -180,6 +176,10 @@ namespace Weiqi.Room
                     this._clock.OpenNone();
                     this._clock.Pause();
                 }
+
+                // A room with no game yet shows the board size it was created with.
+                if (infoData.Head.Status == Info.RoomStatus.Idle)
+                    this.Board.SetBoardSize(infoData.Head.createRoomBoardSize);
 
             }
         }
