@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using ColorBall;
 using ColorBall.Info;
 using Xunit;
@@ -42,6 +43,24 @@ namespace galsato.Tests
             Assert.False(b.tryMove(6, 6));
             Assert.Equal(1, b.ballColor[4, 0]);
             Assert.Equal(0, b.ballColor[6, 6]);
+        }
+
+        [Fact]
+        public void APathSearchLeavesItsGroupWholeAndEndsOnALoneCell()
+        {
+            ColorBallRule rule = ColorBallRule.Rule3;
+            BoardPositionGroups groups = new BoardPositionGroups();
+            for (byte x = 0; x < 3; x++) groups.add(new BoardPosition(x, 0), rule);
+            BoardPosition from = new BoardPosition(0, 0), to = new BoardPosition(2, 0);
+            Assert.Equal(3, groups.getPath(from, to, rule).Count);
+            Assert.NotNull(groups.isInOneArea(new BoardPosition(1, 0), to));
+            Assert.Equal(3, groups.getPath(from, to, rule).Count);
+
+            BoardPositionGroups lone = new BoardPositionGroups();
+            lone.add(new BoardPosition(5, 5), rule);
+            Task<LinkedList<BoardPosition>> search = Task.Run(() => lone.getPath(new BoardPosition(5, 5), new BoardPosition(5, 5), rule));
+            Assert.True(search.Wait(5000));
+            Assert.Empty(search.Result);
         }
 
         [Theory]

@@ -49,9 +49,11 @@ namespace ColorBall
             BoardPath boardPath = new BoardPath();
             boardPath.dest = source;
             paths.AddFirst(boardPath);
+            // The search takes positions off a copy, so the stored group stays whole.
+            LinkedList<BoardPosition> mem = new LinkedList<BoardPosition>(g.mem);
             while (true)
             {
-                if (g.mem.Count == 0)
+                if (mem.Count == 0 || paths.Count == 0)
                 {
                     break;
                 }
@@ -59,7 +61,7 @@ namespace ColorBall
                 foreach (BoardPath pt in paths)
                 {
                     LinkedList<BoardPosition> removes = new LinkedList<BoardPosition>();
-                    foreach (BoardPosition p in g.mem)
+                    foreach (BoardPosition p in mem)
                     {
                         BoardPosition npp = p;
                         if (npp.adjacent(pt.dest, rule))
@@ -82,7 +84,7 @@ namespace ColorBall
                     foreach (BoardPosition p0 in removes)
                     {
                         BoardPosition sp = p0;
-                        g.mem.Remove(sp);
+                        mem.Remove(sp);
                     }
                     paths = npaths;
                 }

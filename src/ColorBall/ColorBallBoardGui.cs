@@ -235,9 +235,10 @@ namespace ColorBall {
                 BallData t = (BallData)ball;
                 this.myRenderData.staticBalls.Enqueue(t);
               }
-              // The selected ball is added even when isValid failed above, so an invalid selection
-              // still counts toward isFull.
-              this.myRenderData.staticBalls.Enqueue(this.myRenderData.selectModeSelectBall);
+              // The selected ball is added only when it is valid, so an invalid selection does not
+              // count toward isFull.
+              if (this.myRenderData.selectModeSelectBall.isValid(rule))
+                this.myRenderData.staticBalls.Enqueue(this.myRenderData.selectModeSelectBall);
               if (isFull())
                 drawGameOver(dc);
               break;

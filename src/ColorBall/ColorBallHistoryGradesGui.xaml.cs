@@ -24,7 +24,7 @@ namespace ColorBall {
             gradeFile = file;
             loadGrades();
         }
-        public ColorBallHistoryGradesGui(string file) {
+        public ColorBallHistoryGradesGui(string file) : this() {
             _HistoryGrades.Clear(); 
             gradeFile = file;
             loadGrades();
@@ -64,9 +64,9 @@ namespace ColorBall {
             g in DelGrades) {
                 foreach (Grade
                 g2 in _HistoryGrades) {
-                    // Matched by grade value, so the first record with an equal grade is removed;
-                    // the break avoids iterating a modified collection.
-                    if (g.grade == g2.grade) {
+                    // The selected record itself is removed; the break avoids iterating a
+                    // modified collection.
+                    if (g == g2) {
                         _HistoryGrades.Remove(g2);
                         break;
                     }
