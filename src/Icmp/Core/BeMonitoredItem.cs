@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 
 namespace Icmp.Core
 {
@@ -12,14 +13,16 @@ namespace Icmp.Core
 		
 		#region MonitoredItem Properties
         /// <summary>
-        /// Shared by all instances and incremented without locking, so ids are unique only when
-        /// items are created on one thread at a time.
+        /// Shared by all instances and incremented atomically, so ids stay unique across threads.
         /// </summary>
         internal static long requestCounter = 0;
 
         private IPAddress address;
-		private long startTime = 0;
-        private long timeSpace = 1000; // 时间间隔
+		/// <summary>
+		/// Ticks; the short constructor starts at the time the item is built.
+		/// </summary>
+		private long startTime = DateTime.Now.Ticks;
+        private long timeSpace = 1000; // 时间间隔, milliseconds
 		/// <summary>
 		/// -1 is the default end time when the short constructor is used.
 		/// </summary>
@@ -47,14 +50,14 @@ namespace Icmp.Core
 		public BeMonitoredItem(IPAddress address) 
 		{
 			// Post-increment: the first item gets id 0, the next 1, and so on.
-			requestId = requestCounter++;
+			requestId = Interlocked.Increment(ref requestCounter) - 1;
 			this.address = address;
 		}
 
         public BeMonitoredItem(IPAddress address, long startTime, long timeSpace,
 					long endTime, short packetSize, bool dontFragment, int timeOut)
 		{
-			requestId = requestCounter++;
+			requestId = Interlocked.Increment(ref requestCounter) - 1;
 
             this.address = address;
             this.startTime = startTime;

@@ -67,11 +67,11 @@ namespace Icmp.Core
 
 				foreach (BeMonitoredItemPingResult pr in pingList)
 				{
-					// A target is due only while now lies in [StartTime*(count+1), that +
-					// MIN_TIME_SPACE) ticks; 1000 ticks is 0.1 ms. Raising the count moves the
-					// next due point, so one window yields one probe.
-					t = now.Ticks - pr.Dest.StartTime * (pr.BeMonitoredCount + 1);
-					if (t >= 0 && t < MIN_TIME_SPACE)
+					// The count-th probe is due at StartTime (ticks) plus count intervals of
+					// TimeSpace milliseconds. Raising the count moves the next due point, so each
+					// due point yields one probe.
+					t = now.Ticks - (pr.Dest.StartTime + pr.Dest.TimeSpace * TimeSpan.TicksPerMillisecond * pr.BeMonitoredCount);
+					if (t >= 0)
 					{
 						pr.BeMonitoredCount++;
 
@@ -106,8 +106,8 @@ namespace Icmp.Core
 
 				foreach (BeMonitoredItemTraceRouteResult pr in traceRouteList)
 				{
-					t = now.Ticks - pr.Dest.StartTime * (pr.BeMonitoredCount + 1);
-					if (t >= 0 && t < MIN_TIME_SPACE)
+					t = now.Ticks - (pr.Dest.StartTime + pr.Dest.TimeSpace * TimeSpan.TicksPerMillisecond * pr.BeMonitoredCount);
+					if (t >= 0)
 					{
 						pr.BeMonitoredCount++;
 

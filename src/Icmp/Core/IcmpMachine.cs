@@ -324,8 +324,14 @@ namespace Icmp.Core
 				if (isNeedDns)
 				{
 					// Reverse DNS lookup runs on the completion callback and blocks until it
-					// returns.
-					result.GetIPHostEntry();
+					// returns. An address with no reverse record leaves Dns null.
+					try
+					{
+						result.GetIPHostEntry();
+					}
+					catch (System.Net.Sockets.SocketException)
+					{
+					}
 				}
 
 				resultQueue.EnQueue(result);
@@ -355,7 +361,7 @@ namespace Icmp.Core
 		{
 			this.rootId = rootId;
 			// Ids rise by one for each request built, shared across all request types.
-			packetId = packetCounter++;
+			packetId = Interlocked.Increment(ref packetCounter) - 1;
 		}
 
 		public bool IsNeedDns
