@@ -154,6 +154,11 @@ namespace galsato.Tests
             Assert.Equal(StoneColor.Empty, At(15, 15));
             logic.Board.restoreStone(1);
             Assert.Equal(StoneColor.White, At(15, 15));
+
+            // A new board while trying moves is the game's again.
+            logic.Mode1 = BoardGuiMode1.test;
+            logic.Clear();
+            Assert.Equal(BoardGuiMode1.normal, logic.Mode1);
         }
 
         /// <summary>
@@ -242,6 +247,23 @@ namespace galsato.Tests
 
             logic.AnalysisBoard.setMouseClick(new BoardPosition(6, 6));
             Assert.Equal(0, logic.AnalysisBoard.Result.WhiteArea);
+            // The dead stone after (1,0) adds no second spread of it.
+            Assert.Equal(4, logic.AnalysisBoard.Result.BlackArea);
+        }
+
+        [Fact]
+        public void ADeadStoneInsideAnAreaCountsForTheSideAroundIt()
+        {
+            logic.SetBoardSize(9);
+            Play(StoneColor.White, 0, 0);
+            foreach (int[] p in new[] { new[] { 1, 0 }, new[] { 1, 1 }, new[] { 0, 2 } })
+                Play(StoneColor.Black, p[0], p[1]);
+            logic.Mode2 = BoardGuiMode2.analysis;
+            int black = logic.AnalysisBoard.Result.BlackArea;
+            logic.AnalysisBoard.setMouseClick(new BoardPosition(0, 0));
+            // (0,1) and the dead stone's own point (0,0) become black's.
+            Assert.Equal(black + 2, logic.AnalysisBoard.Result.BlackArea);
+            Assert.Equal(StoneFlag.Dead, logic.AnalysisBoard.Dqp[0, 0].Flag);
         }
     }
 }

@@ -46,6 +46,8 @@ namespace galsato.Tests
             shown.Lang = new MyLang.LangStr() { Lang = MyLang.Language.english };
             Assert.Equal("Playing", shown.StatusStr);
             Assert.Equal("Go", shown.GameTypeStr);
+            shown.GameType = PlayGameType.chinese_chess;
+            Assert.Equal("Chinese chess", shown.GameTypeStr);
 
             // A user's head after a graded game: the Level columns show LevelStr.
             UserInfoHead user = new UserInfoHead() { Name = "bob", Level = new GoLevel(0) };

@@ -187,7 +187,6 @@ namespace galsato.Tests
                 qiziStone = new Stone(StoneColor.Black, new BoardPosition(3, 3)) });
             game.Operations.AddLast(new GameOperation() { type = GameOperationType.server_publish_game_result,
                 result = new GoGameResult() { resultType = GoGameResultType.BlackWin } });
-            Assert.NotNull(game.QiPu);
             UserInfoServer owner = new UserInfoServer();
             owner.uc = new UserInfoClient() { name = "alice", password = "" };
 

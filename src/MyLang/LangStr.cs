@@ -348,6 +348,7 @@ namespace MyLang
         public string TimeLimit_Title { get { return T("用时", "Time limit"); } }
         public string Title { get { return T("标题", "Title"); } }
         public string Title_Challenge { get { return T("挑战", "Challenge"); } }
+        public string Type_ChineseChess { get { return T("象棋", "Chinese chess"); } }
         public string Type_ColorBall { get { return T("五子彩球", "ColorBall"); } }
         public string Type_Weiqi { get { return T("围棋", "Go"); } }
         public string Type_Wuzi { get { return T("五子棋", "Gomoku"); } }

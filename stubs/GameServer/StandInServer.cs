@@ -674,7 +674,7 @@ namespace GameServer
             SendToRoom(room, null, w =>
             {
                 w.Write((sbyte)GameServerResponseType.game_begin);
-                WriteGame(w, game);
+                GameRecord.Write(w, game);
             });
             RoomListUpdate(room);
             UserListUpdate(Find(game.Black.Name), Find(game.White.Name));
@@ -736,7 +736,6 @@ namespace GameServer
             });
             room.Head.Status = RoomStatus.End;
             RoomListUpdate(room);
-            QiPuFrom(room.Game);
             Account black = Find(room.Game.Black.Name), white = Find(room.Game.White.Name);
             foreach (Account a in new[] { black, white }.Where(x => x != null))
             {
@@ -806,21 +805,6 @@ namespace GameServer
 
         #region writers of the records the program only reads
 
-        /// <summary>
-        /// GameRecord.Write sends the record's tree as it stands; QiPu builds it from the
-        /// operations first.
-        /// </summary>
-        static void QiPuFrom(GameRecord g)
-        {
-            _ = g.QiPu;
-        }
-
-        static void WriteGame(JServerWriter w, GameRecord g)
-        {
-            QiPuFrom(g);
-            GameRecord.Write(w, g);
-        }
-
         void WriteUserHeads(JServerWriter w, IEnumerable<Account> users)
         {
             List<Account> list = users.ToList();
@@ -833,7 +817,7 @@ namespace GameServer
             RecordWriters.WriteRoomHead(w, room.Head);
             w.Write(room.Members.Count);
             foreach (Session m in room.Members) UserInfoHead.Write(w, Head(m.User));
-            WriteGame(w, room.Game);
+            GameRecord.Write(w, room.Game);
             Account creator = Find(room.Head.Creator);
             LinkedList<Grade2> grades = creator == null ? new LinkedList<Grade2>() : creator.Grades;
             w.Write(grades.Count);

@@ -41,6 +41,7 @@ namespace Weiqi.Board
         {
             
             this.MovePositionReport = this.boardMovePositionReport;
+            logic = new LogicBoard2(clone.MyBoardDefine, WeiQiType.Goe);
             this.Mode0 = clone.Mode0;
             this.Mode1 = clone.Mode1;
             this.Mode2 = clone.Mode2;
@@ -283,11 +284,10 @@ namespace Weiqi.Board
             Stone s = new Stone();
             s.Flag = StoneFlag.Tmp;
             s.Position = p;
-            // The colour is chosen here with RangZiCount > 0, while NextStepColor uses > 1, so a
-            // handicap of 1 gives White in test mode but Black in NextStepColor.
+            // As in NextStepColor, White moves first only with a handicap of more than one stone.
             if (logic.Board.LastStoneColor == StoneColor.Empty)
             {
-                if (logic.RangZiCount > 0)
+                if (logic.RangZiCount > 1)
                 {
                     s.Color = StoneColor.White;
                 }

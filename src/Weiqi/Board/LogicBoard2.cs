@@ -50,28 +50,32 @@ namespace Weiqi.Board
 			boardMode2 = BoardGuiMode2.normal;
 		}
 		/// <summary>
-		/// Replaces both boards, which discards every stone already placed; the handicap count is
-		/// carried over.
+		/// Replaces both boards, which discards every stone already placed and returns to normal
+		/// mode; the handicap count and the quiet setting are carried over.
 		/// </summary>
 		public void SetBoardSize(sbyte size)
 		{
+			bool quite = IsQuiet;
 			int _s = size;
 			XingDefine x = new XingDefine(_s, _s);
 			define = new BoardDefine(0, 0, _s, _s, x);
 			normalBoard = new LogicBoard( define, type);
 			testBoard = new LogicBoard(define, type);
 			currentBoard = normalBoard;
+			boardMode1 = BoardGuiMode1.normal;
+			IsQuiet = quite;
 			normalBoard.SetRangZi(rangZiCount);
 			testBoard.SetRangZi(rangZiCount);
 		}
 		public void Clear()
 		{
 			// New boards are created with default quiet state, so the old value is saved first and
-			// copied onto both.
+			// copied onto both. The live board is current again, so the mode is normal.
 			bool quite = IsQuiet;
 			normalBoard = new LogicBoard( define, type);
 			testBoard = new LogicBoard(define, type);
 			currentBoard = normalBoard;
+			boardMode1 = BoardGuiMode1.normal;
 			normalBoard.IsQuiet = quite;
 			testBoard.IsQuiet = quite;
 			currentBoard.IsQuiet = quite;
@@ -85,10 +89,14 @@ namespace Weiqi.Board
 			// error.
 			if(value > 9|| value < 0 || value == 1 ) return;
 			rangZiCount = value;
-			// Changing the handicap restarts both boards from empty.
+			// Changing the handicap restarts both boards from empty, in normal mode, with the
+			// quiet setting kept.
+			bool quite = IsQuiet;
 			normalBoard = new LogicBoard( define, type);
 			testBoard = new LogicBoard(define, type);
 			currentBoard = normalBoard;
+			boardMode1 = BoardGuiMode1.normal;
+			IsQuiet = quite;
 			normalBoard.SetRangZi(rangZiCount);
 			testBoard.SetRangZi(rangZiCount);
 		}}

@@ -87,10 +87,10 @@ namespace Weiqi.Board
 					xing[5]=new BoardPosition(width/2, height-4);
 				}
 			}
-			else if(width/2*2!=width && height/2*2!=height)
+			else if(width/2*2!=width && height/2*2!=height && width >= 9 && height >= 9)
 			{
-				// Both odd: corners, side middles and center; index 5 is the center, e.g. 19x19
-				// gives (9, 9).
+				// Both odd, from 9x9 up: corners, side middles and center; index 5 is the center,
+				// e.g. 19x19 gives (9, 9).
 				xing = new BoardPosition[9];
 				xing[0]=new BoardPosition(3, 3);
 				xing[1]=new BoardPosition(width-4, height-4);

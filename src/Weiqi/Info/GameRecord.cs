@@ -226,8 +226,8 @@ namespace Weiqi.Info
         {
             UserInfoHead.Write(writer, r.Black);
             UserInfoHead.Write(writer, r.White);
-            // Writes the cached tree field directly, without going through QiPu's rebuild check.
-            QiPuNode.Write(writer, r.qipuTree);
+            // Goes through QiPu, so a record built here or grown since gets its tree first.
+            QiPuNode.Write(writer, r.QiPu);
             writer.Write(r.blackBreakLine);
             writer.Write(r.blackBreakLineCount);
             writer.Write(r.blackBreakLineTimer);

@@ -135,7 +135,7 @@ namespace Weiqi.Info
                 switch (GameType)
                 {
                     case PlayGameType.chinese_chess:
-                        res = lang.Type_Weiqi ;
+                        res = lang.Type_ChineseChess ;
                         break;
                     case PlayGameType.colorball:
                         res =  lang.Type_ColorBall ;

@@ -567,6 +567,7 @@ namespace Weiqi.Room
 
         public void QuitComputeResultModeForSeeGame()
         {
+            this.Board.Mode3 = BoardGuiMode3.normal;
             this.Clock.Continue();
         }
 

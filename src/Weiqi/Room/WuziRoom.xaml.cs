@@ -288,6 +288,7 @@ namespace Weiqi.Room {
    }
 
    public void QuitComputeResultModeForSeeGame(){
+    this._board.Mode3 = BoardGuiMode3.normal;
     this._clock.Continue();
    }
 

@@ -185,14 +185,14 @@ namespace Weiqi.Sgf
         public static void parseActions(SgfActions actions, string sgfQipu)
         {
             // a holds the last delimiter and num its position; the text between a ';' or ']' and
-            // the next '[' is the property name.
+            // the next '[' is the property name. A ';' inside a value is part of the value.
             char a = '(';
             int num = 0;
             SgfAction action = null;
             for (int i = actions.startPosition; i <= actions.endPosition; i++)
             {
                 char ch = sgfQipu[i];
-                if (ch == ';')
+                if ((ch == ';') && (a != '['))
                 {
                     a = ch;
                     num = i;

@@ -205,6 +205,9 @@ namespace Weiqi.Board.Analysis
                 {
                     int t = infection[x, y];
                     dqp[x, y].Infection = infection[x, y];
+                    // A dead stone keeps its flag; its influence counts in the totals alone.
+                    if (dqp[x, y].Flag == StoneFlag.Dead)
+                        continue;
 
                     // Thresholds are symmetric around zero: a positive sum means black influence
                     // and a negative one white. The bands 10-19, 20-29, 30-39 and 40-63 set graded
@@ -247,6 +250,11 @@ namespace Weiqi.Board.Analysis
         /// <param name="s">这个棋子</param>
         private void computeInfection(Stone s)
         {
+            // Each stone's spread is built on cleared temporary arrays. addTmpInfection then adds
+            // only the flagged cells into the running total, so a stone that spreads nothing
+            // adds nothing.
+            clearTmp();
+
             // Dead stones and empty entries contribute nothing, so a captured group's former area
             // is decided by the surrounding live stones.
             if (s.Flag == StoneFlag.Dead)
@@ -261,10 +269,6 @@ namespace Weiqi.Board.Analysis
             LinkedList<MiniVector> pre = new LinkedList<MiniVector>();
             LinkedList<MiniVector> next = new LinkedList<MiniVector>();
 
-            // Each stone's spread is built on cleared temporary arrays. addTmpInfection then adds
-            // only the flagged cells into the running total.
-            clearTmp();
-
             MiniVector v;
             v = new MiniVector(define, type, s.Position, s.Position, 0);
             pre = v.GetNextPosition();
@@ -275,9 +279,9 @@ namespace Weiqi.Board.Analysis
             {
                 foreach (MiniVector u in pre)
                 {
-                    // Influence spreads only through empty points. Occupied points neither receive
-                    // influence nor pass it on, so stones act as walls.
-                    if (Stone.IsColorStone(dqp[u.dest.X, u.dest.Y].Color))
+                    // Influence spreads only through empty points and dead stones. Live stones
+                    // neither receive influence nor pass it on, so they act as walls.
+                    if (Stone.IsColorStone(dqp[u.dest.X, u.dest.Y].Color) && dqp[u.dest.X, u.dest.Y].Flag != StoneFlag.Dead)
                         continue;
                     // The first visit wins and the point is not expanded again. That gives each
                     // point the value for its nearest step within this stone's spread and stops
@@ -371,7 +375,7 @@ namespace Weiqi.Board.Analysis
         /// <returns>黑计价</returns>
         public int getBlackArea()
         {
-            // Area is territory points plus live black stones, and occupied points never carry
+            // Area is territory points plus live black stones, and live stones never carry
             // influence, so the two sets do not overlap.
             return getBlackEmpty() + dqp.GetBlackLiveStoneCounter();
         }
