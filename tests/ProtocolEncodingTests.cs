@@ -14,6 +14,8 @@ namespace galsato.Tests
             {
                 w.Write(true); w.Write(false); w.Write((short)-2); w.Write(123456789);
                 w.Write(-9876543210L); w.Write("围棋 go"); w.Write(when); w.Write((sbyte)-7);
+                w.WriteTime(when.Ticks);
+                Assert.Equal(1 + 1 + 2 + 4 + 8 + (2 + 10) + 7 + 1 + 8, w.Counter);
             }, r =>
             {
                 Assert.True(r.ReadBoolean());
@@ -24,6 +26,7 @@ namespace galsato.Tests
                 Assert.Equal("围棋 go", r.ReadString());
                 Assert.Equal(when, r.ReadDateTime());
                 Assert.Equal(-7, r.ReadSbyte());
+                Assert.Equal(when.Ticks, r.ReadTime());
                 return 0;
             });
         }

@@ -179,6 +179,18 @@ namespace galsato.Tests
         }
 
         [Fact]
+        public void TheRememberedLoginComesBackWithoutThePasswordInClear()
+        {
+            string file = System.IO.Path.GetTempFileName();
+            UserDefine.SaveToSoapFile(new UserDefine() { UserName = "alice", Passwd = "secret42", IsKeepPasswd = true }, file);
+            Assert.DoesNotContain("secret42", System.IO.File.ReadAllText(file));
+            UserDefine back = UserDefine.LoadFromSoapFile(file);
+            Assert.Equal("alice", back.UserName);
+            Assert.Equal("secret42", back.Passwd);
+            System.IO.File.Delete(file);
+        }
+
+        [Fact]
         public void APageOfGameRecordsComesBack()
         {
             GameRecord game = new GameRecord() { Black = User("alice", 2), White = User("bob", 1) };

@@ -92,21 +92,22 @@ namespace netclient
         {
             this.Counter += 8;
             if (this.JustCounter) return;
-            wr.Write(v);
+            wr.Write(FromCsharpToJava.toLong(v));
         }
 
         public void Write(DateTime t)
         {
-            // 7 bytes: a 2-byte year plus five 1-byte fields.
+            // 7 bytes: a 2-byte year plus five 1-byte fields, written straight to wr so that they
+            // are counted once.
             this.Counter += 7;
             if (this.JustCounter) return;
-            this.Write((short)t.Year);
+            wr.Write(FromCsharpToJava.toShort((short)t.Year));
             // The month is sent zero-based, so March goes out as 2. ReadDateTime adds the 1 back.
-            this.Write((sbyte)(t.Month - 1));
-            this.Write((sbyte)t.Day);
-            this.Write((sbyte)t.Hour);
-            this.Write((sbyte)t.Minute);
-            this.Write((sbyte)t.Second);
+            wr.Write((sbyte)(t.Month - 1));
+            wr.Write((sbyte)t.Day);
+            wr.Write((sbyte)t.Hour);
+            wr.Write((sbyte)t.Minute);
+            wr.Write((sbyte)t.Second);
         }
 
         public void close()

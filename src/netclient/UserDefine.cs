@@ -3,6 +3,8 @@ using System.IO;
 using System.Windows.Forms;
 using System.Windows;
 using System.Runtime.Serialization.Formatters.Soap;
+using System.Security.Cryptography;
+using System.Text;
 
 namespace netclient
 {
@@ -69,15 +71,30 @@ namespace netclient
             set { userName = value; }
         }
 
-        //密码
+        //密码, kept protected for the current Windows user, so the file never holds it in clear
         string passwd;
         /// <summary>
-        /// 密码
+        /// 密码. A file written before it was protected holds it plain and is still read.
         /// </summary>
         public string Passwd
         {
-            get { return passwd; }
-            set { passwd = value; }
+            get
+            {
+                if (string.IsNullOrEmpty(passwd)) return passwd;
+                try
+                {
+                    return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(passwd), null, DataProtectionScope.CurrentUser));
+                }
+                catch (Exception)
+                {
+                    return passwd;
+                }
+            }
+            set
+            {
+                passwd = string.IsNullOrEmpty(value) ? value
+                    : Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(value), null, DataProtectionScope.CurrentUser));
+            }
         }
 
         //是否记住用户名
