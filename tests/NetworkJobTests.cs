@@ -1,5 +1,10 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using MiscUtil.Conversion;
+using MiscUtil.IO;
 using GameServer;
 using netclient;
 using Weiqi.Board;
@@ -60,6 +65,68 @@ namespace galsato.Tests
             b.Command.EnterRoom(number);
             b.Expect(ServerResponseType.room_data);
             return number;
+        }
+
+        /// <summary>
+        /// Requests on the persistent link while it is down are answered locally; a get that
+        /// waits after a reply was taken without waiting gets the next reply, and Close ends it.
+        /// </summary>
+        [Fact]
+        public void GetWaitsForTheNextReplyAndCloseEndsTheWait()
+        {
+            TwoLinkNetResponse net = new TwoLinkNetResponse("127.0.0.1", server.Port, "127.0.0.1", server.Port, null, null);
+            ClientRequest logout = new ClientRequest() { type = ClientRequestType.logout, autoClose = BoolFlag.no };
+            net.put(logout);
+            Assert.Equal(ServerResponseType.adapter_terminate, net.get().type);
+
+            Task<ServerResponse> next = Task.Run(() => net.get());
+            Thread.Sleep(200);
+            net.put(logout);
+            Assert.True(next.Wait(5000));
+            Assert.Equal(ServerResponseType.adapter_terminate, next.Result.type);
+
+            Task<ServerResponse> last = Task.Run(() => net.get());
+            Thread.Sleep(200);
+            net.Close();
+            Assert.True(last.Wait(5000));
+            Assert.Null(last.Result);
+        }
+
+        sealed class NoReport : ProcessReport
+        {
+            public void reportCurrent(long current) { }
+            public void setTotal(long total) { }
+            public void closeDisplay() { }
+            public void displayIt() { }
+            public void hideIt() { }
+            public void reportCurrentPrecent(int percent) { }
+        }
+
+        /// <summary>
+        /// An update whose stream ends before its file does stops, and the error is shown.
+        /// </summary>
+        [Fact]
+        public void AnUpdateCutShortShowsTheError()
+        {
+            byte[] offer = Wire.Bytes(w =>
+            {
+                w.Write(true); w.Write(100L); w.Write(1L); w.Write("cut.bin"); w.Write(100L);
+                for (int i = 0; i < 10; i++) w.Write((byte)i);
+            });
+            JServerReader input = new JServerReader(new EndianBinaryReader(EndianBitConverter.Little, new MemoryStream(offer)));
+            JServerWriter output = new JServerWriter(new BinaryWriter(new MemoryStream()));
+            StringWriter shown = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(shown);
+            try
+            {
+                Assert.True(Task.Run(() => ClientUpdate.clientUpdate(input, output, new NoReport())).Wait(5000));
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Contains("EndOfStreamException", shown.ToString());
         }
 
         [Fact]

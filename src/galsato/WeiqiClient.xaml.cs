@@ -294,6 +294,7 @@ namespace galsato {
                 } else
                     netCommand.ChangePasswd(BoolFlag.no, dial.UserName, dial.OldPasswd, dial.NewPasswd);
             }
+            dial.Close();
         }
         private void MenuNetPersonMessageReport(object sender, RoutedEventArgs e) {
             if (netContext == null || netContext.Info == null || netContext.Info.Info == null) return;

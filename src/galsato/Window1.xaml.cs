@@ -273,6 +273,7 @@ namespace galsato
 			netCommand.ChangePasswd(BoolFlag.yes,dlg.UserName,
                                     dlg.OldPasswd,dlg.NewPasswd);
 		  }
+		dlg.Close();
 		return;
 	  }
 	

@@ -49,7 +49,7 @@ namespace netclient
 			{
 				_okFlag = true;
 				// Hide rather than Close, so the caller can still read the entered values and Ok
-				// afterwards.
+				// afterwards; the caller closes it then.
 				Hide();
 			}
 		}

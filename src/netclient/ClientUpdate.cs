@@ -38,6 +38,7 @@ namespace netclient
         private static void RecvDir(ProcessReport report, String path, JServerReader input)
         {
             report.displayIt();
+            FileStream fos = null;
             try
             {
                 //总的接收文件的大小
@@ -78,7 +79,7 @@ namespace netclient
                         fileInfo.Delete();
                     }
 
-                    FileStream fos = fileInfo.Create();
+                    fos = fileInfo.Create();
 
                     BinaryWriter write = new BinaryWriter(fos);
 
@@ -92,6 +93,8 @@ namespace netclient
                         }
 
                         int readed = input.Read(buffer, 0, readSize);
+                        // The stream ended before the file did.
+                        if (readed <= 0) throw new EndOfStreamException();
                         write.Write(buffer, 0, readed);
                         fileReceived += readed;
                         received += readed;
@@ -103,12 +106,15 @@ namespace netclient
 
                     fos.Close();
 
-                    report.hideIt();
-
                 }
+
+                report.hideIt();
             }
             catch (Exception)
             {
+                // The partial file is released and clientUpdate shows the error.
+                if (fos != null) fos.Close();
+                throw;
             }
         }
     }

@@ -32,6 +32,8 @@ namespace netclient
         // network work status
         private NetWorkStatus nwStatus = NetWorkStatus.DisConnect;
         private Object nwStatusLock = new Object();
+        // held while connecting, so put and Connect's thread never open two sockets at once
+        private Object connectLock = new Object();
 
         // threads for client & server data exchange
         private Thread netSender;
@@ -125,7 +127,13 @@ namespace netclient
         {
             this.ip = ip;
             this.port = port;
-            (new Thread(createConnect) { IsBackground = true }).Start();
+            (new Thread(delegate()
+            {
+                lock (connectLock)
+                {
+                    if (Status == NetWorkStatus.DisConnect) createConnect();
+                }
+            }) { IsBackground = true }).Start();
             return true;
         }//Connect()
 
@@ -136,8 +144,8 @@ namespace netclient
             // close socket & stream
             try
             {
-                netSender.Abort();
-                netListener.Abort();
+                if (netSender != null) netSender.Abort();
+                if (netListener != null) netListener.Abort();
                 inputStream.close();
                 outputStream.close();
                 sock.Disconnect(false);
@@ -155,10 +163,13 @@ namespace netclient
         public void put(ClientRequest c)
         {
             // auto connection
-            if (nwStatus == NetWorkStatus.DisConnect)
+            lock (connectLock)
             {
-                createConnect();
-            }//if()
+                if (nwStatus == NetWorkStatus.DisConnect)
+                {
+                    createConnect();
+                }//if()
+            }//lock()
             if (nwStatus == NetWorkStatus.DisConnect)
             {
                 return;
@@ -180,8 +191,15 @@ namespace netclient
             {
                 size = serverToClient.Count;
             }//lock()
-            if (size == 0)
+            // a Set left over from a reply taken without waiting wakes it on an empty queue
+            while (size == 0)
+            {
                 newServerResponseEvent.WaitOne();
+                lock (serverToClientLock)
+                {
+                    size = serverToClient.Count;
+                }//lock()
+            }//while()
             lock (serverToClientLock)
             {
                 if (serverToClient.Count == 0) return null;
@@ -305,7 +323,7 @@ namespace netclient
                     Thread.Sleep(1);
                     if (s != null)
                         put(s);
-                    if (s.type == ServerResponseType.adapter_terminate)
+                    if (s == null || s.type == ServerResponseType.adapter_terminate)
                     {
                         break;
                     }

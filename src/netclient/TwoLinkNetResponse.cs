@@ -16,6 +16,7 @@ namespace netclient
         object nwStatusLock = new object();
 
         AutoResetEvent newServerResponseEvent = new AutoResetEvent(false);
+        bool closed = false;
 
         LinkedList<ServerResponse> serverToClient = new LinkedList<ServerResponse>();
         object serverToClientLock = new object();
@@ -85,13 +86,16 @@ namespace netclient
             autoClose.DisConnect();
         }
         /// <summary>
-        /// Disconnects first so blocked reads return, then aborts the listener threads.
+        /// Disconnects first so blocked reads return, then aborts the listener threads and wakes
+        /// a blocked get, which then returns null.
         /// </summary>
         public void Close()
         {
             DisConnect();
             this.listenerAutoClose.Abort();
             this.listenerAlwaysLink.Abort();
+            closed = true;
+            newServerResponseEvent.Set();
         }
 
         /// <summary>
@@ -137,7 +141,7 @@ namespace netclient
             }
         }
         /// <summary>
-        /// Blocks until a reply is queued; returns null when woken with an empty queue.
+        /// Blocks until a reply is queued; returns null once Close has been called.
         /// </summary>
         public ServerResponse get()
         {
@@ -147,11 +151,15 @@ namespace netclient
             {
                 n = serverToClient.Count;
             }
-            if (n == 0)
+            while (n == 0 && !closed)
             {
-                // The AutoResetEvent releases one waiter per Set, so the count is checked again
-                // under the lock afterwards.
+                // The AutoResetEvent releases one waiter per Set, and a Set left over from a reply
+                // taken without waiting wakes it on an empty queue, so the count is checked again.
                 newServerResponseEvent.WaitOne();
+                lock (serverToClientLock)
+                {
+                    n = serverToClient.Count;
+                }
             }
             lock (serverToClientLock)
             {

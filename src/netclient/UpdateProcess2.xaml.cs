@@ -34,8 +34,8 @@ public partial class UpdateProcess2 : Window,ProcessReport  {
         update();
 
         if (total == current) {
-            count++;
-            if (count >= 20) {
+            // Ticks may overlap, so only the one that takes the count to exactly 20 goes on.
+            if (Interlocked.Increment(ref count) == 20) {
                 // Window calls must go through the dispatcher because the timer thread does not
                 // own the UI.
                 this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate {
@@ -48,8 +48,7 @@ public partial class UpdateProcess2 : Window,ProcessReport  {
                     if (quit!=null) quit();
                 }));
 
-                // Stops further ticks so the updater is started only once. A tick already queued
-                // can still run and start it a second time.
+                // Stops further ticks; the updater is started only once.
                 clock.Close();
             }
         }
