@@ -85,9 +85,8 @@ namespace Weiqi.Bbs
             }
             else
             {
-                // Over-long titles keep TITLE_MAX_LENGTH - 1 characters. A 100-character title
-                // stores 59 characters, not 60.
-                this.title = title.Substring(0, TITLE_MAX_LENGTH - 1);
+                // Over-long titles keep TITLE_MAX_LENGTH characters.
+                this.title = title.Substring(0, TITLE_MAX_LENGTH);
                 return false;
             }
         }
@@ -100,7 +99,7 @@ namespace Weiqi.Bbs
         public bool setAuthor(string author)
         {
             // Unlike setTitle, there is no null check, so a null author throws on Length.
-            // Over-long names keep 19 characters.
+            // Over-long names keep AUTHOR_MAX_LENGTH characters.
             if (author.Length <= AUTHOR_MAX_LENGTH)
             {
                 this.author = author;
@@ -108,7 +107,7 @@ namespace Weiqi.Bbs
             }
             else
             {
-                this.author = author.Substring(0, AUTHOR_MAX_LENGTH - 1);
+                this.author = author.Substring(0, AUTHOR_MAX_LENGTH);
                 return false;
             }
         }

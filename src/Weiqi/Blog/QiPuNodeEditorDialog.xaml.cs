@@ -38,9 +38,9 @@ namespace Weiqi.Blog
             get
             {
                 // The range spans the whole document, so the description is all of the box's plain
-                // text.
+                // text, less the paragraph break that closes every document.
                 TextRange text = new TextRange(this._text.Document.ContentStart, this._text.Document.ContentEnd);
-                data.NodeDescription = text.Text;
+                data.NodeDescription = text.Text.EndsWith("\r\n") ? text.Text.Substring(0, text.Text.Length - 2) : text.Text;
                 data.NodeName = this._title.Text;
                 return data;
             }

@@ -131,8 +131,8 @@ namespace Weiqi.Blog
                 space = new Run("   ");
                 _worship_para.Inlines.Add(space);
             }
-            // A runner line reads like "name Go ( Win:3 Fail:1 Peace:0 )"; it needs lang set, or
-            // it throws on a null lang.
+            // A runner line reads like "name Go ( Win:3 Fail:1 Peace:0 )"; it needs lang, so Set
+            // waits until both info and lang are set.
             foreach (Runner i in info.Info.goField.Relations.Runners)
             {
                 str = new Run(i.Id.Name + " " + lang.Grade_Go + " ( " + lang.Grade_Win +  ":"
@@ -154,14 +154,14 @@ namespace Weiqi.Blog
             set { this.netCommand = value; }
         }
         /// <summary>
-        /// Write-only; assigning it rebuilds the lists at once.
+        /// Write-only; assigning it rebuilds the lists at once when lang is already set.
         /// </summary>
         public UserAllInfo Info
         {
             set
             {
                 info = value;
-                Set();
+                if (lang != null) Set();
             }
         }
 

@@ -151,8 +151,7 @@ namespace Weiqi.Blog
 			
 			QiPuNode data = new QiPuNode();
 			data.Type = QiPuNodeType.explain;
-			// This sets the control's own Name, not the new node's.
-			this.Name = "ref";
+			data.NodeName = "ref";
 			
 			return node.AddNode(data);
 		}

@@ -33,7 +33,8 @@ namespace Weiqi.Hall
         {
             _okFlag = true;
 
-            // Hide rather than Close, so the caller can still read Ok after the dialog returns.
+            // Hide rather than Close, so the caller can still read Ok after the dialog returns;
+            // the caller closes it then.
             Hide();
         }
 

@@ -104,6 +104,7 @@ namespace Weiqi.Hall
                     d.Owner = Root;
                     d.LangStrSet(lang);
                     d.ShowDialog();
+                    d.Close();
                     if (d.Ok)
                     {
                         if (d._passwd_input.Password.Equals(head.Passwd))

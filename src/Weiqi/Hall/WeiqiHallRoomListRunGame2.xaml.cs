@@ -97,6 +97,7 @@ namespace Weiqi.Hall
                     window.Owner = this.Root;
 		            window.LangStrSet(this.lang);
 		            window.ShowDialog();
+		            window.Close();
 		            if (window.Ok)
 		            {
 		                if (window._passwd_input.Password.Equals(room.Passwd))

@@ -123,6 +123,7 @@ namespace Weiqi.Hall
 			_contextMenu.Items.Clear();
 		}
 
+		bool menuHandlersAdded = false;
 		private void CreatePopupMenuItem(LangStr lang)
 		{
 			MenuChallenge.Header = lang.PopupMenu_Challenge;
@@ -137,8 +138,10 @@ namespace Weiqi.Hall
 			MenuDelConcern.Header = lang.PopupMenu_Del_Concern;
 			MenuDelWorship.Header = lang.PopupMenu_Del_Worship;
 
-			// Handlers are added with +=, so each call of LangStrSet attaches them once more and a
-			// click then runs each handler that many times.
+			// Handlers are added on the first call only, so a click runs each handler once however
+			// often LangStrSet is called.
+			if (menuHandlersAdded) return;
+			menuHandlersAdded = true;
 			MenuChallenge.Click += new RoutedEventHandler(PopupMenuChallenge);
 			MenuChat.Click += new RoutedEventHandler(PopupMenuChat);
 			MenuDetail.Click += new RoutedEventHandler(PopupMenuDetail);

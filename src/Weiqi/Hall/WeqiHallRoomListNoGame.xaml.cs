@@ -103,13 +103,14 @@ namespace Weiqi.Hall
         }
 
         /// <summary>
-        /// This runs on every language change, and each run adds another Click handler, so after N
-        /// changes one click fires N join requests.
+        /// This runs on every language change; the Click handler is taken off before it is added,
+        /// so one click sends one join request.
         /// </summary>
         private void CreatePopupMenuItem(MyLang.LangStr lang)
         {
             // Create the menu items
             MenuEnterRoom.Header = lang.EnterRoom;
+            MenuEnterRoom.Click -= new RoutedEventHandler(PopupMenuEnterRoom);
             MenuEnterRoom.Click += new RoutedEventHandler(PopupMenuEnterRoom);
         }
 
