@@ -89,37 +89,40 @@ namespace netclient
         // create a net connect , exchange  data
         private void createConnect()
         {
-
-            // step 1 : connect to server and create streams
-            Status = NetWorkStatus.DisConnect;
-            // creat socket & connect
-            try
+            // put and Connect's thread may both come here; the lock lets only the first connect
+            lock (connectLock)
             {
-                sock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-                IPAddress ip = IPAddress.Parse(this.ip);
-                IPEndPoint point = new IPEndPoint(ip, port);
-                sock.Connect(point);
-
-                NetworkStream networkStream = new NetworkStream(sock);
-                EndianBinaryReader reader = new EndianBinaryReader(EndianBitConverter.Little, networkStream);
-                BinaryWriter writer = new BinaryWriter(networkStream);
-
-                inputStream = new JServerReader(reader);
-                outputStream = new JServerWriter(writer);
-
-                Status = NetWorkStatus.Connect;
-            }
-            catch (Exception e1)
-            {
-                String ss = e1.ToString();
+                if (Status == NetWorkStatus.Connect) return;
+                // step 1 : connect to server and create streams
                 Status = NetWorkStatus.DisConnect;
-                MessageBox.Show(lang.Net_Network_Broken);
-                return;
-            }//catch()
+                // creat socket & connect
+                try
+                {
+                    sock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                    IPAddress ip = IPAddress.Parse(this.ip);
+                    IPEndPoint point = new IPEndPoint(ip, port);
+                    sock.Connect(point);
 
-            // step 2: update version  and start net sender/listener thread
-            (new Thread(updateProcess) { IsBackground = true }).Start();
+                    NetworkStream networkStream = new NetworkStream(sock);
+                    EndianBinaryReader reader = new EndianBinaryReader(EndianBitConverter.Little, networkStream);
+                    BinaryWriter writer = new BinaryWriter(networkStream);
 
+                    inputStream = new JServerReader(reader);
+                    outputStream = new JServerWriter(writer);
+
+                    Status = NetWorkStatus.Connect;
+                }
+                catch (Exception e1)
+                {
+                    String ss = e1.ToString();
+                    Status = NetWorkStatus.DisConnect;
+                    MessageBox.Show(lang.Net_Network_Broken);
+                    return;
+                }//catch()
+
+                // step 2: update version  and start net sender/listener thread
+                (new Thread(updateProcess) { IsBackground = true }).Start();
+            }//lock()
         }//createConnect()
 
         // create connect  new thread
@@ -127,13 +130,7 @@ namespace netclient
         {
             this.ip = ip;
             this.port = port;
-            (new Thread(delegate()
-            {
-                lock (connectLock)
-                {
-                    if (Status == NetWorkStatus.DisConnect) createConnect();
-                }
-            }) { IsBackground = true }).Start();
+            (new Thread(createConnect) { IsBackground = true }).Start();
             return true;
         }//Connect()
 
@@ -163,13 +160,10 @@ namespace netclient
         public void put(ClientRequest c)
         {
             // auto connection
-            lock (connectLock)
+            if (nwStatus == NetWorkStatus.DisConnect)
             {
-                if (nwStatus == NetWorkStatus.DisConnect)
-                {
-                    createConnect();
-                }//if()
-            }//lock()
+                createConnect();
+            }//if()
             if (nwStatus == NetWorkStatus.DisConnect)
             {
                 return;
