@@ -55,17 +55,10 @@ namespace Weiqi.Board
 		/// </summary>
 		public void SetBoardSize(sbyte size)
 		{
-			bool quite = IsQuiet;
 			int _s = size;
 			XingDefine x = new XingDefine(_s, _s);
 			define = new BoardDefine(0, 0, _s, _s, x);
-			normalBoard = new LogicBoard( define, type);
-			testBoard = new LogicBoard(define, type);
-			currentBoard = normalBoard;
-			boardMode1 = BoardGuiMode1.normal;
-			IsQuiet = quite;
-			normalBoard.SetRangZi(rangZiCount);
-			testBoard.SetRangZi(rangZiCount);
+			Clear();
 		}
 		public void Clear()
 		{
@@ -91,14 +84,7 @@ namespace Weiqi.Board
 			rangZiCount = value;
 			// Changing the handicap restarts both boards from empty, in normal mode, with the
 			// quiet setting kept.
-			bool quite = IsQuiet;
-			normalBoard = new LogicBoard( define, type);
-			testBoard = new LogicBoard(define, type);
-			currentBoard = normalBoard;
-			boardMode1 = BoardGuiMode1.normal;
-			IsQuiet = quite;
-			normalBoard.SetRangZi(rangZiCount);
-			testBoard.SetRangZi(rangZiCount);
+			Clear();
 		}}
 		
 		public BoardGuiMode1 Mode1 {get {return boardMode1;} set{
