@@ -40,7 +40,8 @@ namespace Weiqi.Blog
                 // The range spans the whole document, so the description is all of the box's plain
                 // text, less the paragraph break that closes every document.
                 TextRange text = new TextRange(this._text.Document.ContentStart, this._text.Document.ContentEnd);
-                data.NodeDescription = text.Text.EndsWith("\r\n") ? text.Text.Substring(0, text.Text.Length - 2) : text.Text;
+                string description = text.Text;
+                data.NodeDescription = description.EndsWith("\r\n") ? description.Substring(0, description.Length - 2) : description;
                 data.NodeName = this._title.Text;
                 return data;
             }
