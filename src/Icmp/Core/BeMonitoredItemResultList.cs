@@ -13,7 +13,6 @@ namespace Icmp.Core
 	{
 		private List<BeMonitoredItemPingResult> pingList = new List<BeMonitoredItemPingResult>();
 		private List<BeMonitoredItemTraceRouteResult> traceRouteList = new List<BeMonitoredItemTraceRouteResult>();
-		private static readonly int MIN_TIME_SPACE = 1000;
 
 		//收到一个包，刷新相应的数据
 		public void PutResult(IcmpPacketResult r)
