@@ -218,7 +218,7 @@ namespace galsato {
         }
         private void MenuNetRegister(object sender, RoutedEventArgs e) {
             WeiqiRegisterDialog dial = new WeiqiRegisterDialog();
-            dial.Owner = (Window)this;
+            dial.Owner = this;
             dial.LangStrSet(lang);
             dial.ShowDialog();
             if (dial.Ok) {
@@ -370,8 +370,8 @@ namespace galsato {
         /// The private chat with name, opened here and on the other's side.
         /// </summary>
         public void ChatWith(string name) {
-            _mainGui.Message("", -4, name);
-            netCommand.Message(BoolFlag.no, "", -4, name);
+            _mainGui.Message("", MessageCode.talk, name);
+            netCommand.Message(BoolFlag.no, "", MessageCode.talk, name);
         }
         private void MenuCreateRoom(object sender, RoutedEventArgs e) {
             CreateRoom2 dial = new CreateRoom2();

@@ -26,8 +26,7 @@ namespace netclient
 		{
 			Int16 len = toShort(reader.ReadInt16());
 			len *= 2;//两个字节算一个长度。
-			Byte[] buffs = new Byte[len];
-			buffs = reader.ReadBytes(len);
+			Byte[] buffs = reader.ReadBytes(len);
 			
 			char[] buff1 = new char[buffs.Length / 2];
 			decode.GetChars(buffs, 0, buffs.Length, buff1, 0);

@@ -30,12 +30,9 @@ namespace netclient
 
         public bool ReadBoolean()
         {
-            bool result = false;
             sbyte x = this.ReadSbyte();
             // Only 0 means true, matching JServerWriter.Write(bool).
-            if (x == (sbyte)0) result = true;
-            else result = false;
-            return result;
+            return x == 0;
         }
 
         public short ReadShort()
@@ -70,19 +67,19 @@ namespace netclient
 
         public DateTime ReadDateTime()
         {
-            int a = this.ReadShort();
+            int year = this.ReadShort();
             // The wire month is zero-based. Adding 1 gives DateTime's 1–12 range.
-            int b = this.ReadSbyte() + 1;
-            int c = this.ReadSbyte();
-            int d = this.ReadSbyte();
-            int e = this.ReadSbyte();
-            int f = this.ReadSbyte();
+            int month = this.ReadSbyte() + 1;
+            int day = this.ReadSbyte();
+            int hour = this.ReadSbyte();
+            int minute = this.ReadSbyte();
+            int second = this.ReadSbyte();
             // All seven bytes are read before the date is built, so an invalid date does not leave
             // the stream misaligned.
-            DateTime g = new DateTime();
+            DateTime date = new DateTime();
             try
             {
-                g = new DateTime(a, b, c, d, e, f);
+                date = new DateTime(year, month, day, hour, minute, second);
             }
             catch (Exception err)
             {
@@ -90,7 +87,7 @@ namespace netclient
                 // returned.
                 System.Windows.MessageBox.Show(err.ToString());
             }
-            return g;
+            return date;
         }
 
         public void close()

@@ -23,12 +23,9 @@ namespace netclient
 
         public bool ReadBoolean()
         {
-            bool result = false;
             sbyte x = this.ReadSbyte();
             // Only 0 means true, as in JServerReader.
-            if (x == (sbyte)0) result = true;
-            else result = false;
-            return result;
+            return x == 0;
         }
 
         public short ReadShort()

@@ -12,18 +12,18 @@ namespace netclient
     {
         private BinaryWriter wr;
 
-        private bool aw = false;
+        private bool justCounter = false;
         public bool JustCounter
         {
-            get { return aw; }
-            set { this.aw = value; }
+            get { return justCounter; }
+            set { this.justCounter = value; }
         }
 
-        private long ax = 0;
+        private long counter = 0;
         public long Counter
         {
-            get { return ax; }
-            set { this.ax = value; }
+            get { return counter; }
+            set { this.counter = value; }
         }
 
         public JServerWriter(BinaryWriter wr)

@@ -15,7 +15,7 @@ namespace netclient
   public class NetCommand
   {
     SendClientRequest send;
-    UserAllInfo vb;
+    UserAllInfo myInfo;
 
     /// <summary>
     /// The delegate is stored as given and called once per request, so it must be non-null before
@@ -26,7 +26,7 @@ namespace netclient
     /// <summary>
     /// Holds the logged-in user's details. GameOperation reads it to fill in the sender.
     /// </summary>
-    public UserAllInfo MyInfo { get { return vb; } set { vb = value; } }
+    public UserAllInfo MyInfo { get { return myInfo; } set { myInfo = value; } }
     
     public void DelMail(int number, bool isInBox) {
       ClientRequest cr = new ClientRequest();

@@ -24,7 +24,6 @@ namespace netclient
                 bw.Write(FromCsharpToJava.toShort(t));
                 FromCsharpToJava.writeString(bw,"1234鹅鹅鹅");
                 t = FromJavaToCsharp.toShort(br.ReadInt16());
-                t = 200;
             }
             finally
             {

@@ -75,9 +75,6 @@ namespace netclient
                 lock (nwStatusLock)
                 {
                     nwStatus = value;
-                    if (nwStatus == NetWorkStatus.Connect)
-                    {
-                    }//if()
                 }//lock()
 
                 if (statusReport != null)
@@ -112,9 +109,8 @@ namespace netclient
 
                     Status = NetWorkStatus.Connect;
                 }
-                catch (Exception e1)
+                catch (Exception)
                 {
-                    String ss = e1.ToString();
                     Status = NetWorkStatus.DisConnect;
                     MessageBox.Show(lang.Net_Network_Broken);
                     return;
@@ -148,9 +144,8 @@ namespace netclient
                 sock.Disconnect(false);
                 sock.Close();
             }
-            catch (Exception e1)
+            catch (Exception)
             {
-                String ss = e1.ToString();
             }//catch()
             sock = null;
             Status = NetWorkStatus.DisConnect;
@@ -283,9 +278,8 @@ namespace netclient
             {
                 MessageBox.Show(e1.ToString());
             }
-            catch (Exception e1)
+            catch (Exception)
             {
-                Exception e2 = e1;
             }//catch()
 
             // inform peer
@@ -323,9 +317,8 @@ namespace netclient
                     }
                 }//while()
             }//try()
-            catch (Exception e1)
+            catch (Exception)
             {
-                Exception e2 = e1;
             }
             // kill net sender
             netSender.Abort();

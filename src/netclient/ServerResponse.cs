@@ -105,9 +105,9 @@ namespace netclient
                     case ServerResponseType.user_list_update:
                         // The user list and its update share one layout: an int count followed by
                         // that many user headers, kept in received order.
-                        int len = jreader.ReadInt();
+                        int userCount = jreader.ReadInt();
                         ret.userList = new LinkedList<UserInfoHead>();
-                        for (int i = 0; i < len; ++i)
+                        for (int i = 0; i < userCount; ++i)
                         {
                             ret.userList.AddLast(UserInfoHead.Read(jreader));
                         }
@@ -115,8 +115,8 @@ namespace netclient
                     case ServerResponseType.room_list:
                     case ServerResponseType.room_list_update:
                         ret.roomList = new LinkedList<RoomInfoHead>();
-                        int len2 = jreader.ReadInt();
-                        for (int i = 0; i < len2; ++i)
+                        int roomCount = jreader.ReadInt();
+                        for (int i = 0; i < roomCount; ++i)
                         {
                             ret.roomList.AddLast(RoomInfoHead.Read(jreader));
                         }
@@ -173,9 +173,8 @@ namespace netclient
                 if (magicNumber != 2011)
                     System.Windows.MessageBox.Show("command flag error  type = " + ret.type);
             }
-            catch (System.IO.EndOfStreamException ex)
+            catch (System.IO.EndOfStreamException)
             {
-                string mm = ex.ToString();
                 return null;
             }
             return ret;

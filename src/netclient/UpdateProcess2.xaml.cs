@@ -17,7 +17,6 @@ public partial class UpdateProcess2 : Window,ProcessReport  {
     public UpdateProcess2() {
         InitializeComponent();
         clock = new System.Timers.Timer(100);
-        clock.Enabled = true;
         clock.Elapsed += new ElapsedEventHandler(OnTimedEvent);
         clock.Enabled = true;
     }

@@ -16,7 +16,7 @@ namespace netclient {
 
         private long total = 1000;
         private long current = 0;
-        private DateTime d = DateTime.Now;
+        private DateTime start = DateTime.Now;
 
         public void reportCurrent(long current) {
             this.current = current;
@@ -49,12 +49,11 @@ namespace netclient {
         }
 
         private void update() {
-            var d2 = DateTime.Now;
+            var now = DateTime.Now;
 
-            // Redraws only while the download is unfinished and more than 1 second (10,000,000
-            // ticks) has passed since d. d is never reset, so after the first second every report
-            // redraws.
-            if (current < total && (d2.Ticks - d.Ticks)>10000000 ) {
+            // Redraws only while the download is unfinished and more than 1 second has passed since
+            // start. start is never reset, so after the first second every report redraws.
+            if (current < total && (now.Ticks - start.Ticks)>TimeSpan.TicksPerSecond ) {
 
                 this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate { 
                      // Integer percentage of current over total, scaled to the bar's 0–100 range.

@@ -9,21 +9,21 @@ namespace MiscUtil.Conversion
 
         protected override void CopyBytesImpl(long value, int bytes, byte[] buffer, int index)
         {
-            for (int num = 0; num < bytes; num++)
+            for (int i = 0; i < bytes; i++)
             {
-                buffer[num + index] = (byte) (value & 0xffL);
+                buffer[i + index] = (byte) (value & 0xffL);
                 value = value >> 8;
             }
         }
 
         protected override long FromBytes(byte[] buffer, int startIndex, int bytesToConvert)
         {
-            long num = 0L;
+            long ret = 0L;
             for (int i = 0; i < bytesToConvert; i++)
             {
-                num = (num << 8) | buffer[(startIndex + bytesToConvert) - 1 - i];
+                ret = (ret << 8) | buffer[(startIndex + bytesToConvert) - 1 - i];
             }
-            return num;
+            return ret;
         }
 
         public sealed override MiscUtil.Conversion.Endianness Endianness
