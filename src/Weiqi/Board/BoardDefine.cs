@@ -31,10 +31,10 @@ namespace Weiqi.Board
         /// </summary>
         public static BoardDefine Read(JServerReader reader)
         {
-            int xStart = (int)reader.ReadSbyte();
-            int yStart = (int)reader.ReadSbyte();
-            int xLength = (int)reader.ReadSbyte();
-            int yLength = (int)reader.ReadSbyte();
+            int xStart = reader.ReadSbyte();
+            int yStart = reader.ReadSbyte();
+            int xLength = reader.ReadSbyte();
+            int yLength = reader.ReadSbyte();
             XingDefine xingDefine = XingDefine.Read(reader);
 
             BoardDefine data = new BoardDefine(xStart, yStart, xLength, yLength, xingDefine);

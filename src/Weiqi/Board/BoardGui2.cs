@@ -18,11 +18,8 @@ namespace Weiqi.Board
             : base()
         {
             MovePositionReport = boardMovePositionReport;
-            BoardDefine MyDefine = BoardDefine.NORMAL;
-            BoardDefine MyBoardViewDefine = MyDefine;
-            WeiQiType type = WeiQiType.Goe;
-            this.SetParamters(MyDefine, MyBoardViewDefine);
-            logic = new LogicBoard2(MyDefine, type);
+            this.SetParamters(BoardDefine.NORMAL, BoardDefine.NORMAL);
+            logic = new LogicBoard2(BoardDefine.NORMAL, WeiQiType.Goe);
         }
         public BoardGui2(BoardDefine define, BoardDefine viewDefine)
             : base(define, viewDefine)
@@ -160,7 +157,7 @@ namespace Weiqi.Board
                     logic.Mode2 = value;
                     Stones = logic.Board.DisplayStones;
                 }
-                else if ((sbyte)logic.Mode2 == 0 && value == BoardGuiMode2.analysis)
+                else if (logic.Mode2 == BoardGuiMode2.normal && value == BoardGuiMode2.analysis)
                 {
                     logic.Mode2 = value;
                     // While analysis is on, the display shows the analysis board's stones instead
@@ -184,7 +181,7 @@ namespace Weiqi.Board
                     logic.Mode3 = value;
                     Stones = logic.Board.DisplayStones;
                 }
-                else if ((sbyte)logic.Mode3 == 0 && value == BoardGuiMode3.compute)
+                else if (logic.Mode3 == BoardGuiMode3.normal && value == BoardGuiMode3.compute)
                 {
                     logic.Mode3 = value;
                     Stones = logic.ComputeBoard.Dqp.getAllStone();
@@ -222,23 +219,23 @@ namespace Weiqi.Board
         /// </summary>
         public override StoneColor NextStepColor()
         {
-            StoneColor last = StoneColor.Black;
+            StoneColor next = StoneColor.Black;
             switch (logic.Board.LastStoneColor)
             {
                 case StoneColor.Empty:
                     if (RangZiCount > 1)
-                        last = StoneColor.White;
+                        next = StoneColor.White;
                     else
-                        last = StoneColor.Black;
+                        next = StoneColor.Black;
                     break;
                 case StoneColor.Black:
-                    last = StoneColor.White;
+                    next = StoneColor.White;
                     break;
                 case StoneColor.White:
-                    last = StoneColor.Black;
+                    next = StoneColor.Black;
                     break;
             }
-            return last;
+            return next;
         }
 
         public AnalysisReport Report
@@ -320,13 +317,13 @@ namespace Weiqi.Board
         /// </summary>
         public void SetStone(LinkedList<Stone> ss)
         {
-            bool IsQuiet = logic.Board.IsQuiet;
+            bool wasQuiet = logic.Board.IsQuiet;
             logic.Board.IsQuiet = true;
             foreach (Stone s in ss)
             {
                 SetStone(s);
             }
-            logic.Board.IsQuiet = IsQuiet;
+            logic.Board.IsQuiet = wasQuiet;
         }
         public int ThisStepBeKilledStoneCount
         {

@@ -41,9 +41,9 @@ namespace Weiqi.Board
             set 
             {
                 this.board = value;
-                this.SelectedChange1(null, null);
-                this.SelectedChange2(null, null);
-                this.SelectedChange3(null, null);
+                this.SelectedChangeNumber(null, null);
+                this.SelectedChangeAngle(null, null);
+                this.SelectedChangeBoard(null, null);
                 this.B0CoordinateClick(null, null);
                 this.B1ColorClick(null, null);
                 this.B2DigitClick(null, null);
@@ -60,7 +60,7 @@ namespace Weiqi.Board
         /// Maps the combo index to how many recent moves are marked. The branches must follow the
         /// XAML item order: 0, 1, 5, 10, 20, 50, 100, 10000.
         /// </summary>
-        private void SelectedChange1(object sender, RoutedEventArgs e)
+        private void SelectedChangeNumber(object sender, RoutedEventArgs e)
         {
             // Every handler returns early while no board is attached, so selection events raised
             // by the XAML defaults during InitializeComponent do nothing.
@@ -107,7 +107,7 @@ namespace Weiqi.Board
         }
 
         //角度
-        private void SelectedChange2(object sender, RoutedEventArgs e)
+        private void SelectedChangeAngle(object sender, RoutedEventArgs e)
         {
             if (this.Board == null)
             {
@@ -143,7 +143,7 @@ namespace Weiqi.Board
             this.Board.InvalidateVisual();
         }
 
-        private void SelectedChange3(object sender, RoutedEventArgs e)
+        private void SelectedChangeBoard(object sender, RoutedEventArgs e)
         {
             if (this.Board == null)
             {

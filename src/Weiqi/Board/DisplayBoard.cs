@@ -13,7 +13,7 @@ namespace Weiqi.Board
 			mem = new Stone[d.XLength, d.YLength];
 			for (int i = 0; i < d.XLength; ++i) {
 				for (int j = 0; j < d.YLength; ++j) {
-					mem[i, j] = new Stone(0, new BoardPosition(i, j));
+					mem[i, j] = new Stone(StoneColor.Empty, new BoardPosition(i, j));
 				} 
 			} 
 		}

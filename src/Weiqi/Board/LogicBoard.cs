@@ -55,20 +55,20 @@ namespace Weiqi.Board
         /// <returns></returns>
         internal bool setStone(Stone s, LinkedList<Stone> beKilledStones)
         {
-            bool b = false;
+            bool placed = false;
             switch (type)
             {
                 case WeiQiType.Wuzi:
-                    b = setStoneWuzi(s);
+                    placed = setStoneWuzi(s);
                     break;
                 case WeiQiType.Goe:
                 case WeiQiType.Yuan1:
                 case WeiQiType.Yuan2:
                 case WeiQiType.Yuan12:
-                    b = setStoneWeiqi(s, beKilledStones);
+                    placed = setStoneWeiqi(s, beKilledStones);
                     break;
             }
-            if (b)
+            if (placed)
             {
                 if (beKilledStones.Count > 5)
                 {
@@ -83,7 +83,7 @@ namespace Weiqi.Board
                     PlaySound("PlayMove.wav");
                 }
             }
-            return b;
+            return placed;
         }
         /// <summary>
         /// 静音标志
@@ -107,9 +107,8 @@ namespace Weiqi.Board
                 player.Load();
                 player.Play();
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                e.ToString();
             }
         }
         /// <summary>
@@ -122,13 +121,13 @@ namespace Weiqi.Board
 
             // Undo works by rebuilding the board from scratch and replaying all but the last count
             // moves, since captured stones cannot be put back any other way.
-            LinkedList<Stone> tmp = eachStepStonesRestore;
+            LinkedList<Stone> restore = eachStepStonesRestore;
             eachStepStonesRestore = new LinkedList<Stone>();
 
-            LinkedList<Stone> tmp1 = eachStepStones;
+            LinkedList<Stone> steps = eachStepStones;
             int rangNumber = this.RangZi.Count;
 
-            bool b = IsQuiet;
+            bool wasQuiet = IsQuiet;
             // The replay stays silent; the caller's setting is put back afterwards.
             IsQuiet = true;
             eachStepStones = new LinkedList<Stone>();
@@ -137,15 +136,15 @@ namespace Weiqi.Board
             this.SetRangZi(rangNumber);
             // If count is as large as the whole history or larger, nothing is replayed and the
             // board is left with only handicap stones.
-            if (tmp1.Count - count > 0)
+            if (steps.Count - count > 0)
             {
                 LinkedList<Stone> bkss = new LinkedList<Stone>();
-                foreach (Stone s in tmp1)
+                foreach (Stone s in steps)
                 {
 
-                    // The check is made before each move, so exactly tmp1.Count - count moves are
+                    // The check is made before each move, so exactly steps.Count - count moves are
                     // replayed; for example 10 moves with count 3 replays 7.
-                    if (eachStepStones.Count + count < tmp1.Count)
+                    if (eachStepStones.Count + count < steps.Count)
                     {
                         setStone(s, bkss);
                     }
@@ -156,17 +155,17 @@ namespace Weiqi.Board
 
                 }
             }
-            IsQuiet = b;
+            IsQuiet = wasQuiet;
 
             // Every replayed move clears and refills the restore list, so the longer list saved
             // before the undo is put back here to keep the undone moves available for redo.
-            if (tmp.Count > eachStepStones.Count)
+            if (restore.Count > eachStepStones.Count)
             {
-                eachStepStonesRestore = tmp;
+                eachStepStonesRestore = restore;
             }
             // Returns how many moves were actually removed; with 10 moves and count 15 this is 10,
             // not 15.
-            return tmp1.Count - eachStepStones.Count;
+            return steps.Count - eachStepStones.Count;
         }
         internal int restoreStone(int count)
         {
@@ -179,13 +178,13 @@ namespace Weiqi.Board
         internal int deleteTestStone(int count)
         {
 
-            LinkedList<Stone> tmp = eachStepStonesRestore;
+            LinkedList<Stone> restore = eachStepStonesRestore;
             eachStepStonesRestore = new LinkedList<Stone>();
 
-            LinkedList<Stone> tmp1 = eachStepStones;
+            LinkedList<Stone> steps = eachStepStones;
             int rangNumber = this.RangZi.Count;
 
-            bool b = IsQuiet;
+            bool wasQuiet = IsQuiet;
             IsQuiet = true;
             eachStepStones = new LinkedList<Stone>();
             this.displayStones = new LinkedList<Stone>();
@@ -193,15 +192,15 @@ namespace Weiqi.Board
             this.SetRangZi(rangNumber);
 
             LinkedList<Stone> bkss = new LinkedList<Stone>();
-            foreach (Stone s in tmp1)
+            foreach (Stone s in steps)
             {
                 // The first Tmp stone that falls past the cut stops the whole loop, so any non-Tmp
                 // stones after it are dropped as well.
                 if (s.Flag == StoneFlag.Tmp)
                 {
-                    if (tmp1.Count - count > 0)
+                    if (steps.Count - count > 0)
                     {
-                        if (eachStepStones.Count + count < tmp1.Count)
+                        if (eachStepStones.Count + count < steps.Count)
                         {
                             setStone(s, bkss);
                         }
@@ -221,13 +220,13 @@ namespace Weiqi.Board
                 }
             }
 
-            IsQuiet = b;
+            IsQuiet = wasQuiet;
 
-            if (tmp.Count > eachStepStones.Count)
+            if (restore.Count > eachStepStones.Count)
             {
-                eachStepStonesRestore = tmp;
+                eachStepStonesRestore = restore;
             }
-            return tmp1.Count - eachStepStones.Count;
+            return steps.Count - eachStepStones.Count;
         }
         /// <summary>
         /// Redo replays moves from the restore list starting just after the current move count, up
@@ -236,18 +235,18 @@ namespace Weiqi.Board
         internal int restoreTestStone(int count)
         {
             int hold = count;
-            LinkedList<Stone> tmp = eachStepStonesRestore;
+            LinkedList<Stone> restore = eachStepStonesRestore;
             eachStepStonesRestore = new LinkedList<Stone>();
-            int cc = 0;
-            int cc2 = eachStepStones.Count;
-            // The restore list holds the full history, so its first cc2 entries match moves
+            int index = 0;
+            int played = eachStepStones.Count;
+            // The restore list holds the full history, so its first played entries match moves
             // already on the board and are skipped.
-            foreach (Stone s in tmp)
+            foreach (Stone s in restore)
             {
-                cc++;
-                if (cc > cc2)
+                index++;
+                if (index > played)
                 {
-                    if (cc - cc2 <= count)
+                    if (index - played <= count)
                     {
                         setStone(s, new LinkedList<Stone>());
                     }
@@ -259,7 +258,7 @@ namespace Weiqi.Board
             }
             // setStone clears and refills the restore list as it works, so the saved copy is put
             // back to keep the later moves available for further redo.
-            eachStepStonesRestore = tmp;
+            eachStepStonesRestore = restore;
             return hold;
         }
         /// <summary>
@@ -313,7 +312,6 @@ namespace Weiqi.Board
                 // A null stone is treated as done without changing anything.
                 if (s == null)
                     return true;
-                Stone tmp;
 
                 // A pass adds no stone but takes a move number and lifts the ko ban.
                 if (s.Flag == StoneFlag.Noop)
@@ -323,8 +321,7 @@ namespace Weiqi.Board
                     eachStepStonesRestore.Clear();
                     foreach (Stone ss in eachStepStones)
                     {
-                        tmp = ss;
-                        eachStepStonesRestore.AddLast(tmp);
+                        eachStepStonesRestore.AddLast(ss);
                     } s.Number = eachStepStones.Count;
                     return true;
                 }
@@ -338,10 +335,9 @@ namespace Weiqi.Board
                 dqp[s.Position.X, s.Position.Y] = s.clone();
                 int blackKillWhite = 0, whiteKillBlack = 0;
 
-                LinkedList<LinkedList<BoardPosition>> blash;
+                LinkedList<LinkedList<BoardPosition>> black;
                 LinkedList<LinkedList<BoardPosition>> white;
-                LinkedList<BoardPosition> tmpP;
-                blash = getPositionGroups(dqp, StoneColor.Black);
+                black = getPositionGroups(dqp, StoneColor.Black);
                 white = getPositionGroups(dqp, StoneColor.White);
                 BoardPosition bpp = null;
                 // The opponent's groups are always checked first, so a move that captures frees
@@ -353,47 +349,43 @@ namespace Weiqi.Board
                     {
                         foreach (LinkedList<BoardPosition> g in white)
                         {
-                            tmpP = g;
-                            if (!haveAirs(tmpP, dqp))
+                            if (!haveAirs(g, dqp))
                             {
-                                addBeKilledStone(tmpP, beKilledStones);
-                                blackKillWhite += tmpP.Count;
+                                addBeKilledStone(g, beKilledStones);
+                                blackKillWhite += g.Count;
                                 // Only a capture of one stone can set up a ko, so the position of
                                 // that stone is kept as a possible forbidden point.
-                                if (tmpP.Count == 1)
-                                    bpp = tmpP.First.Value;
+                                if (g.Count == 1)
+                                    bpp = g.First.Value;
                             }
                         }
-                        foreach (LinkedList<BoardPosition> g in blash)
+                        foreach (LinkedList<BoardPosition> g in black)
                         {
-                            tmpP = g;
-                            if (!haveAirs(tmpP, dqp))
+                            if (!haveAirs(g, dqp))
                             {
-                                addBeKilledStone(tmpP, beKilledStones);
-                                whiteKillBlack += tmpP.Count;
+                                addBeKilledStone(g, beKilledStones);
+                                whiteKillBlack += g.Count;
                             }
                         }
                     }
                     else if (s.Color == StoneColor.White)
                     {
-                        foreach (LinkedList<BoardPosition> g in blash)
+                        foreach (LinkedList<BoardPosition> g in black)
                         {
-                            tmpP = g;
-                            if (!haveAirs(tmpP, dqp))
+                            if (!haveAirs(g, dqp))
                             {
-                                addBeKilledStone(tmpP, beKilledStones);
-                                whiteKillBlack += tmpP.Count;
-                                if (tmpP.Count == 1)
-                                    bpp = tmpP.First.Value;
+                                addBeKilledStone(g, beKilledStones);
+                                whiteKillBlack += g.Count;
+                                if (g.Count == 1)
+                                    bpp = g.First.Value;
                             }
                         }
                         foreach (LinkedList<BoardPosition> g in white)
                         {
-                            tmpP = g;
-                            if (!haveAirs(tmpP, dqp))
+                            if (!haveAirs(g, dqp))
                             {
-                                addBeKilledStone(tmpP, beKilledStones);
-                                blackKillWhite += tmpP.Count;
+                                addBeKilledStone(g, beKilledStones);
+                                blackKillWhite += g.Count;
                             }
                         }
                     }
@@ -404,19 +396,17 @@ namespace Weiqi.Board
                     {
                         foreach (LinkedList<BoardPosition> g in white)
                         {
-                            tmpP = g;
-                            if (!haveAirs(tmpP, dqp))
+                            if (!haveAirs(g, dqp))
                             {
-                                addBeKilledStone(tmpP, beKilledStones);
-                                blackKillWhite += tmpP.Count;
-                                if (tmpP.Count == 1)
-                                    bpp = tmpP.First.Value;
+                                addBeKilledStone(g, beKilledStones);
+                                blackKillWhite += g.Count;
+                                if (g.Count == 1)
+                                    bpp = g.First.Value;
                             }
                         }
-                        foreach (LinkedList<BoardPosition> g in blash)
+                        foreach (LinkedList<BoardPosition> g in black)
                         {
-                            tmpP = g;
-                            if (!haveAirs(tmpP, dqp))
+                            if (!haveAirs(g, dqp))
                             {
                                 // Suicide is refused only when this move captured nothing: the
                                 // stone is taken off and the move is rejected. This count was
@@ -429,29 +419,27 @@ namespace Weiqi.Board
                                 }
                                 else
                                 {
-                                    addBeKilledStone(tmpP, beKilledStones);
-                                    whiteKillBlack += tmpP.Count;
+                                    addBeKilledStone(g, beKilledStones);
+                                    whiteKillBlack += g.Count;
                                 }
                             }
                         }
                     }
                     else if (s.Color == StoneColor.White)
                     {
-                        foreach (LinkedList<BoardPosition> g in blash)
+                        foreach (LinkedList<BoardPosition> g in black)
                         {
-                            tmpP = g;
-                            if (!haveAirs(tmpP, dqp))
+                            if (!haveAirs(g, dqp))
                             {
-                                addBeKilledStone(tmpP, beKilledStones);
-                                whiteKillBlack += tmpP.Count;
-                                if (tmpP.Count == 1)
-                                    bpp = tmpP.First.Value;
+                                addBeKilledStone(g, beKilledStones);
+                                whiteKillBlack += g.Count;
+                                if (g.Count == 1)
+                                    bpp = g.First.Value;
                             }
                         }
                         foreach (LinkedList<BoardPosition> g in white)
                         {
-                            tmpP = g;
-                            if (!haveAirs(tmpP, dqp))
+                            if (!haveAirs(g, dqp))
                             {
                                 if (whiteKillBlack == 0)
                                 {
@@ -460,8 +448,8 @@ namespace Weiqi.Board
                                 }
                                 else
                                 {
-                                    addBeKilledStone(tmpP, beKilledStones);
-                                    blackKillWhite += tmpP.Count;
+                                    addBeKilledStone(g, beKilledStones);
+                                    blackKillWhite += g.Count;
                                 }
                             }
                         }
@@ -473,14 +461,13 @@ namespace Weiqi.Board
                     // A move that stands lifts the old ko ban; a refused suicide leaves it. Ko
                     // arises only when the new stone has no neighbour of its own colour and it
                     // captured exactly one stone; that point is then forbidden for the next move.
-                    forbidPositionWeiqi = (isAlone(s, dqp) == true && bpp != null) ? bpp : new BoardPosition(-1, -1);
+                    forbidPositionWeiqi = (isAlone(s, dqp) && bpp != null) ? bpp : new BoardPosition(-1, -1);
 
                     eachStepStones.AddLast(s);
                     eachStepStonesRestore.Clear();
                     foreach (Stone ss in eachStepStones)
                     {
-                        tmp = ss;
-                        eachStepStonesRestore.AddLast(tmp);
+                        eachStepStonesRestore.AddLast(ss);
                     }
                     s.Number = eachStepStones.Count;
                     dqp[s.Position.X, s.Position.Y].Number = s.Number;
@@ -615,24 +602,24 @@ namespace Weiqi.Board
         /// </summary>
         private bool haveAirs(LinkedList<BoardPosition> bps, DisplayBoard db)
         {
-            int x, x1, xx, xx1;
+            int px, py, nx, ny;
             foreach (BoardPosition p in bps)
             {
-                x = prevX(p.X);
-                xx = nextX(p.X);
-                x1 = prevY(p.Y);
-                xx1 = nextY(p.Y);
-                BoardPosition bp0 = new BoardPosition(p.X, x1);
-                BoardPosition bp1 = new BoardPosition(p.X, xx1);
-                BoardPosition bp2 = new BoardPosition(x, p.Y);
-                BoardPosition bp3 = new BoardPosition(xx, p.Y);
-                if (db.exists(bp0) && db[p.X, x1].Color == StoneColor.Empty)
+                px = prevX(p.X);
+                nx = nextX(p.X);
+                py = prevY(p.Y);
+                ny = nextY(p.Y);
+                BoardPosition bp0 = new BoardPosition(p.X, py);
+                BoardPosition bp1 = new BoardPosition(p.X, ny);
+                BoardPosition bp2 = new BoardPosition(px, p.Y);
+                BoardPosition bp3 = new BoardPosition(nx, p.Y);
+                if (db.exists(bp0) && db[p.X, py].Color == StoneColor.Empty)
                     return true;
-                if (db.exists(bp1) && db[p.X, xx1].Color == StoneColor.Empty)
+                if (db.exists(bp1) && db[p.X, ny].Color == StoneColor.Empty)
                     return true;
-                if (db.exists(bp2) && db[x, p.Y].Color == StoneColor.Empty)
+                if (db.exists(bp2) && db[px, p.Y].Color == StoneColor.Empty)
                     return true;
-                if (db.exists(bp3) && db[xx, p.Y].Color == StoneColor.Empty)
+                if (db.exists(bp3) && db[nx, p.Y].Color == StoneColor.Empty)
                     return true;
             }
             return false;

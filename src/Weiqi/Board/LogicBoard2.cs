@@ -55,23 +55,22 @@ namespace Weiqi.Board
 		/// </summary>
 		public void SetBoardSize(sbyte size)
 		{
-			int _s = size;
-			XingDefine x = new XingDefine(_s, _s);
-			define = new BoardDefine(0, 0, _s, _s, x);
+			XingDefine x = new XingDefine(size, size);
+			define = new BoardDefine(0, 0, size, size, x);
 			Clear();
 		}
 		public void Clear()
 		{
 			// New boards are created with default quiet state, so the old value is saved first and
 			// copied onto both. The live board is current again, so the mode is normal.
-			bool quite = IsQuiet;
+			bool quiet = IsQuiet;
 			normalBoard = new LogicBoard( define, type);
 			testBoard = new LogicBoard(define, type);
 			currentBoard = normalBoard;
 			boardMode1 = BoardGuiMode1.normal;
-			normalBoard.IsQuiet = quite;
-			testBoard.IsQuiet = quite;
-			currentBoard.IsQuiet = quite;
+			normalBoard.IsQuiet = quiet;
+			testBoard.IsQuiet = quiet;
+			currentBoard.IsQuiet = quiet;
 			normalBoard.SetRangZi(rangZiCount);
 			testBoard.SetRangZi(rangZiCount);			
 		}

@@ -26,13 +26,13 @@ namespace Weiqi.Board {
             _set.LangStrSet(lang);
         }
 
-        AnalysisReportControl cr;
+        AnalysisReportControl reportControl;
         public AnalysisReportControl ReportControl {
             set {
-                this.cr = value;
+                this.reportControl = value;
             }
             private get {
-                return cr;
+                return reportControl;
             }
         }
 

@@ -15,43 +15,43 @@ namespace Weiqi.Board
         /// </summary>
         public override StoneColor NextStepColor()
         {
-            StoneColor last = StoneColor.Black;
+            StoneColor next = StoneColor.Black;
             switch (this.NextStepColorType)
             {
                 case NextStepColorType.no_value:
-                    last = base.NextStepColor();
+                    next = base.NextStepColor();
                     break;
                 case NextStepColorType.black:
-                    last = StoneColor.Black;
+                    next = StoneColor.Black;
                     break;
                 case NextStepColorType.white:
-                    last = StoneColor.White;
+                    next = StoneColor.White;
                     break;
                 case NextStepColorType.black_white:
                 case NextStepColorType.white_black:
                     if (this.LastStoneColor == StoneColor.Black)
                     {
-                        last = StoneColor.White;
+                        next = StoneColor.White;
                     }
                     else if (this.LastStoneColor == StoneColor.White)
                     {
-                        last = StoneColor.Black;
+                        next = StoneColor.Black;
                     }
                     else
                     {
-                        last = StoneColor.Empty;
+                        next = StoneColor.Empty;
                     }
                     break;
                 case NextStepColorType.ABC:
                 case NextStepColorType.abc:
                 case NextStepColorType.flag_1:
                 case NextStepColorType.flag_2:
-                    last = StoneColor.Empty;
+                    next = StoneColor.Empty;
                     break;
                 default:
                     break;
             }
-            return last;
+            return next;
         }
         public NextStepColorType NextStepColorType
         {

@@ -60,8 +60,8 @@ namespace Weiqi.Board
         // method
         public static bool IsInfectionFlag(StoneFlag flag)
         {
-            if ((sbyte)flag >= (sbyte)StoneFlag.BLACK_EMPTY
-                && (sbyte)flag <= (sbyte)StoneFlag.WHITE_EMPTY_UNKNOWN_4)
+            if (flag >= StoneFlag.BLACK_EMPTY
+                && flag <= StoneFlag.WHITE_EMPTY_UNKNOWN_4)
             {
                 return true;
             }//if()

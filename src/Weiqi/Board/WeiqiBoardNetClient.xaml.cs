@@ -20,11 +20,11 @@ namespace Weiqi.Board {
             _set.Board = _board;
         }
 
-        private Analysis.AnalysisReportControl ck;
+        private Analysis.AnalysisReportControl reportControl;
 
         public Analysis.AnalysisReportControl ReportControl {
-            private get { return ck; }
-            set { ck = value;}
+            private get { return reportControl; }
+            set { reportControl = value;}
         }
 
 

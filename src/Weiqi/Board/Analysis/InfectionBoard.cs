@@ -87,7 +87,6 @@ namespace Weiqi.Board.Analysis
         /// <returns>相邻是否是两种颜色的活子</returns>
         protected bool IsAdjectTwoColorLivedStone(BoardPosition p, DisplayBoard dqp)
         {
-            bool ret = false;
             int nextX = this.NextX(p.X);
             int nextY = this.NextY(p.Y);
             int prevX = this.PrevX(p.X);
@@ -125,25 +124,14 @@ namespace Weiqi.Board.Analysis
             }
 
 
-            if (blackfind && whitefind)
-            {
-                ret = true;
-            }
-            else
-            {
-                ret = false;
-            }
-
-            return ret;
+            return blackfind && whitefind;
         }
 
         public DisplayBoard GetInfectionDqp()
         {
             // Returns a freshly constructed board for the same definition rather than the analysed
             // dqp.
-            DisplayBoard dqp = new DisplayBoard(define);
-
-            return dqp;
+            return new DisplayBoard(define);
         }
 
         /// <summary>
@@ -269,8 +257,7 @@ namespace Weiqi.Board.Analysis
             LinkedList<MiniVector> pre = new LinkedList<MiniVector>();
             LinkedList<MiniVector> next = new LinkedList<MiniVector>();
 
-            MiniVector v;
-            v = new MiniVector(define, type, s.Position, s.Position, 0);
+            MiniVector v = new MiniVector(define, type, s.Position, s.Position, 0);
             pre = v.GetNextPosition();
 
             // The loop runs at most INFECTION_GENE.Length - 1 = 6 times. Points reached at u.step

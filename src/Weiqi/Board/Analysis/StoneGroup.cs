@@ -101,7 +101,6 @@ namespace Weiqi.Board.Analysis
 		/// </summary>
 		public bool Adjacent(StoneGroup group, bool UseDead)
 		{
-			BoardPosition bt;
 			foreach(Stone s in qzMem)
 			{
 				if(s.Flag == StoneFlag.Dead)
@@ -110,8 +109,7 @@ namespace Weiqi.Board.Analysis
 				}
 				else
 				{
-				bt = s.Position;
-				if(group.Adjacent(bt, UseDead))return true;
+				if(group.Adjacent(s.Position, UseDead))return true;
 				}
 			}
 			return false;
@@ -154,8 +152,7 @@ namespace Weiqi.Board.Analysis
 			get{
 				if(qzMem.Count() > 0)
 				{
-					LinkedListNode<Stone> f = qzMem.First;
-					return f.Value.Flag;
+					return qzMem.First.Value.Flag;
 				}
 				return StoneFlag.Noop;
 			}

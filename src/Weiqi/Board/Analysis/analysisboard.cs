@@ -37,11 +37,9 @@ namespace Weiqi.Board.Analysis
 		/// </summary>
 		public void setMouseClick(BoardPosition p)
 		{
-			StoneGroup group;
 			// Each stone belongs to at most one group, so the loop stops at the first match.
-			foreach(StoneGroup sg in blackStrings)
+			foreach(StoneGroup group in blackStrings)
 			{
-				group = sg;
 				if(group.IsPositionOnThisGroup(p))
 				{
 					group.TurnDeadFlag(this.dqp);
@@ -49,9 +47,8 @@ namespace Weiqi.Board.Analysis
 				}
 			}
 			
-			foreach(StoneGroup sg in whiteStrings)
+			foreach(StoneGroup group in whiteStrings)
 			{
-				group = sg;
 				if(group.IsPositionOnThisGroup(p))
 				{
 					group.TurnDeadFlag(this.dqp);
@@ -102,22 +99,18 @@ namespace Weiqi.Board.Analysis
 			StoneGroup newGroup = new StoneGroup(define, type); //添加新棋子以后合成的棋子组
 			
 				newGroup.Add(qz);		//把需要添加的棋子加入到组棋子，通过add(qz, qzGroups)函数添加的，都是新按下来的子，里面就这一个棋
-				StoneGroup s;
-				
 				//一下的都在处理添加棋子以后的合并事宜
 			
-				foreach(StoneGroup sg in qzGroups)
+				foreach(StoneGroup s in qzGroups)
 				{
-					s = sg;
 					// Dead stones are not used to join groups here.
 					if(s.Adjacent (qz, false))		//添加棋子相邻组棋子，没死的
 					adjac.AddLast(s);				//把相邻组棋子暂时添加到一起，因为一旦添加一个棋子，可能合并好多组了
 				}
 				
 				
-				foreach(StoneGroup sg in adjac)			
+				foreach(StoneGroup s in adjac)			
 				{
-					s = sg;
 					qzGroups.Remove(s);		//把合并的这些组从比盘中删除
 					newGroup.Add(s);		//然后加入新组棋子
 				}
