@@ -214,11 +214,11 @@ namespace Weiqi.Info
 
             // Read in the same order that Write emits.
             rec.blackBreakLine = reader.ReadBoolean();
-            rec.blackBreakLineCount = (sbyte)reader.ReadSbyte();
-            rec.blackBreakLineTimer = (short)reader.ReadShort();
+            rec.blackBreakLineCount = reader.ReadSbyte();
+            rec.blackBreakLineTimer = reader.ReadShort();
             rec.whiteBreakLine = reader.ReadBoolean();
-            rec.whiteBreakLineCount = (sbyte)reader.ReadSbyte();
-            rec.whiteBreakLineTimer = (short)reader.ReadShort();
+            rec.whiteBreakLineCount = reader.ReadSbyte();
+            rec.whiteBreakLineTimer = reader.ReadShort();
             return rec;
         }
 

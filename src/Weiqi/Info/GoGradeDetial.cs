@@ -12,8 +12,8 @@ namespace Weiqi.Info
     {
       GoGradeDetial result = new GoGradeDetial();
       // The count is a signed byte, so a negative value reads no grades.
-      sbyte mnc = jreader.ReadSbyte();
-      for (int i = 0; i < mnc; i++)
+      sbyte count = jreader.ReadSbyte();
+      for (int i = 0; i < count; i++)
       {
         sbyte gv = jreader.ReadSbyte();
         result.Data.AddLast(gv);

@@ -8,14 +8,14 @@ namespace Weiqi.Info
     public class GoLevel : IComparable<GoLevel>, IComparable
     {
         private sbyte lv = 0;
-        private short tr;
+        private short levelDetail;
         /// <summary>
         /// 详细数值
         /// </summary>
         private short LevelDetail
         {
-            get { return tr; }
-            set { tr = value; }
+            get { return levelDetail; }
+            set { levelDetail = value; }
         }
         /// <summary>
         /// The int is cast to sbyte, so values outside -128..127 wrap.

@@ -42,14 +42,11 @@ namespace Weiqi.Info
             Runner r = new Runner();
             r.Id = Person.Read(jr);
             //围棋成绩
-            GradeBrief go = GradeBrief.Read(jr);
-            r.Go = go;
+            r.Go = GradeBrief.Read(jr);
             //国际象棋成绩
-            GradeBrief chess = GradeBrief.Read(jr);
-            r.Chess = chess;
+            r.Chess = GradeBrief.Read(jr);
             //中国象棋成绩
-            GradeBrief ch = GradeBrief.Read(jr);
-            r.ChinaChess = ch;
+            r.ChinaChess = GradeBrief.Read(jr);
 
             return r;
         }

@@ -48,7 +48,7 @@ namespace Weiqi.Info
             r.createRoomColorBallMode = (ColorBall.ColorBallMode)jreader.ReadSbyte();
             r.createRoomOpponent = (Opponent)jreader.ReadSbyte();
             r.createRoomTimeLimit = (TimeLimit)jreader.ReadSbyte();
-            r.createRoomBoardSize = (sbyte)jreader.ReadSbyte();
+            r.createRoomBoardSize = jreader.ReadSbyte();
             return r;
         }
 

@@ -8,8 +8,8 @@ namespace Weiqi.Info
     /// </summary>
     public class UserInfoHead:EntityBase
     {
-        string ur;
-        long ut;
+        string name;
+        long number;
         GoLevel level;
         int win;
         int fail;
@@ -102,13 +102,13 @@ namespace Weiqi.Info
         /// </summary>
         public string Name
         {
-            get { return ur; }
-            set { ur = value; }
+            get { return name; }
+            set { name = value; }
         }
         public long Number
         {
-            set { ut = value; }
-            get { return ut; }
+            set { number = value; }
+            get { return number; }
         }
         public string LevelStr
         {

@@ -58,10 +58,10 @@ namespace Weiqi.Info
             // own head has not arrived yet, so callers must check for null.
             get
             {
-                foreach (UserInfoHead at in allUserInfo)
+                foreach (UserInfoHead user in allUserInfo)
                 {
-                    if (at.Name.Equals(UserName))
-                        return at;
+                    if (user.Name.Equals(UserName))
+                        return user;
                 }
                 return null;
             }
@@ -74,18 +74,18 @@ namespace Weiqi.Info
         {
             get
             {
-                string tn = "";
+                string name = "";
                 // Any failure reading the nested name (info cleared to null by Clear, or an unset
                 // inner part) is swallowed, so the result is never null: it falls back to an empty
                 // string.
                 try
                 {
-                    tn = info.Info.uc.name;
+                    name = info.Info.uc.name;
                 }
                 catch (System.Exception e)
                 {
                 }
-                return tn;
+                return name;
             }
         }
 
@@ -99,9 +99,9 @@ namespace Weiqi.Info
             // classified ObservableCollections are not rebuilt here; SetUserList does that.
             set {
                 allUserInfo = value;
-                foreach (UserInfoHead at in allUserInfo)
+                foreach (UserInfoHead user in allUserInfo)
                 {
-                    at.Lang = lang;
+                    user.Lang = lang;
                 }
             }
         }
@@ -116,9 +116,9 @@ namespace Weiqi.Info
             // keep their old contents.
             set { 
                 allRoomInfo = value;
-                foreach (RoomInfoHead at in allRoomInfo)
+                foreach (RoomInfoHead room in allRoomInfo)
                 {
-                    at.Lang = lang;
+                    room.Lang = lang;
                 }
             }
         }
@@ -145,13 +145,13 @@ namespace Weiqi.Info
                 if (value == null)
                     return;
                 lang = value;
-                foreach (UserInfoHead at in allUserInfo)
+                foreach (UserInfoHead user in allUserInfo)
                 {
-                    at.Lang = lang;
+                    user.Lang = lang;
                 }
-                foreach (RoomInfoHead at in allRoomInfo)
+                foreach (RoomInfoHead room in allRoomInfo)
                 {
-                    at.Lang = lang;
+                    room.Lang = lang;
                 }
             }
         }
@@ -288,10 +288,10 @@ namespace Weiqi.Info
         /// <returns></returns>
         private UserInfoHead searchUser(string userName)
         {
-            foreach (UserInfoHead at in allUserInfo)
+            foreach (UserInfoHead user in allUserInfo)
             {
-                if (at.Name.Equals(userName))
-                    return at;
+                if (user.Name.Equals(userName))
+                    return user;
             }
             return null;
         }
@@ -303,11 +303,11 @@ namespace Weiqi.Info
         /// <returns></returns>
         private RoomInfoHead SearchGameRoom(int roomNumber)
         {
-            foreach (RoomInfoHead ai in allRoomInfo)
+            foreach (RoomInfoHead room in allRoomInfo)
             {
-                if (ai.RoomNumber == roomNumber)
+                if (room.RoomNumber == roomNumber)
                 {
-                    return ai;
+                    return room;
                 }
             }
             return null;
@@ -323,11 +323,11 @@ namespace Weiqi.Info
         {
             // The head is removed from the master list first, then from every classified
             // collection; the second step runs even when no head with that name existed.
-            foreach (UserInfoHead at in allUserInfo)
+            foreach (UserInfoHead user in allUserInfo)
             {
-                if (at.Name.Equals(name))
+                if (user.Name.Equals(name))
                 {
-                    allUserInfo.Remove(at);
+                    allUserInfo.Remove(user);
                     break;
                 }
             }
@@ -340,11 +340,11 @@ namespace Weiqi.Info
         /// <param name="roomNumber"></param>
         public void RemoveRoom(int roomNumber)
         {
-            foreach (RoomInfoHead at in allRoomInfo)
+            foreach (RoomInfoHead room in allRoomInfo)
             {
-                if (at.RoomNumber == roomNumber)
+                if (room.RoomNumber == roomNumber)
                 {
-                    allRoomInfo.Remove(at);
+                    allRoomInfo.Remove(room);
                     break;
                 }
             }
@@ -525,11 +525,11 @@ namespace Weiqi.Info
         {
             // Only the first match is removed, then the loop stops at once so the enumerator is
             // never advanced over a changed collection.
-            foreach (RoomInfoHead at in list)
+            foreach (RoomInfoHead room in list)
             {
-                if (at.RoomNumber == n)
+                if (room.RoomNumber == n)
                 {
-                    list.Remove(at);
+                    list.Remove(room);
                     break;
                 }
             }
@@ -540,11 +540,11 @@ namespace Weiqi.Info
         /// <param name="list"></param>
         public void Remove(ObservableCollection<UserInfoHead> list, string name)
         {
-            foreach (UserInfoHead at in list)
+            foreach (UserInfoHead user in list)
             {
-                if (at.Name.Equals(name))
+                if (user.Name.Equals(name))
                 {
-                    list.Remove(at);
+                    list.Remove(user);
                     break;
                 }
             }
@@ -564,11 +564,11 @@ namespace Weiqi.Info
             // reclassification happens even if level or relations changed.
             foreach (UserInfoHead ri in list)
             {
-                foreach (UserInfoHead ai in allUserInfo)
+                foreach (UserInfoHead user in allUserInfo)
                 {
-                    if (ri.Name.Equals(ai.Name))
+                    if (ri.Name.Equals(user.Name))
                     {
-                        ai.Update(ri);
+                        user.Update(ri);
                         break;
                     }
                 }
@@ -582,18 +582,18 @@ namespace Weiqi.Info
         {
             foreach (RoomInfoHead ri in list)
             {
-                foreach (RoomInfoHead ai in allRoomInfo)
+                foreach (RoomInfoHead room in allRoomInfo)
                 {
-                    if (ri.RoomNumber.Equals(ai.RoomNumber))
+                    if (ri.RoomNumber.Equals(room.RoomNumber))
                     {
                         // The Idle to InGame transition must be detected before Update overwrites
-                        // ai.Status; afterwards the old status is gone and the room would stay in
+                        // room.Status; afterwards the old status is gone and the room would stay in
                         // the new-room collections.
-                        if ((sbyte)ai.Status == (sbyte)RoomStatus.Idle && ri.Status == RoomStatus.InGame)
+                        if (room.Status == RoomStatus.Idle && ri.Status == RoomStatus.InGame)
                         {
-                            NewGameToRunGame(ai);
+                            NewGameToRunGame(room);
                         }
-                        ai.Update(ri);
+                        room.Update(ri);
                         break;
                     }
                 }
@@ -609,18 +609,15 @@ namespace Weiqi.Info
             // The master list is fully filled before the classified collections are rebuilt, so
             // every head carries the language before it becomes visible.
             allUserInfo.Clear();
-            UserInfoHead at;
             foreach (UserInfoHead uh in list)
             {
-                at = uh;
-                at.Lang = lang;
-                allUserInfo.AddLast(at);
+                uh.Lang = lang;
+                allUserInfo.AddLast(uh);
             }
             clearUserList();
             foreach (UserInfoHead uh in list)
             {
-                at = uh;
-                AddUserInfoHeadMeat(at);
+                AddUserInfoHeadMeat(uh);
             }
         }
         /// <summary>
@@ -630,18 +627,15 @@ namespace Weiqi.Info
         public void SetRoomList(LinkedList<RoomInfoHead> list)
         {
             allRoomInfo.Clear();
-            RoomInfoHead at;
             foreach (RoomInfoHead rh in list)
             {
-                at = rh;
-                at.Lang = lang;
-                allRoomInfo.AddLast(at);
+                rh.Lang = lang;
+                allRoomInfo.AddLast(rh);
             }
             clearRoomList();
             foreach (RoomInfoHead rh in list)
             {
-                at = rh;
-                AddRoomInfoHeadMeat(at);
+                AddRoomInfoHeadMeat(rh);
             }
         }
 

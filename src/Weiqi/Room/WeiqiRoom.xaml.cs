@@ -69,11 +69,11 @@ namespace Weiqi.Room
 
             Snap blackSnap = new Snap();
             blackSnap.FreeTimeSec =
-                TimeSet.FreeTimeChoice[(int)(set.freeTime)];
+                TimeSet.FreeTimeChoice[set.freeTime];
             blackSnap.ReadSec =
-                TimeSet.SecondChoice[(int)(set.second)];
+                TimeSet.SecondChoice[set.second];
             blackSnap.ReadSecCount =
-                TimeSet.SecondCountChoice[(int)(set.secondCount)];
+                TimeSet.SecondCountChoice[set.secondCount];
             blackSnap.BreakLineSec = 300;
             blackSnap.BreakLineSecCount = 5;
 

@@ -415,9 +415,8 @@ namespace Weiqi.Room {
     tmp.ReadSecCount = TimeSet.SecondCountChoice[set.secondCount];
     tmp.BreakLineSec = 300;
     tmp.BreakLineSecCount = 5;
-    Snap tmp2 = tmp;
-    cs.white = tmp2;
-    cs.black = tmp2;
+    cs.white = tmp;
+    cs.black = tmp;
 
     this.Clock.Init(cs);
    }

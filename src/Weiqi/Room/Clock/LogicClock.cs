@@ -313,10 +313,10 @@ namespace Weiqi.Room.Clock
                         {
                             //读秒未完
                             this.current.black.ReadSec++;
-                            SByte num = (SByte)(this.init.black.ReadSec - this.current.black.ReadSec);
-                            if (num <= 10)
+                            SByte secondsLeft = (SByte)(this.init.black.ReadSec - this.current.black.ReadSec);
+                            if (secondsLeft <= 10)
                             {
-                                reportReadSeconds.AddLast((ReadSecondReportType)num);
+                                reportReadSeconds.AddLast((ReadSecondReportType)secondsLeft);
                             }
                         }
                         else
@@ -358,10 +358,10 @@ namespace Weiqi.Room.Clock
                         {
                             //读秒未完
                             this.current.white.ReadSec++;
-                            SByte num = (SByte)(this.init.white.ReadSec - this.current.white.ReadSec);
-                            if (num <= 10)
+                            SByte secondsLeft = (SByte)(this.init.white.ReadSec - this.current.white.ReadSec);
+                            if (secondsLeft <= 10)
                             {
-                                reportReadSeconds.AddLast((ReadSecondReportType)num);
+                                reportReadSeconds.AddLast((ReadSecondReportType)secondsLeft);
                             }
                         }
                         else

@@ -16,8 +16,7 @@ namespace Weiqi.Room.Clock
         public static Snap Dec(Snap a,Snap b) {
             // Each narrowing cast wraps instead of throwing when the difference leaves the field's
             // range, e.g. (sbyte)(100 - (-100)) gives -56.
-            Snap result = new Snap() { FreeTimeSec = a.FreeTimeSec - b.FreeTimeSec, ReadSecCount = (sbyte)(a.ReadSecCount - b.ReadSecCount), ReadSec = (sbyte)(a.ReadSec - b.ReadSec), BreakLineSecCount = (sbyte)(a.BreakLineSecCount - b.BreakLineSecCount), BreakLineSec = (short)(a.BreakLineSec - b.BreakLineSec) };
-            return result;
+            return new Snap() { FreeTimeSec = a.FreeTimeSec - b.FreeTimeSec, ReadSecCount = (sbyte)(a.ReadSecCount - b.ReadSecCount), ReadSec = (sbyte)(a.ReadSec - b.ReadSec), BreakLineSecCount = (sbyte)(a.BreakLineSecCount - b.BreakLineSecCount), BreakLineSec = (short)(a.BreakLineSec - b.BreakLineSec) };
         }
         public void Reset() {
             this.FreeTimeSec = this.ReadSecCount = this.ReadSec = this.BreakLineSecCount = 0;
