@@ -67,10 +67,9 @@ namespace Weiqi
             {
                 foreach (Room.GameRoom g in gameRooms)
                 {
-                    Room.GameRoom gr = g;
-                    if (gr.GetInfoData().Head.RoomNumber == roomNumber)
+                    if (g.GetInfoData().Head.RoomNumber == roomNumber)
                     {
-                        gr.NormalMessage(sender, message);
+                        g.NormalMessage(sender, message);
                         break;
                     }
 
@@ -93,7 +92,7 @@ namespace Weiqi
             else if (roomNumber == -3)
             {
             }
-            else if(roomNumber == -4){
+            else if(roomNumber == Info.MessageCode.talk){
                 // Opens a chat tab for the sender if none exists, and selects it either way, even
                 // when the message is empty.
                 Collogue.CollogueItem proc = AddOrSelectCollogue(sender);
@@ -271,32 +270,32 @@ namespace Weiqi
             // was closed directly are still refreshed here.
             foreach (Room.GameRoom c in gameRooms)
             {
-                ((Room.GameRoom)c).LangStrSet(lang);
+                c.LangStrSet(lang);
             }
         }
 
         /// <summary>
         /// これで通信を行なう
         /// </summary>
-        netclient.NetCommand bs;
+        netclient.NetCommand netCommand;
         public netclient.NetCommand NetCommand
         {
-            get { return bs; }
-            set { bs = value; }
+            get { return netCommand; }
+            set { netCommand = value; }
         }
 
-        Info.WeiqiNetContext bt;
+        Info.WeiqiNetContext netContext;
         public Info.WeiqiNetContext NetContext
         {
-            get { return bt; }
-            set { bt = value; }
+            get { return netContext; }
+            set { netContext = value; }
         }
 
-        netclient.UserDefine bu;
+        netclient.UserDefine userDefault;
         public netclient.UserDefine UserDefalut
         {
-            get { return bu; }
-            set { bu = value; }
+            get { return userDefault; }
+            set { userDefault = value; }
         }
 
         MyLang.LangStr lang;
@@ -519,7 +518,7 @@ namespace Weiqi
             cbl.UserDefault = UserDefalut;
             // The page's own quit button closes whatever tab is selected, which is this one only
             // while it stays selected.
-            cbl._quit.Click += new System.Windows.RoutedEventHandler((this.CloseCurrentSelect));//追加
+            cbl._quit.Click += new System.Windows.RoutedEventHandler(this.CloseCurrentSelect);
             if (lang != null) cbl.LangStrSet(lang);
             // lang is dereferenced here even though the line above allows it to be null, so a call
             // made before LangStrSet throws.
@@ -561,11 +560,11 @@ namespace Weiqi
             {
                 if (c.Content is Collogue.CollogueItem)
                 {
-                    Collogue.CollogueItem blog = (Collogue.CollogueItem)c.Content;
-                    if (blog.UserName.Equals(sender))
+                    Collogue.CollogueItem item = (Collogue.CollogueItem)c.Content;
+                    if (item.UserName.Equals(sender))
                     {
                         TabRoot.SelectedItem = c;
-                        return blog;
+                        return item;
                     }
                 }
             }

@@ -48,14 +48,14 @@ namespace Weiqi.Admin
             }
             
         }
-        NetCommand ue;//添加字段
+        NetCommand netCommand;
         /// <summary>
         /// 网络通信类
         /// </summary>
-        public NetCommand NetCommand//属性(添加属性)
+        public NetCommand NetCommand
         {
-            get { return ue; }
-            set { ue = value; }
+            get { return netCommand; }
+            set { netCommand = value; }
         }
         
     }

@@ -255,9 +255,9 @@ namespace Weiqi.Bbs
                     ret.pageNumber = rin.ReadInt();
                     // The count is a signed short. A negative value makes the array allocation
                     // throw.
-                    short i = rin.ReadShort();
-                    ret.index = new CommonBbsItemInfo[i];
-                    for (short x = 0; x < i; x++)
+                    short count = rin.ReadShort();
+                    ret.index = new CommonBbsItemInfo[count];
+                    for (short x = 0; x < count; x++)
                     {
                         ret.index[x] = CommonBbsItemInfo.Read(rin);
                     }

@@ -13,7 +13,7 @@ namespace Weiqi.Blog
             InitializeComponent();
         }
 
-        Info.UserAllInfo cc;
+        Info.UserAllInfo info;
         MyLang.LangStr lang;
 
         public void LangStrSet(MyLang.LangStr lang)
@@ -29,8 +29,8 @@ namespace Weiqi.Blog
 
         public Info.UserAllInfo Info
         {
-            get { return cc; }
-            set { cc = value; }
+            get { return info; }
+            set { info = value; }
         }
 
     }

@@ -77,10 +77,9 @@ namespace Weiqi.Blog
             //判断是否已在这个交点上标记了一个点了
             foreach (var s in node.Data.FlagStones)
             {
-                var v = s;
-                if (v.Position.equals(p))
+                if (s.Position.equals(p))
                 {
-                    node.Data.FlagStones.Remove(v);
+                    node.Data.FlagStones.Remove(s);
 
                     _board._board.InvalidateVisual();
                     return;
@@ -94,7 +93,7 @@ namespace Weiqi.Blog
                 //判断是否能够放子
                 Stone ss = new Stone(_board._board.NextStepColor(), p);
                 //棋规检查
-                if (!_board._board.TestSetStone((ss)))
+                if (!_board._board.TestSetStone(ss))
                 {
                     //不能放子
                     return;
@@ -143,8 +142,7 @@ namespace Weiqi.Blog
             }
             //添加在这个交点上添加一个点
 
-            var flag = new Stone();
-            flag = new Stone(StoneColor.Empty, p);
+            var flag = new Stone(StoneColor.Empty, p);
             switch (_board._board.NextStepColorType)
             { //点标记
                 case NextStepColorType.ABC:

@@ -76,55 +76,50 @@ namespace Weiqi.Blog
             _worship_para.Inlines.Clear();
             _runner_para.Inlines.Clear();
 
-            Person t;
             Run str;
             MyPersonHyperlink link;
             Run space;
 
             // Each name becomes its own hyperlink carrying the Person, followed by a spacer run so
             // adjacent names stay apart.
-            foreach (Person i in info.Info.goField.Relations.Friend)
+            foreach (Person person in info.Info.goField.Relations.Friend)
             {
-                t = i;
-                str = new Run(t.Name);
+                str = new Run(person.Name);
                 link = new MyPersonHyperlink(str);
-                link.Person = t;
+                link.Person = person;
                 link.Click += new RoutedEventHandler(Person_Click);
                 _friend_para.Inlines.Add(link);
 
                 space = new Run("   ");
                 _friend_para.Inlines.Add(space);
             }
-            foreach (Person i in info.Info.goField.Relations.Dislike)
+            foreach (Person person in info.Info.goField.Relations.Dislike)
             {
-                t = i;
-                str = new Run(t.Name);
+                str = new Run(person.Name);
                 link = new MyPersonHyperlink(str);
-                link.Person = t;
+                link.Person = person;
                 link.Click += new RoutedEventHandler(Person_Click);
                 _dislike_para.Inlines.Add(link);
 
                 space = new Run("   ");
                 _dislike_para.Inlines.Add(space);
             }
-            foreach (Person i in info.Info.goField.Relations.Concern)
+            foreach (Person person in info.Info.goField.Relations.Concern)
             {
-                t = i;
-                str = new Run(t.Name);
+                str = new Run(person.Name);
                 link = new MyPersonHyperlink(str);
-                link.Person = t;
+                link.Person = person;
                 link.Click += new RoutedEventHandler(Person_Click);
                 _concern_para.Inlines.Add(link);
 
                 space = new Run("   ");
                 _concern_para.Inlines.Add(space);
             }
-            foreach (Person i in info.Info.goField.Relations.Worship)
+            foreach (Person person in info.Info.goField.Relations.Worship)
             {
-                t = i;
-                str = new Run(t.Name);
+                str = new Run(person.Name);
                 link = new MyPersonHyperlink(str);
-                link.Person = t;
+                link.Person = person;
                 link.Click += new RoutedEventHandler(Person_Click);
                 _worship_para.Inlines.Add(link);
 
@@ -133,13 +128,13 @@ namespace Weiqi.Blog
             }
             // A runner line reads like "name Go ( Win:3 Fail:1 Peace:0 )"; it needs lang, so Set
             // waits until both info and lang are set.
-            foreach (Runner i in info.Info.goField.Relations.Runners)
+            foreach (Runner runner in info.Info.goField.Relations.Runners)
             {
-                str = new Run(i.Id.Name + " " + lang.Grade_Go + " ( " + lang.Grade_Win +  ":"
-                    + i.Go.Win + " " + lang.Grade_Fail + ":" + i.Go.Fail
-                    + " " + lang.Grade_Peace + ":" + i.Go.Peace + " )  ");
+                str = new Run(runner.Id.Name + " " + lang.Grade_Go + " ( " + lang.Grade_Win +  ":"
+                    + runner.Go.Win + " " + lang.Grade_Fail + ":" + runner.Go.Fail
+                    + " " + lang.Grade_Peace + ":" + runner.Go.Peace + " )  ");
                 link = new MyPersonHyperlink(str);
-                link.Person = i.Id;
+                link.Person = runner.Id;
                 link.Click += new RoutedEventHandler(Person_Click);
                 _runner_para.Inlines.Add(link);
 

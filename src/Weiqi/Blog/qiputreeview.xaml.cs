@@ -11,7 +11,7 @@ namespace Weiqi.Blog
 	{
 		private MyLang.LangStr lang;
 		private QiPuNode data;
-		private QiPuNodeViewModel ts;
+		private QiPuNodeViewModel dataViewModel;
 		ObservableCollection<QiPuNodeViewModel>  ViewModelRoot = new ObservableCollection<QiPuNodeViewModel>();
 		
 		public QiPuTreeView()
@@ -45,10 +45,10 @@ namespace Weiqi.Blog
 		
 		public QiPuNodeViewModel  DataViewModel {
 			get{
-				return ts;
+				return dataViewModel;
 			}
 			private set{
-				ts = value;
+				dataViewModel = value;
 			}
 		}
 		 

@@ -20,8 +20,8 @@ namespace Weiqi.Dialog
         {
             _set_time.LangStrSet(lang);
             _set_rule.LangStrSet(lang);
-            _can_regret.Content = (object)lang.RuleSet_Can_Regret;
-            _cannot_analyse.Content = (object)lang.RuleSet_Cannot_Analyse;
+            _can_regret.Content = lang.RuleSet_Can_Regret;
+            _cannot_analyse.Content = lang.RuleSet_Cannot_Analyse;
             _gambling.LangStrSet(lang);
         }
     }

@@ -215,9 +215,8 @@ namespace Weiqi.Hall
 
 
             }
-            catch (Exception e1)
+            catch (Exception)
             {
-                Exception e2 = e1;
             }
         }//PopupMenuOpen()
 

@@ -89,15 +89,15 @@ namespace Weiqi.Blog
 
     class MyPersonHyperlink : Hyperlink
     {
-        private Person wx;
+        private Person person;
         public MyPersonHyperlink(System.Windows.Documents.Inline childInline)
             :base(childInline)
         {}
 
         public Person Person
         {
-            get { return wx; }
-            set { wx = value; }
+            get { return person; }
+            set { person = value; }
         }
     }
 }
