@@ -49,8 +49,8 @@ namespace ColorBall
         /// </summary>
         internal void transform(BoardPosition source, BoardPosition dest)
         {
-            int destX = dest.x - source.x;
-            int destY = dest.y - source.y;
+            int shiftX = dest.x - source.x;
+            int shiftY = dest.y - source.y;
             // A scratch board receives the shifted cells so that no source cell is overwritten
             // before it is read.
             BoardData data = new BoardData(this.rule);
@@ -58,8 +58,8 @@ namespace ColorBall
             {
                 for (byte j = 0; j < this.rule.Height; j = (byte) (j + 1))
                 {
-                    byte x = this.transformX(i, destX);
-                    byte y = this.transformY(j, destY);
+                    byte x = this.transformX(i, shiftX);
+                    byte y = this.transformY(j, shiftY);
                     data.ballColor[x, y] = this.ballColor[i, j];
                     data.delFlag[x, y] = this.delFlag[i, j];
                     data.createFlag[x, y] = this.createFlag[i, j];
@@ -68,8 +68,8 @@ namespace ColorBall
             this.ballColor = data.ballColor;
             this.delFlag = data.delFlag;
             this.createFlag = data.createFlag;
-            data.selected = new BoardPosition(this.transformX(this.selected.x, destX), this.transformY(this.selected.y, destY));
-            data.dest = new BoardPosition(this.transformX(this.dest.x, destX), this.transformY(this.dest.y, destY));
+            data.selected = new BoardPosition(this.transformX(this.selected.x, shiftX), this.transformY(this.selected.y, shiftY));
+            data.dest = new BoardPosition(this.transformX(this.dest.x, shiftX), this.transformY(this.dest.y, shiftY));
             this.selected = data.selected;
             this.dest = data.dest;
             if (this.path != null)
@@ -77,17 +77,15 @@ namespace ColorBall
                 data.path = new LinkedList<BoardPosition>();
                 foreach (BoardPosition position in this.path)
                 {
-                    BoardPosition position2 = new BoardPosition(this.transformX(position.x, destX), this.transformY(position.y, destY));
-                    data.path.AddLast(position2);
+                    data.path.AddLast(new BoardPosition(this.transformX(position.x, shiftX), this.transformY(position.y, shiftY)));
                 }
                 this.path = data.path;
             }
             if (this.futureBalls != null)
             {
-                foreach (BallData data2 in this.futureBalls)
+                foreach (BallData ball in this.futureBalls)
                 {
-                    BallData data3 = new BallData(this.transformX(data2.x, destX), this.transformY(data2.y, destY), data2.color);
-                    data.futureBalls.AddLast(data3);
+                    data.futureBalls.AddLast(new BallData(this.transformX(ball.x, shiftX), this.transformY(ball.y, shiftY), ball.color));
                 }
                 this.futureBalls = data.futureBalls;
             }
@@ -97,14 +95,12 @@ namespace ColorBall
         {
             // Adding Width before the modulo keeps the result non-negative for shifts down to
             // -Width; C# % keeps the sign of the left operand.
-            int num = ((source + trans) + this.rule.Width) % this.rule.Width;
-            return (byte) num;
+            return (byte) (((source + trans) + this.rule.Width) % this.rule.Width);
         }
 
         private byte transformY(byte source, int trans)
         {
-            int num = ((source + trans) + this.rule.Height) % this.rule.Height;
-            return (byte) num;
+            return (byte) (((source + trans) + this.rule.Height) % this.rule.Height);
         }
 
         /// <summary>
@@ -272,13 +268,13 @@ namespace ColorBall
             {
                 this.futureBalls.AddFirst(data);
             }
-            int num = this.rule.EveryCreate;
+            int count = this.rule.EveryCreate;
             if (newBalls.Count < this.rule.EveryCreate)
             {
-                num = newBalls.Count;
+                count = newBalls.Count;
             }
             LinkedList<BallData> list = new LinkedList<BallData>();
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < count; i++)
             {
                 if (this.futureBalls.Count == 0)
                 {
@@ -291,9 +287,9 @@ namespace ColorBall
                 // cell; if the board is full createBall returns an empty list and First is null.
                 if (this.ballColor[node.Value.x, node.Value.y] != 0)
                 {
-                    LinkedList<BallData> list2 = this.createBall(1);
-                    node.Value.x = list2.First.Value.x;
-                    node.Value.y = list2.First.Value.y;
+                    LinkedList<BallData> replacement = this.createBall(1);
+                    node.Value.x = replacement.First.Value.x;
+                    node.Value.y = replacement.First.Value.y;
                 }
                 this.ballColor[node.Value.x, node.Value.y] = node.Value.color;
                 this.createFlag[node.Value.x, node.Value.y] = true;
@@ -313,18 +309,18 @@ namespace ColorBall
         /// </summary>
         public LinkedList<BallData> everyCreateBall()
         {
-            LinkedList<BallData> list = this.createBall(this.rule.EveryCreate);
-            foreach (BallData data in list)
+            LinkedList<BallData> newBalls = this.createBall(this.rule.EveryCreate);
+            foreach (BallData data in newBalls)
             {
                 this.futureBalls.AddFirst(data);
             }
-            int num = this.rule.EveryCreate;
-            if (list.Count < this.rule.EveryCreate)
+            int count = this.rule.EveryCreate;
+            if (newBalls.Count < this.rule.EveryCreate)
             {
-                num = list.Count;
+                count = newBalls.Count;
             }
-            LinkedList<BallData> list2 = new LinkedList<BallData>();
-            for (int i = 0; i < num; i++)
+            LinkedList<BallData> list = new LinkedList<BallData>();
+            for (int i = 0; i < count; i++)
             {
                 if (this.futureBalls.Count == 0)
                 {
@@ -332,17 +328,17 @@ namespace ColorBall
                 }
                 LinkedListNode<BallData> node = this.futureBalls.Last;
                 this.futureBalls.RemoveLast();
-                list2.AddLast(node.Value);
+                list.AddLast(node.Value);
                 if (this.ballColor[node.Value.x, node.Value.y] != 0)
                 {
-                    LinkedList<BallData> list3 = this.createBall(1);
-                    node.Value.x = list3.First.Value.x;
-                    node.Value.y = list3.First.Value.y;
+                    LinkedList<BallData> replacement = this.createBall(1);
+                    node.Value.x = replacement.First.Value.x;
+                    node.Value.y = replacement.First.Value.y;
                 }
                 this.ballColor[node.Value.x, node.Value.y] = node.Value.color;
                 this.createFlag[node.Value.x, node.Value.y] = true;
             }
-            return list2;
+            return list;
         }
 
         /// <summary>
@@ -356,73 +352,71 @@ namespace ColorBall
             {
                 return list;
             }
-            int num = 0;
+            int emptyCount = 0;
             for (byte i = 0; i < this.rule.Width; i = (byte) (i + 1))
             {
                 for (byte j = 0; j < this.rule.Height; j = (byte) (j + 1))
                 {
                     if (this.ballColor[i, j] == 0)
                     {
-                        num++;
+                        emptyCount++;
                     }
                 }
             }
-            if (num == 0)
+            if (emptyCount == 0)
             {
                 return list;
             }
             // Capping count at the number of empty cells lets the distinct-ordinal loop below
             // finish.
-            if (count > num)
+            if (count > emptyCount)
             {
-                count = num;
+                count = emptyCount;
             }
-            LinkedList<int> list2 = new LinkedList<int>();
+            LinkedList<int> ordinals = new LinkedList<int>();
             while (true)
             {
                 // Draws 1-based ordinals among empty cells until count distinct ones are
                 // collected; duplicates are discarded and redrawn.
-                int num4 = this.random.Next(1, num + 1);
-                bool flag = false;
-                foreach (int num2 in list2)
+                int ordinal = this.random.Next(1, emptyCount + 1);
+                bool drawn = false;
+                foreach (int chosen in ordinals)
                 {
-                    int num3 = num2;
-                    if (num3 == num4)
+                    if (chosen == ordinal)
                     {
-                        flag = true;
+                        drawn = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!drawn)
                 {
-                    list2.AddLast(num4);
+                    ordinals.AddLast(ordinal);
                 }
-                if (count == list2.Count)
+                if (count == ordinals.Count)
                 {
                     break;
                 }
             }
             // Second scan maps each chosen ordinal to its cell by counting empty cells in the same
             // x-then-y order as the first scan.
-            int num5 = 0;
+            int emptyOrdinal = 0;
             for (byte i = 0; i < this.rule.Width; i = (byte) (i + 1))
             {
                 for (byte j = 0; j < this.rule.Height; j = (byte) (j + 1))
                 {
                     if (this.ballColor[i, j] == 0)
                     {
-                        num5++;
-                        if (list2.Count == 0)
+                        emptyOrdinal++;
+                        if (ordinals.Count == 0)
                         {
                             return list;
                         }
-                        foreach (int num6 in list2)
+                        foreach (int chosen in ordinals)
                         {
-                            int is2 = num6;
-                            if (num5 == is2)
+                            if (emptyOrdinal == chosen)
                             {
                                 list.AddLast(new BallData(i, j, (byte) this.random.Next(1, this.rule.Colors + 1)));
-                                list2.Remove(is2);
+                                ordinals.Remove(chosen);
                                 break;
                             }
                         }
@@ -443,8 +437,8 @@ namespace ColorBall
             {
                 return list;
             }
-            LinkedList<BallData> list2 = this.createBall(count);
-            foreach (BallData data in list2)
+            LinkedList<BallData> created = this.createBall(count);
+            foreach (BallData data in created)
             {
                 this.ballColor[data.x, data.y] = data.color;
                 this.createFlag[data.x, data.y] = true;
@@ -508,7 +502,7 @@ namespace ColorBall
             {
                 return 0;
             }
-            bool flag = true;
+            bool isLine = true;
             for (byte i = 0; i < this.rule.Width; i = (byte) (i + 1))
             {
                 for (byte j = 0; j < this.rule.Height; j = (byte) (j + 1))
@@ -517,64 +511,64 @@ namespace ColorBall
                     {
                         continue;
                     }
-                    flag = true;
+                    isLine = true;
                     for (byte k = 1; k < delRule; k = (byte) (k + 1))
                     {
                         if (this.ballColor[i, j] != this.ballColor[i, this.nextYDao(j, k)])
                         {
-                            flag = false;
+                            isLine = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isLine)
                     {
                         for (byte k = 0; k < delRule; k = (byte) (k + 1))
                         {
                             this.delFlag[i, this.nextYDao(j, k)] = true;
                         }
                     }
-                    flag = true;
+                    isLine = true;
                     for (byte k = 1; k < delRule; k = (byte) (k + 1))
                     {
                         if (this.ballColor[i, j] != this.ballColor[this.nextXDao(i, k), j])
                         {
-                            flag = false;
+                            isLine = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isLine)
                     {
                         for (byte k = 0; k < delRule; k = (byte) (k + 1))
                         {
                             this.delFlag[this.nextXDao(i, k), j] = true;
                         }
                     }
-                    flag = true;
+                    isLine = true;
                     for (byte k = 1; k < delRule; k = (byte) (k + 1))
                     {
                         if (this.ballColor[i, j] != this.ballColor[this.nextXDao(i, k), this.nextYDao(j, k)])
                         {
-                            flag = false;
+                            isLine = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isLine)
                     {
                         for (byte k = 0; k < delRule; k = (byte) (k + 1))
                         {
                             this.delFlag[this.nextXDao(i, k), this.nextYDao(j, k)] = true;
                         }
                     }
-                    flag = true;
+                    isLine = true;
                     for (byte k = 1; k < delRule; k = (byte) (k + 1))
                     {
                         if (this.ballColor[i, j] != this.ballColor[this.nextXDao(i, k), this.prevYDao(j, k)])
                         {
-                            flag = false;
+                            isLine = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isLine)
                     {
                         for (byte k = 0; k < delRule; k = (byte) (k + 1))
                         {
@@ -583,18 +577,18 @@ namespace ColorBall
                     }
                 }
             }
-            int num3 = 0;
+            int count = 0;
             for (byte i = 0; i < this.rule.Width; i = (byte) (i + 1))
             {
                 for (byte j = 0; j < this.rule.Height; j = (byte) (j + 1))
                 {
                     if (this.delFlag[i, j])
                     {
-                        num3++;
+                        count++;
                     }
                 }
             }
-            return num3;
+            return count;
         }
 
         /// <summary>
@@ -607,7 +601,7 @@ namespace ColorBall
             {
                 return 0;
             }
-            bool flag = true;
+            bool isLine = true;
             for (byte i = 0; i < this.rule.Width; i = (byte) (i + 1))
             {
                 for (byte j = 0; j < this.rule.Height; j = (byte) (j + 1))
@@ -616,66 +610,66 @@ namespace ColorBall
                     {
                         continue;
                     }
-                    flag = true;
+                    isLine = true;
                     for (byte k = 1; k < delRule; k = (byte) (k + 1))
                     {
                         // The byte cast makes j - k wrap to a large value when negative or past
                         // 255, which isValid then rejects.
                         if (!this.isValid(i, (byte) (j + k)) || (this.ballColor[i, j] != this.ballColor[i, j + k]))
                         {
-                            flag = false;
+                            isLine = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isLine)
                     {
                         for (byte k = 0; k < delRule; k = (byte) (k + 1))
                         {
                             this.delFlag[i, j + k] = true;
                         }
                     }
-                    flag = true;
+                    isLine = true;
                     for (byte k = 1; k < delRule; k = (byte) (k + 1))
                     {
                         if (this.ballColor[i, j] != this.ballColor[this.nextXYuan(i, k), j])
                         {
-                            flag = false;
+                            isLine = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isLine)
                     {
                         for (byte k = 0; k < delRule; k = (byte) (k + 1))
                         {
                             this.delFlag[this.nextXYuan(i, k), j] = true;
                         }
                     }
-                    flag = true;
+                    isLine = true;
                     for (byte k = 1; k < delRule; k = (byte) (k + 1))
                     {
                         if (!this.isValid(this.nextXYuan(i, k), (byte) (j + k)) || (this.ballColor[i, j] != this.ballColor[this.nextXYuan(i, k), j + k]))
                         {
-                            flag = false;
+                            isLine = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isLine)
                     {
                         for (byte k = 0; k < delRule; k = (byte) (k + 1))
                         {
                             this.delFlag[this.nextXYuan(i, k), j + k] = true;
                         }
                     }
-                    flag = true;
+                    isLine = true;
                     for (byte k = 1; k < delRule; k = (byte) (k + 1))
                     {
                         if (!this.isValid(this.nextXYuan(i, k), (byte) (j - k)) || (this.ballColor[i, j] != this.ballColor[this.nextXYuan(i, k), j - k]))
                         {
-                            flag = false;
+                            isLine = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isLine)
                     {
                         for (byte k = 0; k < delRule; k = (byte) (k + 1))
                         {
@@ -684,18 +678,18 @@ namespace ColorBall
                     }
                 }
             }
-            int num3 = 0;
+            int count = 0;
             for (byte i = 0; i < this.rule.Width; i = (byte) (i + 1))
             {
                 for (byte j = 0; j < this.rule.Height; j = (byte) (j + 1))
                 {
                     if (this.delFlag[i, j])
                     {
-                        num3++;
+                        count++;
                     }
                 }
             }
-            return num3;
+            return count;
         }
 
         /// <summary>
@@ -707,7 +701,7 @@ namespace ColorBall
             {
                 return 0;
             }
-            bool flag = true;
+            bool isLine = true;
             for (byte i = 0; i < this.rule.Width; i = (byte) (i + 1))
             {
                 for (byte j = 0; j < this.rule.Height; j = (byte) (j + 1))
@@ -716,64 +710,64 @@ namespace ColorBall
                     {
                         continue;
                     }
-                    flag = true;
+                    isLine = true;
                     for (byte k = 1; k < delRule; k = (byte) (k + 1))
                     {
                         if (!this.isValid(i, (byte) (j + k)) || (this.ballColor[i, j] != this.ballColor[i, j + k]))
                         {
-                            flag = false;
+                            isLine = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isLine)
                     {
                         for (byte k = 0; k < delRule; k = (byte) (k + 1))
                         {
                             this.delFlag[i, j + k] = true;
                         }
                     }
-                    flag = true;
+                    isLine = true;
                     for (byte k = 1; k < delRule; k = (byte) (k + 1))
                     {
                         if (!this.isValid((byte) (i + k), j) || (this.ballColor[i, j] != this.ballColor[i + k, j]))
                         {
-                            flag = false;
+                            isLine = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isLine)
                     {
                         for (byte k = 0; k < delRule; k = (byte) (k + 1))
                         {
                             this.delFlag[(byte) (i + k), j] = true;
                         }
                     }
-                    flag = true;
+                    isLine = true;
                     for (byte k = 1; k < delRule; k = (byte) (k + 1))
                     {
                         if (!this.isValid((byte) (i + k), (byte) (j + k)) || (this.ballColor[i, j] != this.ballColor[i + k, j + k]))
                         {
-                            flag = false;
+                            isLine = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isLine)
                     {
                         for (byte k = 0; k < delRule; k = (byte) (k + 1))
                         {
                             this.delFlag[(byte) (i + k), (byte) (j + k)] = true;
                         }
                     }
-                    flag = true;
+                    isLine = true;
                     for (byte k = 1; k < delRule; k = (byte) (k + 1))
                     {
                         if (!this.isValid((byte) (i + k), (byte) (j - k)) || (this.ballColor[i, j] != this.ballColor[i + k, j - k]))
                         {
-                            flag = false;
+                            isLine = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isLine)
                     {
                         for (byte k = 0; k < delRule; k = (byte) (k + 1))
                         {
@@ -782,18 +776,18 @@ namespace ColorBall
                     }
                 }
             }
-            int num3 = 0;
+            int count = 0;
             for (byte i = 0; i < this.rule.Width; i = (byte) (i + 1))
             {
                 for (byte j = 0; j < this.rule.Height; j = (byte) (j + 1))
                 {
                     if (this.delFlag[i, j])
                     {
-                        num3++;
+                        count++;
                     }
                 }
             }
-            return num3;
+            return count;
         }
 
         /// <summary>
@@ -802,8 +796,8 @@ namespace ColorBall
         /// </summary>
         public int del()
         {
-            int num2 = 0;
-            int num3 = 0;
+            int deleted = 0;
+            int remaining = 0;
             for (byte i = 0; i < this.rule.Width; i = (byte) (i + 1))
             {
                 for (byte j = 0; j < this.rule.Height; j = (byte) (j + 1))
@@ -812,22 +806,22 @@ namespace ColorBall
                     {
                         this.ballColor[i, j] = 0;
                         this.delFlag[i, j] = false;
-                        num2++;
+                        deleted++;
                     }
                     if (this.ballColor[i, j] > 0)
                     {
-                        num3++;
+                        remaining++;
                     }
                 }
             }
-            this.totalDelete += num2;
-            if (num2 > 0)
+            this.totalDelete += deleted;
+            if (deleted > 0)
             {
                 // Beyond the Del threshold each extra ball grows the bonus; with Del 5 and 7
                 // removed: (7 + 2 * 3) * 2 = 26 points, against 14 at the base rate.
-                if ((num2 - this.rule.Del) > 0)
+                if ((deleted - this.rule.Del) > 0)
                 {
-                    int grade = this.grade + ((num2 + ((num2 - this.rule.Del) * ((num2 - this.rule.Del) + 1))) * 2);
+                    int grade = this.grade + ((deleted + ((deleted - this.rule.Del) * ((deleted - this.rule.Del) + 1))) * 2);
                     // Only a higher result is kept, so an overflowed negative sum cannot lower the
                     // score.
                     if (grade > this.grade)
@@ -837,14 +831,14 @@ namespace ColorBall
                 }
                 else
                 {
-                    this.grade += num2 * 2;
+                    this.grade += deleted * 2;
                 }
             }
-            if (num3 == 0)
+            if (remaining == 0)
             {
                 this.generateBall(this.rule.EveryCreate);
             }
-            return num2;
+            return deleted;
         }
 
         /// <summary>
@@ -853,35 +847,35 @@ namespace ColorBall
         /// </summary>
         public int getEmptyCount()
         {
-            int num = 0;
+            int count = 0;
             for (int i = 0; i < this.rule.Width; i++)
             {
                 for (int j = 0; j < this.rule.Height; j++)
                 {
                     if ((((this.ballColor[i, j] == 0) && !this.createFlag[i, j]) || this.delFlag[i, j]))
                     {
-                        num++;
+                        count++;
                     }
                 }
             }
-            return num;
+            return count;
         }
 
         public int emptyRatio()
         {
-            int num2 = 0;
+            int empty = 0;
             for (byte i = 0; i < this.rule.Width; i = (byte) (i + 1))
             {
                 for (byte j = 0; j < this.rule.Height; j = (byte) (j + 1))
                 {
                     if (this.ballColor[i, j] == 0)
                     {
-                        num2++;
+                        empty++;
                     }
                 }
             }
             // Integer percentage rounded down, e.g. 40 empty of 81 cells gives 4000 / 9 / 9 = 49.
-            return (((num2 * 100) / this.rule.Width) / this.rule.Height);
+            return (((empty * 100) / this.rule.Width) / this.rule.Height);
         }
 
         public bool isValid(byte x, byte y)

@@ -7,23 +7,21 @@ namespace ColorBall
         public void add(BoardPosition b, ColorBallRule rule)
         {
             LinkedList<BoardPositionGroup> removes = new LinkedList<BoardPositionGroup>();
-            BoardPositionGroup nb = new BoardPositionGroup();
-            nb.add(b);
-            foreach (BoardPositionGroup g0 in this.mem)
+            BoardPositionGroup newGroup = new BoardPositionGroup();
+            newGroup.add(b);
+            foreach (BoardPositionGroup g in this.mem)
             {
-                BoardPositionGroup g = g0;
                 if (g.adjacent(b, rule))
                 {
                     removes.AddLast(g);
-                    nb.add(g);
+                    newGroup.add(g);
                 }
             }
-            foreach (BoardPositionGroup g0 in removes)
+            foreach (BoardPositionGroup g in removes)
             {
-                BoardPositionGroup g = g0;
                 this.mem.Remove(g);
             }
-            this.mem.AddFirst(nb);
+            this.mem.AddFirst(newGroup);
         }
 
         /**
@@ -61,9 +59,8 @@ namespace ColorBall
                 foreach (BoardPath pt in paths)
                 {
                     LinkedList<BoardPosition> removes = new LinkedList<BoardPosition>();
-                    foreach (BoardPosition p in mem)
+                    foreach (BoardPosition npp in mem)
                     {
-                        BoardPosition npp = p;
                         if (npp.adjacent(pt.dest, rule))
                         {
                             if (npp.equals(dest))
@@ -81,10 +78,9 @@ namespace ColorBall
                             removes.AddLast(npp);
                         }
                     }
-                    foreach (BoardPosition p0 in removes)
+                    foreach (BoardPosition p in removes)
                     {
-                        BoardPosition sp = p0;
-                        mem.Remove(sp);
+                        mem.Remove(p);
                     }
                     paths = npaths;
                 }

@@ -232,8 +232,7 @@ namespace ColorBall {
 
               this.myRenderData.staticBalls = new Queue<BallData>();
               foreach (BallData ball in this.myRenderData.selectModeStaticBalls) {
-                BallData t = (BallData)ball;
-                this.myRenderData.staticBalls.Enqueue(t);
+                this.myRenderData.staticBalls.Enqueue(ball);
               }
               // The selected ball is added only when it is valid, so an invalid selection does not
               // count toward isFull.
@@ -279,13 +278,12 @@ namespace ColorBall {
               // compared with equals.
               this.myRenderData.staticBalls = this.myRenderData.mmBallsAfterMoveNoCreate;
               foreach (BallData ball in this.myRenderData.mmBallsCreate) {
-                BallData t = (BallData)ball;
                 bool isIn = false;
                 foreach (BallData p in this.myRenderData.mmBallsDel)
-                  if (p.equals(t))
+                  if (p.equals(ball))
                     isIn = true;
                 if (!isIn)
-                  this.myRenderData.staticBalls.Enqueue(t);
+                  this.myRenderData.staticBalls.Enqueue(ball);
               }
               drawStaticBalls(dc, this.myRenderData.staticBalls);
               count += this.myRenderData.staticBalls.Count;
@@ -359,14 +357,14 @@ namespace ColorBall {
       this.mouseCanUsed = true;
       this.InvalidateVisual();
     }
-    private bool ay;
+    private bool isAcceptMouseInput;
     public bool IsAcceptMouseInput {
       get {
-        return ay;
+        return isAcceptMouseInput;
       }
       set
       {
-        ay = value;
+        isAcceptMouseInput = value;
       }
     }
     /// <summary>
@@ -564,21 +562,21 @@ namespace ColorBall {
       pa.Duration = TimeSpan.FromSeconds(SELECT_BALL_TIME); 
       pa.RepeatBehavior = RepeatBehavior.Forever;
       
-      DoubleAnimation xaa = new DoubleAnimation();
-      xaa.From = ballRadius / 10.0 * 9.2;
-      xaa.To = ballRadius / 10.0 * 10.3;
-      xaa.Duration = new Duration(TimeSpan.FromSeconds(SELECT_BALL_TIME));
-      xaa.RepeatBehavior = RepeatBehavior.Forever;
+      DoubleAnimation radiusXAnimation = new DoubleAnimation();
+      radiusXAnimation.From = ballRadius / 10.0 * 9.2;
+      radiusXAnimation.To = ballRadius / 10.0 * 10.3;
+      radiusXAnimation.Duration = new Duration(TimeSpan.FromSeconds(SELECT_BALL_TIME));
+      radiusXAnimation.RepeatBehavior = RepeatBehavior.Forever;
 
-      DoubleAnimation yaa = new DoubleAnimation();
-      yaa.From = ballRadius / 10.0 * 11;
-      yaa.To = ballRadius / 10.0 * 9;
-      yaa.Duration = new Duration(TimeSpan.FromSeconds(SELECT_BALL_TIME));
-      yaa.RepeatBehavior = RepeatBehavior.Forever;
+      DoubleAnimation radiusYAnimation = new DoubleAnimation();
+      radiusYAnimation.From = ballRadius / 10.0 * 11;
+      radiusYAnimation.To = ballRadius / 10.0 * 9;
+      radiusYAnimation.Duration = new Duration(TimeSpan.FromSeconds(SELECT_BALL_TIME));
+      radiusYAnimation.RepeatBehavior = RepeatBehavior.Forever;
       // The animated center comes from the path clock, so the static center given here has no
       // effect on position. The path runs through p itself, which means it is not offset by the
       // radius.
-      dc.DrawEllipse(this.ballColors.myColors[color], null, new Point(x + ballRadius, y - ballRadius), pa.CreateClock(), ballRadius, xaa.CreateClock(), ballRadius, yaa.CreateClock());
+      dc.DrawEllipse(this.ballColors.myColors[color], null, new Point(x + ballRadius, y - ballRadius), pa.CreateClock(), ballRadius, radiusXAnimation.CreateClock(), ballRadius, radiusYAnimation.CreateClock());
 
     }
 

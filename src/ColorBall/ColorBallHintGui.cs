@@ -31,26 +31,26 @@ namespace ColorBall
     /// Sets the same fields as the three-argument constructor, for a panel built with the
     /// parameterless one.
     /// </summary>
-    public void InitComp(ColorBallRule rule, LinkedList<BallData> fb, ColorBallReport hintDsiplay)
+    public void InitComp(ColorBallRule rule, LinkedList<BallData> futureBalls, ColorBallReport hintDsiplay)
     {
       this.rule = rule;
-      futureBalls = fb;
+      this.futureBalls = futureBalls;
       this.hintDsiplay = hintDsiplay;
     }
 
-    public ColorBallHintGui(ColorBallRule rule, LinkedList<BallData> fb, ColorBallReport hintDsiplay)
+    public ColorBallHintGui(ColorBallRule rule, LinkedList<BallData> futureBalls, ColorBallReport hintDsiplay)
     {
       this.rule = rule;
-      futureBalls = fb;
+      this.futureBalls = futureBalls;
       this.hintDsiplay = hintDsiplay;
       MouseLeftButtonDown += new MouseButtonEventHandler(MouseLeftButtonSelectProcess);
       LayoutUpdated += new EventHandler(myLayout);
     }
     //---------------------------------------------------------------------
-    public void setData(ColorBallRule rule, LinkedList<BallData> fb)
+    public void setData(ColorBallRule rule, LinkedList<BallData> futureBalls)
     {
       this.rule = rule;
-      futureBalls = fb;
+      this.futureBalls = futureBalls;
     }
     private void myLayout(object sender, EventArgs e)
     {

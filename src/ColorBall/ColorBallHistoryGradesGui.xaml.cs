@@ -52,18 +52,14 @@ namespace ColorBall {
             // Copied first, since removing bound items also changes SelectedItems during
             // enumeration.
             LinkedList<Grade> DelGrades = new LinkedList<Grade>();
-            System.Collections.IEnumerator SEi
+            System.Collections.IEnumerator selected
                 = HistoryGradesListView.SelectedItems.GetEnumerator();
-            while (SEi.MoveNext()) {
-                Object oo = SEi.Current;
-                Grade
-                g = (Grade)oo;
+            while (selected.MoveNext()) {
+                Grade g = (Grade)selected.Current;
                 DelGrades.AddFirst(g);
             }
-            foreach (Grade
-            g in DelGrades) {
-                foreach (Grade
-                g2 in _HistoryGrades) {
+            foreach (Grade g in DelGrades) {
+                foreach (Grade g2 in _HistoryGrades) {
                     // The selected record itself is removed; the break avoids iterating a
                     // modified collection.
                     if (g == g2) {
@@ -83,14 +79,12 @@ namespace ColorBall {
                 // Records are 12 bytes: an Int32 grade then Int64 ticks. The loop ends only by
                 // exception, normally at end of file, and a partial last record is dropped.
                 while (true) {
-                    Grade
-                    g = new Grade();
+                    Grade g = new Grade();
                     g.grade = binReader.ReadInt32();
                     g.time = new DateTime(binReader.ReadInt64());
                     _HistoryGrades.Add(g);
                 }
-            } catch (Exception e) {
-                string estr=e.ToString();
+            } catch (Exception) {
                 binReader.Close();
                 fileIOStream01.Close();
 
@@ -102,8 +96,7 @@ namespace ColorBall {
             // leave behind.
             fileIOStream.SetLength(0);
             BinaryWriter binWriter = new BinaryWriter(fileIOStream);
-            foreach (Grade
-            g in _HistoryGrades) {
+            foreach (Grade g in _HistoryGrades) {
                 binWriter.Write(g.grade);
                 binWriter.Write(g.time.Ticks);
             }

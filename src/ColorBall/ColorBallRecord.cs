@@ -149,14 +149,12 @@ namespace ColorBall
         public BoardData getBoardData()
         {
             BoardData data = new BoardData(rule);
-            BallData temp;
             foreach (BallData ball in initBalls)
             {
-                temp = ball;
-                if (!onBoard(temp.x, temp.y))
+                if (!onBoard(ball.x, ball.y))
                     continue;
-                data.ballColor[temp.x, temp.y] = temp.color;
-                data.createFlag[temp.x, temp.y] = true;
+                data.ballColor[ball.x, ball.y] = ball.color;
+                data.createFlag[ball.x, ball.y] = true;
             }
             data.futureBalls = initFutureBalls;
 
@@ -189,11 +187,10 @@ namespace ColorBall
                  data.ballColor[step.move.source.x, step.move.source.y] = 0;
                  foreach (BallData ball in step.newBalls)
                  {
-                     temp = ball;
-                     if (!onBoard(temp.x, temp.y))
+                     if (!onBoard(ball.x, ball.y))
                          continue;
-                     data.ballColor[temp.x, temp.y] = temp.color;
-                     data.createFlag[temp.x, temp.y] = true;
+                     data.ballColor[ball.x, ball.y] = ball.color;
+                     data.createFlag[ball.x, ball.y] = true;
                      data.futureBalls = step.futureBalls;
                  }
                 
@@ -220,25 +217,22 @@ namespace ColorBall
         public static void Write(ColorBallRecord r, netclient.JServerWriter writer)
         {
             ColorBallRule.Write(r.rule, writer);
-            int num = r.initBalls.Count;
-            writer.Write(num);
-            BallData tempdata;
-            foreach (BallData data in r.initBalls)
+            int count = r.initBalls.Count;
+            writer.Write(count);
+            foreach (BallData ball in r.initBalls)
             {
-                tempdata = data;
-                BallData.Write(tempdata, writer);
+                BallData.Write(ball, writer);
             }
 
-            num = r.initFutureBalls.Count;
-            writer.Write(num);
-            foreach (BallData data in r.initFutureBalls)
+            count = r.initFutureBalls.Count;
+            writer.Write(count);
+            foreach (BallData ball in r.initFutureBalls)
             {
-                tempdata = data;
-                BallData.Write(tempdata, writer);
+                BallData.Write(ball, writer);
             }
 
-            num = r.steps.Count;
-            writer.Write(num);
+            count = r.steps.Count;
+            writer.Write(count);
             foreach (ColorBallStep data in r.steps)
             {
                 ColorBallStep.Write(data, writer);
@@ -252,25 +246,22 @@ namespace ColorBall
 
             ColorBallRule.write(r.rule, bw);
 
-            int num = r.initBalls.Count;
-            bw.Write(num);
-            BallData tempdata;
-            foreach (BallData data in r.initBalls)
+            int count = r.initBalls.Count;
+            bw.Write(count);
+            foreach (BallData ball in r.initBalls)
             {
-                tempdata = data;
-                BallData.write(tempdata, bw);
+                BallData.write(ball, bw);
             }
 
-            num = r.initFutureBalls.Count;
-            bw.Write(num);
-            foreach (BallData data in r.initFutureBalls)
+            count = r.initFutureBalls.Count;
+            bw.Write(count);
+            foreach (BallData ball in r.initFutureBalls)
             {
-                tempdata = data;
-                BallData.write(tempdata, bw);
+                BallData.write(ball, bw);
             }
 
-            num = r.steps.Count;
-            bw.Write(num);
+            count = r.steps.Count;
+            bw.Write(count);
             foreach (ColorBallStep data in r.steps)
             {
                 ColorBallStep.write(data, bw);
@@ -286,16 +277,16 @@ namespace ColorBall
             try
             {
                 record.rule = ColorBallRule.Read(reader);
-                int num = reader.ReadInt();
-                for (int i = 0; i < num; i++)
+                int count = reader.ReadInt();
+                for (int i = 0; i < count; i++)
                     record.initBalls.AddLast(BallData.Read(reader));
-                num = reader.ReadInt();
-                for (int i = 0; i < num; i++)
+                count = reader.ReadInt();
+                for (int i = 0; i < count; i++)
                     record.initFutureBalls.AddLast(BallData.Read(reader));
-                num = reader.ReadInt();
-                for (int i = 0; i < num; i++)
+                count = reader.ReadInt();
+                for (int i = 0; i < count; i++)
                     record.steps.AddLast(ColorBallStep.Read(reader));
-                record.recordPoint = num - 1;
+                record.recordPoint = count - 1;
             }
             catch (Exception e)
             {
@@ -313,16 +304,16 @@ namespace ColorBall
             try
             {
                 record.rule = ColorBallRule.read(br);
-                int num = br.ReadInt32();
-                for (int i = 0; i < num; i++)
+                int count = br.ReadInt32();
+                for (int i = 0; i < count; i++)
                     record.initBalls.AddLast(BallData.read(br));
-                num = br.ReadInt32();
-                for (int i = 0; i < num; i++)
+                count = br.ReadInt32();
+                for (int i = 0; i < count; i++)
                     record.initFutureBalls.AddLast(BallData.read(br));
-                num = br.ReadInt32();
-                for (int i = 0; i < num; i++)
+                count = br.ReadInt32();
+                for (int i = 0; i < count; i++)
                     record.steps.AddLast(ColorBallStep.read(br));
-                record.recordPoint = num - 1;
+                record.recordPoint = count - 1;
             }
             catch (Exception e)
             {
@@ -356,18 +347,15 @@ namespace ColorBall
             ColorBallStep data = new ColorBallStep();
             data.type = (ColorBallStepType)input.ReadByte();
             data.move = ColorBallMove.read(input);
-            int num = input.ReadInt32();
-            BallData temp;
-            for (int i = 0; i < num; i++)
+            int count = input.ReadInt32();
+            for (int i = 0; i < count; i++)
             {
-                temp = BallData.read(input);
-                data.newBalls.AddLast(temp);
+                data.newBalls.AddLast(BallData.read(input));
             }
-            num = input.ReadInt32();
-            for (int i = 0; i < num; i++)
+            count = input.ReadInt32();
+            for (int i = 0; i < count; i++)
             {
-                temp = BallData.read(input);
-                data.futureBalls.AddLast(temp);
+                data.futureBalls.AddLast(BallData.read(input));
             }
             data.grade = input.ReadInt32();
             return data;
@@ -377,20 +365,17 @@ namespace ColorBall
         {
             output.Write((byte)data.type);
             ColorBallMove.write(data.move, output);
-            int num = data.newBalls.Count;
-            output.Write(num);
-            BallData tempdata;
-            foreach (BallData data1 in data.newBalls)
+            int count = data.newBalls.Count;
+            output.Write(count);
+            foreach (BallData ball in data.newBalls)
             {
-                tempdata = data1;
-                BallData.write(tempdata, output);
+                BallData.write(ball, output);
             }
-            num = data.futureBalls.Count;
-            output.Write(num);
-            foreach (BallData data1 in data.futureBalls)
+            count = data.futureBalls.Count;
+            output.Write(count);
+            foreach (BallData ball in data.futureBalls)
             {
-                tempdata = data1;
-                BallData.write(tempdata, output);
+                BallData.write(ball, output);
             }
             output.Write(data.grade);
         }
@@ -400,18 +385,15 @@ namespace ColorBall
             ColorBallStep data = new ColorBallStep();
             data.type = (ColorBallStepType)(byte)input.ReadSbyte();
             data.move = ColorBallMove.Read(input);
-            int num = input.ReadInt();
-            BallData temp;
-            for (int i = 0; i < num; i++)
+            int count = input.ReadInt();
+            for (int i = 0; i < count; i++)
             {
-                temp = BallData.Read(input);
-                data.newBalls.AddLast(temp);
+                data.newBalls.AddLast(BallData.Read(input));
             }
-            num = input.ReadInt();
-            for (int i = 0; i < num; i++)
+            count = input.ReadInt();
+            for (int i = 0; i < count; i++)
             {
-                temp = BallData.Read(input);
-                data.futureBalls.AddLast(temp);
+                data.futureBalls.AddLast(BallData.Read(input));
             }
             data.grade = input.ReadInt();
             return data;
@@ -421,20 +403,17 @@ namespace ColorBall
         {
             output.Write((byte)data.type);
             ColorBallMove.Write(data.move, output);
-            int num = data.newBalls.Count;
-            output.Write(num);
-            BallData tempdata;
-            foreach (BallData data1 in data.newBalls)
+            int count = data.newBalls.Count;
+            output.Write(count);
+            foreach (BallData ball in data.newBalls)
             {
-                tempdata = data1;
-                BallData.Write(tempdata, output);
+                BallData.Write(ball, output);
             }
-            num = data.futureBalls.Count;
-            output.Write(num);
-            foreach (BallData data1 in data.futureBalls)
+            count = data.futureBalls.Count;
+            output.Write(count);
+            foreach (BallData ball in data.futureBalls)
             {
-                tempdata = data1;
-                BallData.Write(tempdata, output);
+                BallData.Write(ball, output);
             }
             output.Write(data.grade);
         }

@@ -14,11 +14,11 @@ namespace ColorBall.Info
         public static ColorBallGame Read(netclient.JServerReader reader)
         {
             ColorBallGame game = new ColorBallGame();
-            int num = reader.ReadInt();
-            for (int i = 0; i < num; i++)
+            int count = reader.ReadInt();
+            for (int i = 0; i < count; i++)
                 game.creatorGrades.AddLast(Grade2.Read(reader));
-            num = reader.ReadInt();
-            for (int i = 0; i < num; i++)
+            count = reader.ReadInt();
+            for (int i = 0; i < count; i++)
                 game.data.AddLast(ColorBallOperation.Read(reader));
             return game;
         }

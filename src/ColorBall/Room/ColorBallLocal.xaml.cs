@@ -37,8 +37,8 @@ namespace ColorBall.Room
             //starts a new game
             NewGame();
         }
-        netclient.UserDefine uq;
-        public netclient.UserDefine UserDefault { get { return uq; } set { uq = value; } }
+        netclient.UserDefine userDefault;
+        public netclient.UserDefine UserDefault { get { return userDefault; } set { userDefault = value; } }
         public ColorBallMode Mode
         {
             get { return _mode; }
