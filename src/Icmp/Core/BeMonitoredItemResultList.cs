@@ -60,7 +60,7 @@ namespace Icmp.Core
 			lock (this)
 			{
 				DateTime now = DateTime.Now;
-				long t;
+				long overdue;
 				IPAddress addr;
 				BeMonitoredItemPingInternal psi;
 
@@ -69,8 +69,8 @@ namespace Icmp.Core
 					// The count-th probe is due at StartTime (ticks) plus count intervals of
 					// TimeSpace milliseconds. Raising the count moves the next due point, so each
 					// due point yields one probe.
-					t = now.Ticks - (pr.Dest.StartTime + pr.Dest.TimeSpace * TimeSpan.TicksPerMillisecond * pr.BeMonitoredCount);
-					if (t >= 0)
+					overdue = now.Ticks - (pr.Dest.StartTime + pr.Dest.TimeSpace * TimeSpan.TicksPerMillisecond * pr.BeMonitoredCount);
+					if (overdue >= 0)
 					{
 						pr.BeMonitoredCount++;
 
@@ -99,28 +99,28 @@ namespace Icmp.Core
 			lock (this)
 			{
 				DateTime now = DateTime.Now;
-				long t;
+				long overdue;
 				IPAddress addr;
-				BeMonitoredItemTraceRouteInternal psi;
+				BeMonitoredItemTraceRouteInternal tsi;
 
 				foreach (BeMonitoredItemTraceRouteResult pr in traceRouteList)
 				{
-					t = now.Ticks - (pr.Dest.StartTime + pr.Dest.TimeSpace * TimeSpan.TicksPerMillisecond * pr.BeMonitoredCount);
-					if (t >= 0)
+					overdue = now.Ticks - (pr.Dest.StartTime + pr.Dest.TimeSpace * TimeSpan.TicksPerMillisecond * pr.BeMonitoredCount);
+					if (overdue >= 0)
 					{
 						pr.BeMonitoredCount++;
 
 						addr = IPAddress.Parse(pr.Dest.Address.ToString());
 
-						psi = new BeMonitoredItemTraceRouteInternal(pr.Dest.RequestId);
-						psi.Address = addr;
-						psi.DontFragment = pr.Dest.DontFragment;
-						psi.PacketSize = pr.Dest.PacketSize;
-						psi.TimeOut = pr.Dest.TimeOut;
-						psi.StartHop = pr.Dest.StartHop;
-						psi.EndHop = pr.Dest.EndHop;
+						tsi = new BeMonitoredItemTraceRouteInternal(pr.Dest.RequestId);
+						tsi.Address = addr;
+						tsi.DontFragment = pr.Dest.DontFragment;
+						tsi.PacketSize = pr.Dest.PacketSize;
+						tsi.TimeOut = pr.Dest.TimeOut;
+						tsi.StartHop = pr.Dest.StartHop;
+						tsi.EndHop = pr.Dest.EndHop;
 
-						l.Add(psi);
+						l.Add(tsi);
 					}
 				}
 			}

@@ -242,7 +242,7 @@ namespace Icmp.Core
 				// while its send is pending.
 				foreach (IcmpWorker w in Workers)
 				{
-					if (w.IsDone == true)
+					if (w.IsDone)
 					{
 						// DeQueue waits while the request queue is empty.
 						IcmpPacketRequest r = packetQueue.DeQueue();
