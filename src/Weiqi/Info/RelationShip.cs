@@ -119,44 +119,41 @@ namespace Weiqi.Info
 
             r.Friend = new LinkedList<Person>();
             //朋友
-            int c = jreader.ReadInt();
-            for (int i = 0; i < c; i++)
+            int count = jreader.ReadInt();
+            for (int i = 0; i < count; i++)
             {
                 r.Friend.AddLast(Person.Read(jreader));
             }
 
             r.Dislike = new LinkedList<Person>();
             //讨厌
-            c = jreader.ReadInt();
-            for (int i = 0; i < c; i++)
+            count = jreader.ReadInt();
+            for (int i = 0; i < count; i++)
             {
                 r.Dislike.AddLast(Person.Read(jreader));
             }
 
             r.Worship = new LinkedList<Person>();
             //膜拜
-            c = jreader.ReadInt();
-            for (int i = 0; i < c; i++)
+            count = jreader.ReadInt();
+            for (int i = 0; i < count; i++)
             {
                 r.Worship.AddLast(Person.Read(jreader));
             }
 
             r.Concern = new LinkedList<Person>();
             //在乎
-            c = jreader.ReadInt();
-            for (int i = 0; i < c; i++)
+            count = jreader.ReadInt();
+            for (int i = 0; i < count; i++)
             {
                 r.Concern.AddLast(Person.Read(jreader));
             }
 
             r.Runners = new LinkedList<Runner>();
-            c = jreader.ReadInt();
-            for (int i = 0; i < c; i++)
+            count = jreader.ReadInt();
+            for (int i = 0; i < count; i++)
             {
-                // This instance is replaced at once by the one Runner.Read returns.
-                Runner runner = new Runner();
-                runner = Runner.Read(jreader);
-                r.Runners.AddLast(runner);
+                r.Runners.AddLast(Runner.Read(jreader));
             }
             return r;
 
@@ -169,28 +166,23 @@ namespace Weiqi.Info
         public static void Write(JServerWriter w, RelationShip r)
         {
             w.Write(r.Friend.Count);
-            Person p;
-            foreach (Person p1 in r.Friend)
+            foreach (Person p in r.Friend)
             {
-                p = p1;
                 Person.Write(w, p);
             }
             w.Write(r.Dislike.Count);
-            foreach (Person p1 in r.Dislike)
+            foreach (Person p in r.Dislike)
             {
-                p = p1;
                 Person.Write(w,p);
             }
             w.Write(r.Worship.Count);
-            foreach (Person p1 in r.Worship)
+            foreach (Person p in r.Worship)
             {
-                p = p1;
                 Person.Write(w,p);
             }
             w.Write(r.Concern.Count);
-            foreach (Person p1 in r.Concern)
+            foreach (Person p in r.Concern)
             {
-                p = p1;
                 Person.Write(w,p);
             }
             w.Write(r.Runners.Count);

@@ -15,7 +15,7 @@ namespace Weiqi.Sgf
             StringBuilder builder = new StringBuilder("");
             try
             {
-                bool flag = false;
+                bool inValue = false;
                 while (true)
                 {
                     char ch = reader.ReadChar();
@@ -25,22 +25,21 @@ namespace Weiqi.Sgf
                     {
                         break;
                     }
-                    char c = ch;
-                    if (c == '[')
+                    if (ch == '[')
                     {
-                        flag = true;
+                        inValue = true;
                     }
-                    else if (c == ']')
+                    else if (ch == ']')
                     {
-                        flag = false;
+                        inValue = false;
                     }
                     // Whitespace and control characters outside [...] are dropped, while text
                     // inside values is kept as written.
-                    if (!flag && (char.IsControl(c) || char.IsWhiteSpace(c)))
+                    if (!inValue && (char.IsControl(ch) || char.IsWhiteSpace(ch)))
                     {
                         continue;
                     }
-                    builder.Append(c);
+                    builder.Append(ch);
                 }
             }
             catch (Exception)
@@ -56,20 +55,20 @@ namespace Weiqi.Sgf
         public static SgfNode createTree(string sgfQipu)
         {
             SgfNode root = new SgfNode();
-            bool flag = false;
+            bool inValue = false;
             char ch;
-            bool flag2 = false;
+            bool rootOpened = false;
             SgfNode currentNode = root;
             for (int i = 0; i < sgfQipu.Length; i++)
             {
                 ch = sgfQipu[i];
                 if (ch == '(')
                 {
-                    if (!flag)
+                    if (!inValue)
                     {
-                        if (!flag2)
+                        if (!rootOpened)
                         {
-                            flag2 = true;
+                            rootOpened = true;
                             root.startPosition = i;
                         }
                         else
@@ -84,7 +83,7 @@ namespace Weiqi.Sgf
                 }
                 else if (ch == ')')
                 {
-                    if (!flag)
+                    if (!inValue)
                     {
                         currentNode.endPosition = i;
                         if (!currentNode.hasParsed)
@@ -101,11 +100,11 @@ namespace Weiqi.Sgf
                 }
                 else if (ch == '[')
                 {
-                    flag = true;
+                    inValue = true;
                 }
                 else if (ch == ']')
                 {
-                    flag = false;
+                    inValue = false;
                 }
             }
             return root;
@@ -113,10 +112,10 @@ namespace Weiqi.Sgf
 
         public static void parseNode(SgfNode node, string sgfQipu)
         {
-            bool flag = false;
+            bool inValue = false;
             int startPosition = 0;
-            int num2 = -1;
-            int num3 = -1;
+            int contentStart = -1;
+            int contentEnd = -1;
             // Finds the first ';' and the first nested '(' outside values; the node's own text
             // runs from that ';' to that '(', inclusive.
             for (int i = node.startPosition + 1; i <= node.endPosition; i++)
@@ -124,38 +123,38 @@ namespace Weiqi.Sgf
                 char ch = sgfQipu[i];
                 if (ch == '[')
                 {
-                    flag = true;
+                    inValue = true;
                 }
                 else if (ch == ']')
                 {
-                    flag = false;
+                    inValue = false;
                 }
-                if (!flag)
+                if (!inValue)
                 {
-                    if ((ch == ';') && (num2 == -1))
+                    if ((ch == ';') && (contentStart == -1))
                     {
-                        num2 = i;
+                        contentStart = i;
                     }
-                    else if ((ch == '(') && (num3 == -1))
+                    else if ((ch == '(') && (contentEnd == -1))
                     {
-                        num3 = i;
+                        contentEnd = i;
                     }
-                    if ((num2 != -1) && (num3 != -1))
+                    if ((contentStart != -1) && (contentEnd != -1))
                     {
                         break;
                     }
                 }
             }
-            if (num2 == -1)
+            if (contentStart == -1)
             {
-                num2 = node.startPosition + 1;
+                contentStart = node.startPosition + 1;
             }
-            if (num3 == -1)
+            if (contentEnd == -1)
             {
-                num3 = node.endPosition;
+                contentEnd = node.endPosition;
             }
-            node.content = sgfQipu.Substring(num2, (num3 + 1) - num2);
-            flag = false;
+            node.content = sgfQipu.Substring(contentStart, (contentEnd + 1) - contentStart);
+            inValue = false;
             for (int i = 0; i < node.content.Length; i++)
             {
                 char ch = node.content[i];
@@ -163,7 +162,7 @@ namespace Weiqi.Sgf
                 {
                     // Splits the content at ';', '(' or ')' outside values; a piece shorter than 2
                     // characters holds no property and is skipped.
-                    if (!flag && ((i - startPosition) >= 2))
+                    if (!inValue && ((i - startPosition) >= 2))
                     {
                         SgfActions actions = new SgfActions(startPosition, i);
                         parseActions(actions, node.content);
@@ -173,56 +172,57 @@ namespace Weiqi.Sgf
                 }
                 else if (ch == '[')
                 {
-                    flag = true;
+                    inValue = true;
                 }
                 else if (ch == ']')
                 {
-                    flag = false;
+                    inValue = false;
                 }
             }
         }
 
         public static void parseActions(SgfActions actions, string sgfQipu)
         {
-            // a holds the last delimiter and num its position; the text between a ';' or ']' and
-            // the next '[' is the property name. A ';' inside a value is part of the value.
-            char a = '(';
-            int num = 0;
+            // lastDelimiter holds the last delimiter and lastPosition its position; the text between a
+            // ';' or ']' and the next '[' is the property name. A ';' inside a value is part of the
+            // value.
+            char lastDelimiter = '(';
+            int lastPosition = 0;
             SgfAction action = null;
             for (int i = actions.startPosition; i <= actions.endPosition; i++)
             {
                 char ch = sgfQipu[i];
-                if ((ch == ';') && (a != '['))
+                if ((ch == ';') && (lastDelimiter != '['))
                 {
-                    a = ch;
-                    num = i;
+                    lastDelimiter = ch;
+                    lastPosition = i;
                 }
                 else if (ch == '[')
                 {
-                    if (i - num > 1)
+                    if (i - lastPosition > 1)
                     {
-                        if ((a == ';') || (a == ']'))
+                        if ((lastDelimiter == ';') || (lastDelimiter == ']'))
                         {
                             action = actions.addAction();
-                            action.setFlag(sgfQipu.Substring(num + 1, i - num - 1));
+                            action.setFlag(sgfQipu.Substring(lastPosition + 1, i - lastPosition - 1));
                         }
                     }
-                    a = ch;
-                    num = i;
+                    lastDelimiter = ch;
+                    lastPosition = i;
                 }
                 else if (ch == ']')
                 {
                     // An empty value "[]" is skipped, as is a value with no property name in front
                     // of it.
-                    if ((i - num) > 1)
+                    if ((i - lastPosition) > 1)
                     {
-                        if ((a == '[') && (action != null))
+                        if ((lastDelimiter == '[') && (action != null))
                         {
-                            action.add(new SgfSubAction(sgfQipu.Substring(num + 1, i - num - 1)));
+                            action.add(new SgfSubAction(sgfQipu.Substring(lastPosition + 1, i - lastPosition - 1)));
                         }
                     }
-                    a = ch;
-                    num = i;
+                    lastDelimiter = ch;
+                    lastPosition = i;
                 }
             }
         }
