@@ -111,14 +111,14 @@ namespace Weiqi.Info
                     win = lang.GoGameWinMode5;
                     break;
             }
-            string tes="";
+            string margin="";
             // A zero or negative margin prints no number. value is in hundredths, so 650 prints as
             // "6.5 ".
             if (value > 0)
             {
-                tes = (float)(value / 100.0) + " ";
+                margin = (float)(value / 100.0) + " ";
             }
-           return mode + " : " + win + "  "+tes;
+           return mode + " : " + win + "  "+margin;
         }
 
         /// <summary>

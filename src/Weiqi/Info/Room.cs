@@ -77,13 +77,12 @@ namespace Weiqi.Info
         {
             RoomInfo re = new RoomInfo();
             re.Head = RoomInfoHead.Read(jreader);
-            int num = jreader.ReadInt();
+            int count = jreader.ReadInt();
             re.Members = new LinkedList<UserInfoHead>();
             // A zero or negative count leaves Members empty rather than null.
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < count; i++)
             {
-                UserInfoHead uih = UserInfoHead.Read(jreader);
-                re.Members.AddLast(uih);
+                re.Members.AddLast(UserInfoHead.Read(jreader));
             }
             re.Game = GameRecord.Read(jreader);
             re.ColorBallGame = ColorBall.Info.ColorBallGame.Read(jreader);
